@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class ProtectShield : PropsBase
+{
+
+    /// <summary>
+    /// A second shield is ignored while one is active or the runner is enlarged, and the pickup
+    /// stays visible.
+    /// </summary>
+    public override void GetItem()
+    {
+        if (PlayerController.Instance.CheckProtectShield() == true)
+        {
+            return;
+        }
+        if (MonoSingletonBase<GameData>.Instance.curPlayerState == PlayerState.Enlarge)
+        {
+            return;
+        }
+        // Duration is the base shield time scaled by the upgrade multiplier.
+        PlayerController.Instance.ShowProtectShield(GameData.ProtectShieldTime*MonoSingletonBase<GameData>.Instance.ProtectShieldTimeAddPercent);
+        HideObj();
+    }
+}

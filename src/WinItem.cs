@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class WinItem : PropsBase
+{
+    public override void GetItem()
+    {
+        PlayerController.Instance.Win();
+    }
+}
