@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// The particles behind a box.
+/// </summary>
+public class BackgroundEffect : MonoBehaviour
+{
+    public void ShowPS()
+    {
+    }
+}
