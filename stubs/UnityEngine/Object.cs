@@ -49,6 +49,20 @@ namespace UnityEngine
         }
 
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
+
+        /// <summary>Every object of the type on active scene objects, in creation order.</summary>
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            var found = new System.Collections.Generic.List<Object>();
+            foreach (GameObject go in Runner.objects)
+            {
+                if (!go.InScene || !go.activeInHierarchy) continue;
+                if (type.IsInstanceOfType(go)) found.Add(go);
+                foreach (Component c in go.components)
+                    if (type.IsInstanceOfType(c)) found.Add(c);
+            }
+            return found.ToArray();
+        }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]

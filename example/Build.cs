@@ -1,0 +1,99 @@
+using UnityEngine;
+using PathologicalGames;
+
+/// <summary>
+/// What the scene files hold, built in code: plain objects with their components, and the
+/// prefabs of the pools and of Resources.Load. No art: sprites and models are blank.
+/// </summary>
+public static class Build
+{
+    /// <summary>
+    /// A new object under the parent (a root when parent is null), at its local origin.
+    /// </summary>
+    public static GameObject Object(string name, Transform parent)
+    {
+        GameObject go = new GameObject(name);
+        if (parent != null)
+        {
+            go.transform.SetParent(parent, false);
+            go.layer = parent.gameObject.layer;
+        }
+        return go;
+    }
+
+    /// <summary>
+    /// A new object under the parent carrying the component T.
+    /// </summary>
+    public static T Add<T>(string name, Transform parent) where T : Component
+    {
+        return Object(name, parent).AddComponent<T>();
+    }
+
+    /// <summary>
+    /// The child at the path ("Star1/Count"), made where it is missing.
+    /// </summary>
+    public static Transform Child(Transform parent, string path)
+    {
+        foreach (string name in path.Split('/'))
+        {
+            Transform child = parent.FindChild(name);
+            parent = child != null ? child : Object(name, parent).transform;
+        }
+        return parent;
+    }
+
+    /// <summary>
+    /// A box object with the trigger collider the road's items and checks carry.
+    /// </summary>
+    public static BoxCollider Trigger(GameObject go, Vector3 size)
+    {
+        BoxCollider box = go.AddComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.size = size;
+        return box;
+    }
+
+    /// <summary>
+    /// Fills the Inspector fields still unset with blank placeholders, then makes it a prefab.
+    /// </summary>
+    public static GameObject Prefab(GameObject go)
+    {
+        Runner.FillInspectorFields(go);
+        Runner.MakePrefab(go);
+        return go;
+    }
+
+    /// <summary>
+    /// The heroes' models, one prefab each in the pool "ModelPool", named as ModelData names them:
+    /// an Animation with a clip for each of AnimationManager's states, the bones the player's
+    /// particles hang on and the body renderer.
+    /// </summary>
+    public static void ModelPool()
+    {
+        SpawnPool pool = PoolManager.Pools.Create("ModelPool");
+        foreach (string name in new[] { "SunWuKong", "WuChang", "NuZhong", "LuoLiSi", "Aoteman" })
+        {
+            GameObject model = Object(name, null);
+            Animation animation = model.AddComponent<Animation>();
+            AnimationManager manager = model.AddComponent<AnimationManager>();
+            foreach (System.Reflection.FieldInfo field in typeof(AnimationManager).GetFields())
+            {
+                if (field.FieldType == typeof(AnimationManager.AnimationSet))
+                {
+                    AnimationClip clip = new AnimationClip();
+                    clip.name = field.Name;
+                    // The run and the opening go round until another state takes over.
+                    clip.wrapMode = field.Name == "run" || field.Name == "opening" ? WrapMode.Loop : WrapMode.ClampForever;
+                    animation.AddClip(clip, clip.name);
+                    AnimationManager.AnimationSet set = new AnimationManager.AnimationSet();
+                    set.animation = clip;
+                    field.SetValue(manager, set);
+                }
+            }
+            Object("Bip01", model.transform);
+            Object("Bip02", model.transform);
+            Add<SkinnedMeshRenderer>("Body", model.transform);
+            pool.AddPrefab(Prefab(model).transform);
+        }
+    }
+}
