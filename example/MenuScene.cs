@@ -1,8 +1,263 @@
+using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// The menu scene "UIScene", as its scene file holds it: the UI and dialog cameras, the dim
+/// backdrop, UIController, LoadingPage and every menu box, each named by its class, with the
+/// children, lists and colliders the code looks up; the prefabs the boxes load from Resources and
+/// the heroes' model pool. Boxes that their Show brings in start hidden.
+/// </summary>
 public static class MenuScene
 {
     public static void SetUp()
     {
+        Build.ModelPool();
+        Prefabs();
+
+        Transform ui = Build.Object("UICamera", null).transform;
+        ui.gameObject.layer = 5;
+        ui.gameObject.AddComponent<EventLayerController>();
+        Transform dialog = Build.Object("DialogCamera", null).transform;
+        dialog.gameObject.layer = 12;
+        dialog.gameObject.AddComponent<DialogCameraLayerControl>();
+        // The backdrop starts clear; the boxes fade it in behind them.
+        Build.Add<tk2dSprite>("BlackBGControl", ui).color = new Color(1, 1, 1, 0);
+        ui.FindChild("BlackBGControl").gameObject.AddComponent<BlackBGControl>();
+        Build.Add<LoadingPage>("LoadingPage", null);
+        UIController controller = Build.Add<UIController>("UIController", null);
+
+        controller.quitGameBox = Box<QuitGameBoxControl>(ui, false);
+        Sprite(controller.quitGameBox, "QuitGameBox");
+
+        // The buttons wait off screen, where Hide leaves them, until ShowButton brings them in.
+        MainInterfaceControl main = Box<MainInterfaceControl>(ui, true);
+        main.QuitGameBox = controller.quitGameBox.transform;
+        Runner.FillInspectorFields(main.gameObject);
+        Sprite(main.StartGame, "StartGame").transform.localPosition = new Vector3(0, -600, 0);
+        Sprite(main.SettingBt, "SettingBt").transform.localPosition = new Vector3(380, 350, 0);
+        Sprite(main.NewActivityBt, "NewActivityBt").transform.localPosition = new Vector3(-365, -320, 0);
+        Sprite(main.ActivityCenterBt, "ActivityCenterBt").transform.localPosition = new Vector3(365, -312, 0);
+        Sprite(main.InterfaceCover, "InterfaceCover");
+        controller.mainInterface = main;
+
+        SigninBox signin = Box<SigninBox>(dialog, true);
+        Runner.FillInspectorFields(signin.gameObject);
+        Under(signin.signinItemParent, signin.itemParent, signin.signinBt, signin.ContinuouItem, signin.continuouDaySprite, signin.progressSignin);
+        Under(signin.awardTran, signin.awardItemParent);
+        signin.signinItemParent.gameObject.SetActive(false);
+        signin.awardTran.gameObject.SetActive(false);
+        controller.signinBox = signin;
+
+        controller.modelBox = HeroBox(ui);
+        controller.duplicateBox = Box<DuplicateBoxManage>(ui, false);
+        Runner.FillInspectorFields(controller.duplicateBox.gameObject);
+        Build.Object("Hand", controller.duplicateBox.finger);
+        controller.levelInfoBox = LevelInfoBox(ui);
+        controller.strngthBox = Box<StrengthBoxManage>(ui, false);
+        controller.shopBox = Box<ShopManage>(ui, false);
+        MoneyBox money = Box<MoneyBox>(ui, true);
+        Runner.FillInspectorFields(money.gameObject);
+        Under(money.Body, money.goldenCount, money.jewelCount);
+        Box<GiftBox>(ui, true);
+
+        controller.turnplateBox = Box<TurnplateControl>(ui, false);
+        Runner.FillInspectorFields(controller.turnplateBox.gameObject);
+        controller.turnplateBox.TurnplateLattice.gameObject.AddComponent<tk2dSprite>();
+        Transform award = controller.turnplateBox.Award;
+        IconCount(award);
+        Build.Add<TextMesh>("AwardText", award);
+        Build.Object("zhongjiang", award);
+        Build.Object("jiangli", award);
+
+        NewTurnplateBoxControl wheel = controller.newTurnplateBox = Box<NewTurnplateBoxControl>(ui, false);
+        Runner.FillInspectorFields(wheel.gameObject);
+        wheel.TurnplateAwardTran.gameObject.AddComponent<tk2dSprite>();
+        wheel.AwardCount.gameObject.AddComponent<tk2dTextMesh>();
+        for (int i = 0; i < 14; i++)
+        {
+            Build.Add<tk2dSprite>("Sprite" + i, wheel.FlashPointTran);
+        }
+        foreach (Component hidden in new Component[] { wheel.TurnplateAwardTran, wheel.ZhongJiang, wheel.ShengLi })
+        {
+            hidden.gameObject.SetActive(false);
+        }
+
+        controller.keyConversionBox = Box<KeyConversionControl>(ui, false);
+        Build.Add<tk2dUITextInput>("TextInput", controller.keyConversionBox.transform);
+        controller.systemAwardBox = Box<SystemAwardBoxControl>(ui, false);
+        controller.supperGiftBagBox = Box<SupperGiftBagBoxControl>(ui, false);
+        controller.activityCenterBox = Box<ActivityCenterControl>(ui, true);
+        controller.aoteJiazhuBox = Box<AoteJiaZhuBoxControl>(ui, true);
+        controller.conversionCenterBox = Box<ConversionCenterControl>(ui, true);
+        controller.accessGiftBagBox = Box<AccessGiftBagBoxControl>(ui, true);
+        // One row per AccessGiftBagData row, each with room for four gifts.
+        for (int i = 1; i <= 3; i++)
+        {
+            GiftBagItem bag = Build.Add<GiftBagItem>("GiftBagItem" + i, controller.accessGiftBagBox.transform);
+            for (int j = 1; j <= 4; j++)
+            {
+                Transform gift = Build.Object("Gift" + j, bag.transform).transform;
+                Build.Add<tk2dTextMesh>("Count", gift);
+                Build.Add<tk2dSprite>("Icon", gift);
+                Build.Object("BG", gift.FindChild("Icon"));
+                bag.GiftList.Add(gift);
+            }
+        }
+        Runner.FillInspectorFields(controller.accessGiftBagBox.gameObject);
+        foreach (UIBoxBase box in new UIBoxBase[] { controller.strngthBox, controller.shopBox, controller.supperGiftBagBox })
+        {
+            Runner.FillInspectorFields(box.gameObject);
+        }
+    }
+
+    /// <summary>
+    /// The hero box: the carousel with its card (ModelInfo), page dots, summon dialog and the
+    /// upgrade panel with its one-key full level dialog; the stat bars hold eight cells each.
+    /// </summary>
+    static ModelBox HeroBox(Transform ui)
+    {
+        ModelBox box = Box<ModelBox>(ui, false);
+        UpgradePart upgrade = Build.Add<UpgradePart>("UpgradePart", box.transform);
+        upgrade.gameObject.SetActive(false);
+        upgrade.oneKeyFullLevelBox = Box<OneKeyFullLevelBox>(upgrade.transform, false);
+        box.upgradePart = upgrade.gameObject;
+        box.modelInfoTran = Build.Object("modelInfoTran", box.transform).transform;
+        box.modelInfo = upgrade.modelInfo = Build.Add<ModelInfo>("ModelInfo", box.modelInfoTran);
+        box.modelInfo.upgradePart = upgrade;
+        box.aotemanZaohuan = Box<AotemanZaohuan>(box.transform, false).transform;
+        box.pagePoint = Build.Add<PagePoint>("PagePoint", box.transform);
+        Runner.FillInspectorFields(box.gameObject);
+        Under(box.selectPart.transform, box.modelInfoTran, box.conversionCenter, box.selectBottomPart, box.aoteJiazhu, box.newplayerGift, box.pageChangeLeft, box.pageChangeRight);
+        Under(box.newplayerGift, box.newplayerGiftText);
+        Under(upgrade.transform, box.updatePartUpdate, box.updatePartFullLevel, box.updatePartAttribute, box.updatePartManji);
+        // Init moves the upgrade button's parent into place.
+        Under(box.updatePartUpdate, upgrade.upgradeText);
+        upgrade.ManjiObj.AddComponent<tk2dSprite>();
+        foreach (Transform front in new[] { box.modelInfo.hpFront, box.modelInfo.attackFront, box.modelInfo.protectFront,
+            upgrade.hpOrigFront, upgrade.attackOrigFront, upgrade.protectOrigFront,
+            upgrade.hpUpgradeFront, upgrade.attackUpgradeFront, upgrade.protectUpgradeFront })
+        {
+            for (int i = 1; i <= 8; i++)
+            {
+                Build.Add<tk2dSprite>("Cell" + i, front);
+            }
+        }
+        return box;
+    }
+
+    /// <summary>
+    /// The level briefing: the goal's three stars with their counts, six drop icons, and per star
+    /// its award button and up to three awards.
+    /// </summary>
+    static LevelInfoBoxControl LevelInfoBox(Transform ui)
+    {
+        LevelInfoBoxControl box = Box<LevelInfoBoxControl>(ui, false);
+        Runner.FillInspectorFields(box.gameObject);
+        box.DiaoluoGOList = new List<Transform>();
+        box.AwardGOList = new List<Transform>();
+        for (int i = 1; i <= 6; i++)
+        {
+            box.DiaoluoGOList.Add(Build.Add<tk2dSprite>("Diaoluo" + i, box.transform).transform);
+        }
+        for (int i = 1; i <= 3; i++)
+        {
+            Build.Add<tk2dTextMesh>("Count", Build.Child(box.Target, "Star" + i));
+            Transform star = Build.Object("AwardStar" + i, box.transform).transform;
+            Build.Object("GetButton", star);
+            for (int j = 0; j < 3; j++)
+            {
+                Transform item = Build.Object("Award" + j, star).transform;
+                Build.Add<tk2dSprite>("Icon", item);
+                Build.Add<tk2dTextMesh>("Count", item);
+            }
+            box.AwardGOList.Add(star);
+        }
+        return box;
+    }
+
+    /// <summary>
+    /// The prefabs the menu boxes load with Resources.Load("UIScene/...").
+    /// </summary>
+    static void Prefabs()
+    {
+        ShopItem shopItem = Prefab<ShopItem>("ShopItem");
+        shopItem.DoubleCoin.AddComponent<EasyFontTextMesh>();
+        Under(shopItem.DiscountGO.transform, shopItem.DiscountText, shopItem.PowerText);
+        foreach (GameObject count in new[] { shopItem.CoinGiftCount, shopItem.JewelGiftCount, shopItem.JewelCount })
+        {
+            Build.Add<EasyFontTextMesh>("BuyCountText", count.transform);
+            Build.Add<tk2dSprite>("BuyIconSprite", count.transform);
+            if (count != shopItem.JewelCount)
+            {
+                Build.Add<EasyFontTextMesh>("GiftCountText", count.transform);
+                Build.Add<tk2dSprite>("GiftIconSprite", count.transform);
+            }
+        }
+        Prefab<SigninItem>("SignInItem");
+        Prefab<AwardItem>("AwardItem");
+        Prefab<SuperGiftItem>("SuperGiftItem").HintText.gameObject.AddComponent<TextMesh>();
+        IconCount(Prefab<TurnplateAwardItem>("TurnplateAwardItem").transform);
+
+        // A level row: its stars, and the button whose collider the row's state turns on, holding
+        // the locked, current and cleared marks.
+        DuplicateItem row = Prefab<DuplicateItem>("DuplicateItem");
+        row.itemIcon.gameObject.AddComponent<tk2dSprite>();
+        for (int i = 1; i <= 3; i++)
+        {
+            Build.Add<tk2dSprite>("Star" + i, row.itemStars).SetSprite("star");
+        }
+        Transform button = Build.Object("ChallengeBt", row.transform).transform;
+        button.gameObject.AddComponent<BoxCollider>();
+        button.gameObject.AddComponent<DuplicateClick>().duplicateItemScript = row;
+        row.itemChallenge = new[] { Build.Object("Locked", button), Build.Object("Challenge", button), Build.Object("Cleared", button) };
+    }
+
+    /// <summary>
+    /// A prefab registered under "UIScene/name", with its placeholders filled.
+    /// </summary>
+    static T Prefab<T>(string name) where T : Component
+    {
+        T item = Build.Add<T>(name, null);
+        Runner.FillInspectorFields(item.gameObject);
+        Runner.RegisterResource("UIScene/" + name, item.gameObject);
+        return item;
+    }
+
+    /// <summary>
+    /// A box object named by its class, shown or hidden at the start.
+    /// </summary>
+    static T Box<T>(Transform parent, bool active) where T : Component
+    {
+        T box = Build.Add<T>(typeof(T).Name, parent);
+        box.gameObject.SetActive(active);
+        return box;
+    }
+
+    /// <summary>
+    /// A sprite of that name on the object (a name from the atlas; nothing is drawn).
+    /// </summary>
+    static tk2dSprite Sprite(Component on, string spriteName)
+    {
+        tk2dSprite sprite = on.gameObject.AddComponent<tk2dSprite>();
+        sprite.SetSprite(spriteName);
+        return sprite;
+    }
+
+    /// <summary>
+    /// An award icon as the prize wheel shows it: Icon, its Count, and the count's "X".
+    /// </summary>
+    static void IconCount(Transform parent)
+    {
+        Build.Add<tk2dSprite>("Icon", parent);
+        Build.Add<tk2dTextMesh>("Count", parent.FindChild("Icon"));
+        Build.Child(parent, "Icon/Count/X");
+    }
+
+    static void Under(Transform parent, params Component[] children)
+    {
+        foreach (Component child in children)
+        {
+            child.transform.SetParent(parent, false);
+        }
     }
 }

@@ -12,11 +12,19 @@ public class LoadingPage : MonoBehaviour
         Instance = this;
     }
 
+    /// <summary>
+    /// The scene loads at the end of the frame; this scene's objects go with it.
+    /// </summary>
     public void LoadScene(string sceneName)
     {
+        Application.LoadLevel(sceneName);
     }
 
+    /// <summary>
+    /// Brings in the main menu's buttons, after the sign-in or at the menu scene's start.
+    /// </summary>
     public void ShowMainInterfaceButton()
     {
+        UIController.Instance.mainInterface.ShowButton();
     }
 }
