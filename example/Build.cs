@@ -64,6 +64,30 @@ public static class Build
     }
 
     /// <summary>
+    /// A shop pack prefab (ShopItem), as "UIScene/ShopItem" and "UIScene/GameShopItem" hold it: its
+    /// texts and icon, and the count rows whose children SetNumberText finds by name.
+    /// </summary>
+    public static GameObject ShopItem(string name)
+    {
+        ShopItem item = Add<ShopItem>(name, null);
+        item.DoubleCoin = Add<EasyFontTextMesh>("DoubleCoin", item.transform).gameObject;
+        item.CoinGiftCount = CountRow("CoinGiftCount", item.transform);
+        item.JewelGiftCount = CountRow("JewelGiftCount", item.transform);
+        item.JewelCount = CountRow("JewelCount", item.transform);
+        return Prefab(item.gameObject);
+    }
+
+    static GameObject CountRow(string name, Transform parent)
+    {
+        GameObject row = Object(name, parent);
+        Add<EasyFontTextMesh>("BuyCountText", row.transform);
+        Add<EasyFontTextMesh>("GiftCountText", row.transform);
+        Add<tk2dSprite>("BuyIconSprite", row.transform);
+        Add<tk2dSprite>("GiftIconSprite", row.transform);
+        return row;
+    }
+
+    /// <summary>
     /// The heroes' models, one prefab each in the pool "ModelPool", named as ModelData names them:
     /// an Animation with a clip for each of AnimationManager's states, the bones the player's
     /// particles hang on and the body renderer.

@@ -1,8 +1,343 @@
 using UnityEngine;
+using PathologicalGames;
 
+/// <summary>
+/// The set-up of "PlayGameScene", as its scene file holds it: the cameras and the run's managers,
+/// the runner with its checks, the HUD, every box of the scene (hidden until shown) and the pools.
+/// UIManager starts them.
+/// </summary>
 public static class PlayScene
 {
     public static void SetUp()
     {
+        Build.ModelPool();
+        ItemPool();
+        SpawnPool roads = PoolManager.Pools.Create("RoadPool");
+        for (int i = 1; i <= 36; i++)
+        {
+            if (i <= 2 || i >= 28)
+            {
+                roads.AddPrefab(Build.Prefab(Build.Object("BuildingGroup_" + i, null)).transform);
+            }
+        }
+        PoolManager.Pools.Create("TipPool").AddPrefab(Build.Prefab(Build.Add<TipItemData>("TipItem", null).gameObject).transform);
+        Runner.RegisterResource("UIScene/GameShopItem", Build.ShopItem("GameShopItem"));
+
+        // The UI camera routes touches (GameEventLayerController) and is the tk2d camera that
+        // GameModelBox finds by name; the dialog camera holds the boxes and the dim backdrop.
+        Transform uiCamera = Build.Add<tk2dCamera>("UICamera", null).transform;
+        uiCamera.gameObject.layer = 5;
+        uiCamera.gameObject.AddComponent<GameEventLayerController>();
+        Transform dialogCamera = Build.Add<tk2dUICamera>("DialogCamera", null).transform;
+        dialogCamera.gameObject.layer = 12;
+        tk2dSprite backdrop = Build.Add<tk2dSprite>("BlackBGJalreVikScene", dialogCamera);
+        backdrop.color = new Color(1, 1, 1, 0);
+        backdrop.gameObject.AddComponent<BlackBGJalreVikScene>();
+
+        Part<LoadingPage>(null, true);
+        GameData data = Part<GameData>(null, true);
+        data.runSpeed = 23;
+        data.origRunSpeed = 23;
+        data.startRunSpeed = 23;
+        data.maxRunSpeed = 35;
+        Part<CameraController>(null, true);
+        Part<CameraFollow>(null, true);
+        Part<CreateItemGroupManage>(null, true);
+        Part<CreateRoadManage>(null, true);
+        Part<TipPoolManager>(null, true);
+        Part<CollectEffectManager>(null, true);
+        Part<MissionPromptCheckManager>(null, true);
+        Player();
+
+        UIManager ui = Build.Add<UIManager>("UIManager", null);
+        ui.playerUI = HUD(uiCamera);
+        HurtEffect hurt = Build.Add<HurtEffect>("HurtEffect", uiCamera);
+        Build.Add<tk2dSlicedSprite>("Left", hurt.transform).color = new Color(1, 0, 0, 0);
+        Build.Add<tk2dSlicedSprite>("Right", hurt.transform).color = new Color(1, 0, 0, 0);
+        ui.showMission = Part<ShowMission>(uiCamera, true);
+        ui.missionState = Build.Add<MissionState>("MissionState", uiCamera);
+        ui.missionState.TargetTran = Build.Object("TargetTran", ui.missionState.transform).transform;
+        ui.missionState.Star1Tran = Star(ui.missionState.TargetTran, 1);
+        ui.missionState.Star2Tran = Star(ui.missionState.TargetTran, 2);
+        ui.missionState.Star3Tran = Star(ui.missionState.TargetTran, 3);
+        Runner.FillInspectorFields(ui.missionState.gameObject);
+        ui.gameBackClickManage = Part<GameBackClickManage>(null, true);
+        ui.newPlayerGuide = Build.Add<NewPlayerGuide>("NewPlayerGuide", dialogCamera);
+        ui.newPlayerGuide.GuideObj = Build.Object("GuideObj", ui.newPlayerGuide.transform);
+        ui.newPlayerGuide.GuideObj.SetActive(false);
+        Runner.FillInspectorFields(ui.newPlayerGuide.gameObject);
+
+        ui.gameStartBox = Part<GameStartBox>(dialogCamera, false);
+        ui.gameResumeBox = Part<GameResumeBox>(dialogCamera, true);
+        ui.gameResumeBox.NumberText.gameObject.SetActive(false);
+        ui.pauseBox = Part<PauseBox>(dialogCamera, false);
+        ui.rebornBox = Part<RebornBox>(dialogCamera, false);
+        ui.scoreBox = Part<ScoreBox>(dialogCamera, false);
+        ui.showAward = Part<ShowAward>(dialogCamera, false);
+        ui.gameRecordBox = Part<GameRecordBox>(dialogCamera, false);
+        ui.gamePayBox = PayBox(dialogCamera);
+        ui.protectShieldBox = Part<ProtectShieldBox>(dialogCamera, false);
+        ui.gameGiftBox = Part<GameGiftBox>(dialogCamera, false);
+        ui.gameMoneyBox = Part<GameMoneyBox>(dialogCamera, false);
+        ui.gameShopBox = Part<GameShopBox>(dialogCamera, false);
+        ui.gameModelBox = ModelBox(dialogCamera);
+    }
+
+    /// <summary>
+    /// An object named by its class, carrying T with its blank placeholders.
+    /// </summary>
+    static T Part<T>(Transform parent, bool active) where T : Component
+    {
+        T part = Build.Add<T>(typeof(T).Name, parent);
+        Runner.FillInspectorFields(part.gameObject);
+        part.gameObject.SetActive(active);
+        return part;
+    }
+
+    /// <summary>
+    /// The runner: its body for the trigger physics (standing on the ground), swipes on, and the
+    /// checks that ride with it, ItemTypeCheck behind and ItemAnimationCheck ahead.
+    /// </summary>
+    static void Player()
+    {
+        PlayerController player = Build.Add<PlayerController>("Player", null);
+        player.tag = "Player";
+        player.touchInput = true;
+        player.GetComponent<CharacterController>().center = new Vector3(0, 1, 0);
+        player.magnetCheck = Check<MagnetCheck>(player, new Vector3(0, 1, 2), new Vector3(6, 2, 10), false);
+        player.newPlayerGuideCheck = Check<NewPlayerGuideCheck>(player, new Vector3(0, 1, 8), new Vector3(5, 2, 1), true);
+        player.enlargeCheck = Check<EnlargeCheck>(player, new Vector3(0, 1, 0), new Vector3(6, 4, 2), false);
+        player.reduceHideItem = Build.Object("reduceHideItem", player.transform);
+        Build.Trigger(player.reduceHideItem, new Vector3(6, 4, 10)).center = new Vector3(0, 1, 4);
+        Build.Add<ParticleSystem>("ParticleSystem", player.reduceHideItem.transform);
+        player.reduceHideItem.SetActive(false);
+        player.protectShield = Build.Object("protectShield", player.transform);
+        player.protectShield.SetActive(false);
+        Check<ItemGroupCheck>(player, new Vector3(0, 1, 0), new Vector3(1, 2, 1), true);
+        Check<ItemTypeCheck>(player, new Vector3(0, 1, -3), new Vector3(6, 2, 1), true);
+        Check<ItemAnimationCheck>(player, new Vector3(0, 1, 30), new Vector3(6, 2, 1), true);
+        Runner.FillInspectorFields(player.gameObject);
+    }
+
+    static GameObject Check<T>(PlayerController player, Vector3 position, Vector3 size, bool active) where T : Component
+    {
+        GameObject check = Build.Add<T>(typeof(T).Name, player.transform).gameObject;
+        check.transform.localPosition = position;
+        Build.Trigger(check, size);
+        check.SetActive(active);
+        return check;
+    }
+
+    /// <summary>
+    /// The HUD, hidden until the intro ends: the score with its record badge, the prop buttons and
+    /// the timed bars.
+    /// </summary>
+    static PlayerUI HUD(Transform parent)
+    {
+        PlayerUI hud = Build.Add<PlayerUI>("PlayerUI", parent);
+        hud.MagnetTimeProgress = Build.Add<UIProgress>("MagnetTimeProgress", hud.transform);
+        hud.ProtectOnceTimeProgress = Build.Add<UIProgress>("ProtectOnceTimeProgress", hud.transform);
+        ScoreCount score = Build.Add<tk2dTextMesh>("ScoreCount", hud.transform).gameObject.AddComponent<ScoreCount>();
+        score.MaxScoreIcon = Build.Add<tk2dSprite>("MaxScoreIcon", score.transform).gameObject;
+        Runner.FillInspectorFields(hud.gameObject);
+        hud.MagnetTimeProgress.gameObject.SetActive(false);
+        hud.ProtectOnceTimeProgress.gameObject.SetActive(false);
+        score.MaxScoreIcon.SetActive(false);
+        hud.gameObject.SetActive(false);
+        return hud;
+    }
+
+    /// <summary>
+    /// A star of the goal tracker: its threshold text and its icon.
+    /// </summary>
+    static Transform Star(Transform target, int index)
+    {
+        Transform star = Build.Child(target, "Star" + index + "/Icon").parent;
+        Build.Add<tk2dTextMesh>("Count", star);
+        return star;
+    }
+
+    /// <summary>
+    /// The gift box: the discount box with its five item slots, and the effect that repeats them
+    /// when a gift is bought (beside the box, which hides first).
+    /// </summary>
+    static GamePayBox PayBox(Transform parent)
+    {
+        GamePayBox box = Build.Add<GamePayBox>("GamePayBox", parent);
+        box.DiscountGiftBox = Build.Object("DiscountGiftBox", box.transform);
+        box.GiftItem = Build.Object("GiftItem", box.DiscountGiftBox.transform).transform;
+        box.discountGiftEffect = Build.Add<DiscountGiftEffect>("DiscountGiftEffect", box.transform);
+        foreach (Transform slots in new[] { box.GiftItem, box.discountGiftEffect.transform })
+        {
+            for (int i = 1; i <= 5; i++)
+            {
+                Build.Add<tk2dTextMesh>("Count", Build.Add<tk2dSprite>("Item" + i, slots).transform);
+            }
+        }
+        Runner.FillInspectorFields(box.gameObject);
+        box.discountGiftEffect.gameObject.SetActive(false);
+        box.gameObject.SetActive(false);
+        return box;
+    }
+
+    /// <summary>
+    /// The hero box with its upgrade panel: each stat bar is five cells and a last child, and the
+    /// full-level badge is a sprite.
+    /// </summary>
+    static GameModelBox ModelBox(Transform parent)
+    {
+        GameModelBox box = Build.Add<GameModelBox>("GameModelBox", parent);
+        GameUpgradePart part = Build.Add<GameUpgradePart>("GameUpgradePart", box.transform);
+        box.upgradePart = part;
+        part.gameOneKeyFullLevelBox = Build.Add<GameOneKeyFullLevelBox>("GameOneKeyFullLevelBox", part.transform);
+        Runner.FillInspectorFields(box.gameObject);
+        part.ManjiObj.AddComponent<tk2dSprite>();
+        foreach (Transform bar in new[] { part.hpOrigFront, part.attackOrigFront, part.protectOrigFront, part.hpUpgradeFront, part.attackUpgradeFront, part.protectUpgradeFront })
+        {
+            for (int i = 1; i <= 6; i++)
+            {
+                Build.Add<tk2dSprite>("Cell" + i, bar);
+            }
+        }
+        part.gameOneKeyFullLevelBox.gameObject.SetActive(false);
+        box.gameObject.SetActive(false);
+        return box;
+    }
+
+    /// <summary>
+    /// "ItemPool": the item group (its enter and leave colliders, which ItemGroupCheck meets), a
+    /// prefab for each run item, named as ItemGroupData names it, the must-kill blast and the UI
+    /// pieces that fly over the HUD.
+    /// </summary>
+    static void ItemPool()
+    {
+        SpawnPool pool = PoolManager.Pools.Create("ItemPool");
+        GameObject group = Build.Add<ItemGroup>("ItemGroup", null).gameObject;
+        Edge(group, "EnterItemGroupCollider", 0);
+        // Most groups are three road pieces long.
+        Edge(group, "LeaveItemGroupCollider", 3 * CreateRoadManage.EachRoadLength);
+        pool.AddPrefab(Build.Prefab(group).transform);
+        foreach (ItemType type in System.Enum.GetValues(typeof(ItemType)))
+        {
+            pool.AddPrefab(Build.Prefab(Item(type)).transform);
+        }
+        MustKillCheck skill = Build.Add<MustKillCheck>("MustKillSkill", null);
+        for (int i = 1; i <= 5; i++)
+        {
+            Build.Add<ParticleSystem>("MustKill" + i, skill.transform).gameObject.SetActive(false);
+        }
+        Build.Trigger(skill.gameObject, new Vector3(6, 4, 4));
+        skill.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+        pool.AddPrefab(Build.Prefab(skill.gameObject).transform);
+        pool.AddPrefab(Build.Prefab(Build.Add<CollectEffect>("UICoin", null).gameObject).transform);
+        pool.AddPrefab(Build.Prefab(Build.Add<UIMissinAnim>("UIMissionIcon", null).gameObject).transform);
+        pool.AddPrefab(Build.Prefab(Build.Object("UpArrow", null)).transform);
+        pool.AddPrefab(Build.Prefab(Build.Object("DownArrow", null)).transform);
+    }
+
+    static void Edge(GameObject group, string tag, float z)
+    {
+        GameObject edge = Build.Object(tag, group.transform);
+        edge.tag = tag;
+        edge.transform.localPosition = new Vector3(0, 0, z);
+        Build.Trigger(edge, new Vector3(10, 10, 1));
+    }
+
+    /// <summary>
+    /// A run item: tagged "Item" with its trigger, its ItemBase class and the children its code
+    /// finds. Only coins, red packets, ingots and tokens come to the magnet; obstacles cost 1 HP.
+    /// </summary>
+    static GameObject Item(ItemType type)
+    {
+        GameObject go = Build.Object(type.ToString(), null);
+        go.tag = "Item";
+        Build.Trigger(go, new Vector3(1.5f, 2, 1)).center = new Vector3(0, 1, 0);
+        ItemBase item;
+        switch (type)
+        {
+            case ItemType.Coin:
+                go.AddComponent<Animation>();
+                item = go.AddComponent<Coin>();
+                break;
+            case ItemType.HongBao:
+            case ItemType.YuanBao:
+                item = go.AddComponent<NewAddCoinItem>();
+                break;
+            case ItemType.AoteJieZi:
+            case ItemType.AoteWangGuan:
+            case ItemType.AoteYanJing:
+            case ItemType.AoteHuiZhang:
+                item = go.AddComponent<NewAddEnlagerItem>();
+                break;
+            case ItemType.Magnet:
+                Build.Add<Animation>("Model", go.transform);
+                item = go.AddComponent<Magnet>();
+                break;
+            case ItemType.Mustkill:
+                Build.Add<Animation>("Model", go.transform);
+                item = go.AddComponent<Mustkill>();
+                break;
+            case ItemType.ProtectShield:
+                item = go.AddComponent<ProtectShield>();
+                break;
+            case ItemType.SpeedUp:
+                item = go.AddComponent<SpeedUp>();
+                break;
+            case ItemType.Spring:
+                item = go.AddComponent<Spring>();
+                break;
+            case ItemType.GuangZhiKuiZengGift:
+                item = go.AddComponent<NewGuangZhiKuiZengGift>();
+                break;
+            case ItemType.HuDunGift:
+                item = go.AddComponent<NewHuDunGift>();
+                break;
+            case ItemType.WinItem:
+                item = go.AddComponent<WinItem>();
+                break;
+            case ItemType.RollObstacle:
+            case ItemType.RollAndJump:
+                item = go.AddComponent<RollObstacle>();
+                break;
+            case ItemType.TruckObstacle:
+                item = go.AddComponent<TruckObstacle>();
+                break;
+            case ItemType.SuperMonster:
+                // Child 0 is the monster that plays its attack; the trigger before it meets the runner.
+                Build.Add<Animation>("Model", go.transform);
+                GameObject wave = Build.Add<SuperMonstorTriggle>("SuperMonstorTriggle", go.transform).gameObject;
+                wave.transform.localPosition = new Vector3(0, 1, -10);
+                Build.Trigger(wave, new Vector3(6, 2, 1));
+                item = go.AddComponent<SuperMonstor>();
+                break;
+            case ItemType.TollStation:
+                AnimationClip clip = new AnimationClip();
+                clip.name = "Take 001";
+                clip.wrapMode = WrapMode.ClampForever;
+                Animation barrier = go.AddComponent<Animation>();
+                barrier.AddClip(clip, clip.name);
+                barrier.clip = clip;
+                go.AddComponent<TollStationAnim>();
+                item = go.AddComponent<ObstacleBase>();
+                break;
+            default:
+                item = go.AddComponent<ObstacleBase>();
+                break;
+        }
+        if (type == ItemType.Magnet || type == ItemType.Mustkill || type == ItemType.SpeedUp || type == ItemType.Spring)
+        {
+            Build.Add<ParticleSystem>("ParticleSystem", go.transform);
+        }
+        item.itemType = type;
+        if (item is PropsBase)
+        {
+            ((PropsBase)item).isCanBeAbsorb = item is Coin || item is NewAddCoinItem || item is NewAddEnlagerItem;
+        }
+        else
+        {
+            ((ObstacleBase)item).reducePlayerHP = 1;
+            ((ObstacleBase)item).isCanAttack = type == ItemType.LittleObstacle;
+        }
+        return go;
     }
 }

@@ -7,17 +7,19 @@ public class PauseBox : MonoBehaviour
 {
     public static PauseBox Instance;
 
-    void Awake()
+    public void Init()
     {
         Instance = this;
     }
 
     public void Show()
     {
+        gameObject.SetActive(true);
     }
 
     public void Hide()
     {
+        gameObject.SetActive(false);
     }
 
     public void HideQuitGameBox()

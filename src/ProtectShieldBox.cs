@@ -7,16 +7,18 @@ public class ProtectShieldBox : MonoBehaviour
 {
     public static ProtectShieldBox Instance;
 
-    void Awake()
+    public void Init()
     {
         Instance = this;
     }
 
     public void Show()
     {
+        gameObject.SetActive(true);
     }
 
     public void Hide()
     {
+        gameObject.SetActive(false);
     }
 }

@@ -7,12 +7,18 @@ public class RebornBox : MonoBehaviour
 {
     public static RebornBox Instance;
 
-    void Awake()
+    public void Init()
     {
         Instance = this;
     }
 
+    public void Show()
+    {
+        gameObject.SetActive(true);
+    }
+
     public void Hide()
     {
+        gameObject.SetActive(false);
     }
 }

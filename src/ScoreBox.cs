@@ -19,17 +19,19 @@ public class ScoreBox : MonoBehaviour
     [HideInInspector]
     public bool isGetAward;
 
-    void Awake()
+    public void Init()
     {
         Instance = this;
     }
 
     public void Show()
     {
+        gameObject.SetActive(true);
     }
 
     public void Hide()
     {
+        gameObject.SetActive(false);
     }
 
     public void SetButtonDisable()

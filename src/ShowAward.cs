@@ -7,12 +7,13 @@ public class ShowAward : MonoBehaviour
 {
     public static ShowAward Instance;
 
-    void Awake()
+    public void Init()
     {
         Instance = this;
     }
 
     public void Hide()
     {
+        gameObject.SetActive(false);
     }
 }
