@@ -74,6 +74,9 @@ public static class Build
         item.CoinGiftCount = CountRow("CoinGiftCount", item.transform);
         item.JewelGiftCount = CountRow("JewelGiftCount", item.transform);
         item.JewelCount = CountRow("JewelCount", item.transform);
+        Runner.FillInspectorFields(item.gameObject);
+        // The discount label shows and hides with its tag.
+        item.DiscountText.transform.SetParent(item.DiscountGO.transform, false);
         return Prefab(item.gameObject);
     }
 

@@ -39,6 +39,11 @@ public static class Host
                 break;
             case "text":
                 tk2dUITextInput input = UnityEngine.Object.FindObjectOfType<tk2dUITextInput>();
+                if (input == null)
+                {
+                    Console.WriteLine("No text input on the screen");
+                    break;
+                }
                 input.Text = line.Trim().Substring(5);
                 break;
             case "screen":

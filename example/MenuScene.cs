@@ -180,19 +180,7 @@ public static class MenuScene
     /// </summary>
     static void Prefabs()
     {
-        ShopItem shopItem = Prefab<ShopItem>("ShopItem");
-        shopItem.DoubleCoin.AddComponent<EasyFontTextMesh>();
-        Under(shopItem.DiscountGO.transform, shopItem.DiscountText, shopItem.PowerText);
-        foreach (GameObject count in new[] { shopItem.CoinGiftCount, shopItem.JewelGiftCount, shopItem.JewelCount })
-        {
-            Build.Add<EasyFontTextMesh>("BuyCountText", count.transform);
-            Build.Add<tk2dSprite>("BuyIconSprite", count.transform);
-            if (count != shopItem.JewelCount)
-            {
-                Build.Add<EasyFontTextMesh>("GiftCountText", count.transform);
-                Build.Add<tk2dSprite>("GiftIconSprite", count.transform);
-            }
-        }
+        Runner.RegisterResource("UIScene/ShopItem", Build.ShopItem("ShopItem"));
         Prefab<SigninItem>("SignInItem");
         Prefab<AwardItem>("AwardItem");
         Prefab<SuperGiftItem>("SuperGiftItem").HintText.gameObject.AddComponent<TextMesh>();
