@@ -58,7 +58,9 @@ public static class MenuScene
         MoneyBox money = Box<MoneyBox>(ui, true);
         Runner.FillInspectorFields(money.gameObject);
         Under(money.Body, money.goldenCount, money.jewelCount);
-        Box<GiftBox>(ui, true);
+        // The gift popup keeps its Instance for the boxes that open it, then hides.
+        controller.giftBox = Box<GiftBox>(ui, true);
+        Runner.FillInspectorFields(controller.giftBox.gameObject);
 
         controller.turnplateBox = Box<TurnplateControl>(ui, false);
         Runner.FillInspectorFields(controller.turnplateBox.gameObject);
@@ -126,20 +128,36 @@ public static class MenuScene
         box.modelInfo.upgradePart = upgrade;
         box.aotemanZaohuan = Box<AotemanZaohuan>(box.transform, false).transform;
         box.pagePoint = Build.Add<PagePoint>("PagePoint", box.transform);
+        box.pagePoint.pointList = new List<tk2dSprite>();
+        for (int i = 1; i <= 5; i++)
+        {
+            box.pagePoint.pointList.Add(Build.Add<tk2dSprite>("Point" + i, box.pagePoint.transform));
+        }
+        // The upgrade panel's parts that it turns on and off are those the hero box slides in.
+        box.updatePartUpdate = (upgrade.upgradeBtObj = Build.Object("upgradeBtObj", upgrade.transform)).transform;
+        box.updatePartFullLevel = (upgrade.upgradeFullLevel = Build.Object("upgradeFullLevel", upgrade.transform)).transform;
+        box.updatePartAttribute = (upgrade.upgradeAttribute = Build.Object("upgradeAttribute", upgrade.transform)).transform;
+        box.updatePartManji = (upgrade.ManjiObj = Build.Object("ManjiObj", upgrade.transform)).transform;
         Runner.FillInspectorFields(box.gameObject);
         Under(box.selectPart.transform, box.modelInfoTran, box.conversionCenter, box.selectBottomPart, box.aoteJiazhu, box.newplayerGift, box.pageChangeLeft, box.pageChangeRight);
         Under(box.newplayerGift, box.newplayerGiftText);
-        Under(upgrade.transform, box.updatePartUpdate, box.updatePartFullLevel, box.updatePartAttribute, box.updatePartManji);
-        // Init moves the upgrade button's parent into place.
-        Under(box.updatePartUpdate, upgrade.upgradeText);
-        upgrade.ManjiObj.AddComponent<tk2dSprite>();
-        foreach (Transform front in new[] { box.modelInfo.hpFront, box.modelInfo.attackFront, box.modelInfo.protectFront,
+        // Init moves the upgrade button's parent into place. The button holds its label and cost,
+        // the one-key button its hint, the attributes the titles and bars.
+        Under(box.updatePartUpdate, upgrade.upgradeText, upgrade.upgradeTips, upgrade.upgradeTypeSprite, upgrade.moneySprite, upgrade.upgradeCountText);
+        Under(box.updatePartFullLevel, upgrade.FullLevelPersentText);
+        Under(box.updatePartAttribute, upgrade.origTitle, upgrade.upgradeTitle, upgrade.OrigAdditionText, upgrade.UpgradeAdditionText,
+            upgrade.hpOrigFront, upgrade.attackOrigFront, upgrade.protectOrigFront, upgrade.hpUpgradeFront, upgrade.attackUpgradeFront, upgrade.protectUpgradeFront);
+        ModelInfo card = box.modelInfo;
+        Under(card.UpgradeBtObj.transform, card.upgradeText, card.upgradeTips, card.upgradeTypeSprite, card.upgradeCountText);
+        Sprite(upgrade.ManjiObj.transform, "manji");
+        Sprite(card.ManjiObj.transform, "manji");
+        foreach (Transform front in new[] { card.hpFront, card.attackFront, card.protectFront,
             upgrade.hpOrigFront, upgrade.attackOrigFront, upgrade.protectOrigFront,
             upgrade.hpUpgradeFront, upgrade.attackUpgradeFront, upgrade.protectUpgradeFront })
         {
             for (int i = 1; i <= 8; i++)
             {
-                Build.Add<tk2dSprite>("Cell" + i, front);
+                Build.Add<tk2dSprite>("Cell" + i, front).SetSprite("cell");
             }
         }
         return box;
@@ -181,7 +199,8 @@ public static class MenuScene
     static void Prefabs()
     {
         Runner.RegisterResource("UIScene/ShopItem", Build.ShopItem("ShopItem"));
-        Prefab<SigninItem>("SignInItem");
+        // A claimed day shows its check mark.
+        Sprite(Prefab<SigninItem>("SignInItem").isSigninTran, "signined");
         Prefab<AwardItem>("AwardItem");
         Prefab<SuperGiftItem>("SuperGiftItem").HintText.gameObject.AddComponent<TextMesh>();
         IconCount(Prefab<TurnplateAwardItem>("TurnplateAwardItem").transform);

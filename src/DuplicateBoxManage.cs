@@ -53,6 +53,7 @@ public class DuplicateBoxManage : UIBoxBase
         {
             duplicateItem.Add((Instantiate(duplicateItemPrefab)) as GameObject);
             duplicateItem[i-1].transform.parent = itemParent;
+            duplicateItem[i-1].name = "DuplicateItem" + i;
             //重新设置位置
             duplicateItem[i-1].transform.localPosition = new Vector3(0, -135, 0) * (i-1) + Vector3.up*115;
     

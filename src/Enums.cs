@@ -35,6 +35,7 @@ public enum UIBoxType
     LevelInfoBox,
     StrngthBox,
     ShopBox,
+    GiftBox,
 }
 
 /// <summary>

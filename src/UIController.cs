@@ -29,6 +29,7 @@ public class UIController : MonoBehaviour
     public LevelInfoBoxControl levelInfoBox;
     public StrengthBoxManage strngthBox;
     public ShopManage shopBox;
+    public GiftBox giftBox;
 
     /// <summary>
     /// The boxes whose Init has run.
@@ -147,6 +148,7 @@ public class UIController : MonoBehaviour
             case UIBoxType.LevelInfoBox: return levelInfoBox;
             case UIBoxType.StrngthBox: return strngthBox;
             case UIBoxType.ShopBox: return shopBox;
+            case UIBoxType.GiftBox: return giftBox;
         }
         return null;
     }

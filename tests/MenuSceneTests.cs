@@ -13,7 +13,7 @@ public class MenuSceneTests : EngineTest
     /// <summary>
     /// Loads "UIScene" as the program does, and confirms the daily sign-in when asked.
     /// </summary>
-    static void StartMenu(bool signIn)
+    internal static void StartMenu(bool signIn)
     {
         Scenes.Register();
         Runner.LoadScene("UIScene");
