@@ -140,6 +140,8 @@ public static class MenuScene
         box.updatePartManji = (upgrade.ManjiObj = Build.Object("ManjiObj", upgrade.transform)).transform;
         Runner.FillInspectorFields(box.gameObject);
         Under(box.selectPart.transform, box.modelInfoTran, box.conversionCenter, box.selectBottomPart, box.aoteJiazhu, box.newplayerGift, box.pageChangeLeft, box.pageChangeRight);
+        // The page dots slide with the bottom part, under the carousel.
+        Under(box.selectBottomPart, box.pagePoint);
         Under(box.newplayerGift, box.newplayerGiftText);
         // Init moves the upgrade button's parent into place. The button holds its label and cost,
         // the one-key button its hint, the attributes the titles and bars.
