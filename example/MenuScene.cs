@@ -77,6 +77,8 @@ public static class MenuScene
         {
             Build.Add<tk2dSprite>("Sprite" + i, wheel.FlashPointTran);
         }
+        Sprite(wheel, "NewTurnplateBox");
+        Under(wheel.TurnplateAwardTran, wheel.AwardCount);
         foreach (Component hidden in new Component[] { wheel.TurnplateAwardTran, wheel.ZhongJiang, wheel.ShengLi })
         {
             hidden.gameObject.SetActive(false);
@@ -84,27 +86,23 @@ public static class MenuScene
 
         controller.keyConversionBox = Box<KeyConversionControl>(ui, false);
         Build.Add<tk2dUITextInput>("TextInput", controller.keyConversionBox.transform);
+        Sprite(controller.keyConversionBox, "KeyConversionBox");
         controller.systemAwardBox = Box<SystemAwardBoxControl>(ui, false);
+        Sprite(controller.systemAwardBox, "SystemAwardBox");
         controller.supperGiftBagBox = Box<SupperGiftBagBoxControl>(ui, false);
+        // Active for its Awake, which hides it; its buttons open the boxes that close back to it.
         controller.activityCenterBox = Box<ActivityCenterControl>(ui, true);
-        controller.aoteJiazhuBox = Box<AoteJiaZhuBoxControl>(ui, true);
-        controller.conversionCenterBox = Box<ConversionCenterControl>(ui, true);
-        controller.accessGiftBagBox = Box<AccessGiftBagBoxControl>(ui, true);
-        // One row per AccessGiftBagData row, each with room for four gifts.
-        for (int i = 1; i <= 3; i++)
+        Sprite(controller.activityCenterBox, "ActivityCenterBox");
+        foreach (string button in new[] { "TurnplateBt", "NewTurnplateBt", "KeyConversionBt", "SystemAwardBt", "ConversionCenterBt" })
         {
-            GiftBagItem bag = Build.Add<GiftBagItem>("GiftBagItem" + i, controller.accessGiftBagBox.transform);
-            for (int j = 1; j <= 4; j++)
-            {
-                Transform gift = Build.Object("Gift" + j, bag.transform).transform;
-                Build.Add<tk2dTextMesh>("Count", gift);
-                Build.Add<tk2dSprite>("Icon", gift);
-                Build.Object("BG", gift.FindChild("Icon"));
-                bag.GiftList.Add(gift);
-            }
+            Build.Add<tk2dSprite>(button, controller.activityCenterBox.transform).SetSprite(button);
         }
-        Runner.FillInspectorFields(controller.accessGiftBagBox.gameObject);
-        foreach (UIBoxBase box in new UIBoxBase[] { controller.strngthBox, controller.shopBox, controller.supperGiftBagBox })
+        // Active for its Awake, which hides it.
+        controller.aoteJiazhuBox = Box<AoteJiaZhuBoxControl>(ui, true);
+        controller.conversionCenterBox = Box<ConversionCenterControl>(ui, false);
+        controller.accessGiftBagBox = Box<AccessGiftBagBoxControl>(ui, false);
+        foreach (UIBoxBase box in new UIBoxBase[] { controller.strngthBox, controller.shopBox, controller.supperGiftBagBox,
+            controller.aoteJiazhuBox, controller.conversionCenterBox, controller.accessGiftBagBox })
         {
             Runner.FillInspectorFields(box.gameObject);
         }
@@ -185,6 +183,26 @@ public static class MenuScene
         Prefab<AwardItem>("AwardItem");
         Prefab<SuperGiftItem>("SuperGiftItem").HintText.gameObject.AddComponent<TextMesh>();
         IconCount(Prefab<TurnplateAwardItem>("TurnplateAwardItem").transform);
+        Prefab<AoteJiazhuItem>("AoteJiazhuItem");
+
+        // An exchange row: both icons with their counts, and the progress bar's front.
+        ConversionItem conversion = Prefab<ConversionItem>("ConversionItem");
+        Build.Add<tk2dTextMesh>("Count", conversion.TargetIcon.transform);
+        Build.Add<tk2dTextMesh>("Count", conversion.MaterialIcon.transform);
+        ProgressBar bar = conversion.ProgressBar.AddComponent<ProgressBar>();
+        Runner.FillInspectorFields(bar.gameObject);
+        bar.Front.SetSprite("progress_front");
+
+        // A gift bag row, with room for four gifts.
+        GiftBagItem bag = Prefab<GiftBagItem>("GiftBagItem");
+        for (int j = 1; j <= 4; j++)
+        {
+            Transform gift = Build.Object("Gift" + j, bag.transform).transform;
+            Build.Add<tk2dTextMesh>("Count", gift);
+            Build.Child(gift, "Icon/BG");
+            gift.FindChild("Icon").gameObject.AddComponent<tk2dSprite>();
+            bag.GiftList.Add(gift);
+        }
 
         // A level row: its stars, and the button whose collider the row's state turns on, holding
         // the locked, current and cleared marks.

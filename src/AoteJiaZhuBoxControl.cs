@@ -1,11 +1,16 @@
 using UnityEngine;
+using Holoville.HOTween;
+using PayBuild;
 
 /// <summary>
-/// The hero bundle box: every hero not owned, for one payment.
+/// The hero bundle box, opened from the hero box: every hero not owned, for one payment. The hero
+/// box grants them (BuyAoteJiaZhuCallBack).
 /// </summary>
 public class AoteJiaZhuBoxControl : UIBoxBase
 {
     public static AoteJiaZhuBoxControl Instance;
+
+    public Transform ItemContainer;
 
     /// <summary>
     /// Set right after the bundle is bought, while its sound plays.
@@ -13,8 +18,111 @@ public class AoteJiaZhuBoxControl : UIBoxBase
     [HideInInspector]
     public bool isAoteJiaZhu;
 
+    private UnityEngine.Object AoteJiazhuItemObj;
+    private Vector3 FirstItemPos = new Vector3(-200f, 0f, 0f);
+    private float ItemWidth = 100f;
+
+    private float playTime = 0.4f;
+    private Vector3 hidePos = new Vector3(0, 1000f, 0);
+
+    /// <summary>
+    /// Kept from the scene's start, as the hero box reads isAoteJiaZhu before the first Show; the
+    /// box starts hidden.
+    /// </summary>
     void Awake()
     {
         Instance = this;
+        gameObject.SetActive(false);
+    }
+
+    /// <summary>
+    /// One item per hero, named "AoteJiazhuItem" + hero id; ModelData holds 5 rows per hero.
+    /// </summary>
+    public override void Init()
+    {
+        AoteJiazhuItemObj = Resources.Load("UIScene/AoteJiazhuItem");
+        for (int i = 1; i <= ModelData.Instance.GetDataRow() / 5; i++)
+        {
+            Transform item = ((GameObject)Instantiate(AoteJiazhuItemObj)).transform;
+            item.parent = ItemContainer;
+            item.name = "AoteJiazhuItem" + i;
+            item.GetComponent<AoteJiazhuItem>().Init(i);
+        }
+    }
+
+    /// <summary>
+    /// Lines up the heroes not owned from the left; the owned ones are hidden.
+    /// </summary>
+    public override void Show()
+    {
+        int[] stateIds = PlayerData.Instance.GetModelState();
+        int index = 0;
+        for (int i = 1; i <= ItemContainer.childCount; i++)
+        {
+            bool owned = false;
+            for (int j = 0; j < stateIds.Length; j++)
+            {
+                if (stateIds[j] / 100 == i)
+                {
+                    owned = true;
+                }
+            }
+            Transform item = ItemContainer.FindChild("AoteJiazhuItem" + i);
+            item.gameObject.SetActive(!owned);
+            if (!owned)
+            {
+                item.localPosition = new Vector3(FirstItemPos.x + ItemWidth * index, FirstItemPos.y, FirstItemPos.z);
+                index++;
+            }
+        }
+        transform.localPosition = hidePos;
+        gameObject.SetActive(true);
+        BlackBGControl.Instance.ShowBlackBG(19, playTime, 0.5f, EventLayer.UI);
+        HOTween.To(transform, playTime, new TweenParms().Prop("localPosition", Vector3.zero).Ease(EaseType.EaseInOutBack));
+    }
+
+    /// <summary>
+    /// The hero box under it is the box shown again.
+    /// </summary>
+    public override void Hide()
+    {
+        BlackBGControl.Instance.HideBlackBG(playTime);
+        UIController.Instance.Hide(UIBoxType.AoteJiazhuBox);
+        MonoSingletonBase<EventLayerController>.Instance.SetEventLayer(EventLayer.UI);
+        HOTween.To(transform, playTime, new TweenParms().Prop("localPosition", -hidePos).Ease(EaseType.EaseInOutBack).OnComplete(HideCall));
+    }
+
+    public override void BackOnClick()
+    {
+        AudioManger.Instance.PlaySound(AudioManger.SoundName.CloseBtClick);
+        Hide();
+    }
+
+    void HideCall()
+    {
+        gameObject.SetActive(false);
+    }
+
+    private void CloseBtOnClick()
+    {
+        BackOnClick();
+    }
+
+    private void BuyBtOnClick()
+    {
+        AudioManger.Instance.PlaySound(AudioManger.SoundName.CashMachine);
+        PayBuildPayManage.Instance.Pay(7, BuyCallBack);
+    }
+
+    /// <summary>
+    /// The hero box's callback grants the heroes; paid, the box closes.
+    /// </summary>
+    private void BuyCallBack(string result)
+    {
+        ModelBox.Instance.SendMessage("BuyAoteJiaZhuCallBack", result);
+        if (result.CompareTo("Success") == 0)
+        {
+            Hide();
+        }
     }
 }

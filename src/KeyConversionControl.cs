@@ -53,7 +53,12 @@ public class KeyConversionControl : UIBoxBase
         MonoSingletonBase<EventLayerController>.Instance.SetEventLayer(EventLayer.UI);
         HOTween.To(this.transform, playTime, new TweenParms()
                     .Prop("localPosition", -hidePos)
-                    .Ease(EaseType.EaseInOutBack));
+                    .Ease(EaseType.EaseInOutBack).OnComplete(HideCall));
+    }
+
+    void HideCall()
+    {
+        gameObject.SetActive(false);
     }
 
     public override void BackOnClick()

@@ -15,9 +15,9 @@ public class TurnplateControl : UIBoxBase {
 	private Transform AwardItemTran;
 
 	/// <summary>
-	/// Only 10 slots are built, while the roll cycles through 12 ids.
+	/// The 12 slots the roll cycles through.
 	/// </summary>
-	private int AwardCount = 10;
+	private int AwardCount = 12;
 	private Vector3 FirstItemPos = new Vector3(-117f, 70f, 0f);
 	private float ItemHight = 78f, ItemWidth = 78f;
 
