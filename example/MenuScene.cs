@@ -99,10 +99,12 @@ public static class MenuScene
         }
         // Active for its Awake, which hides it.
         controller.aoteJiazhuBox = Box<AoteJiaZhuBoxControl>(ui, true);
+        Runner.FillInspectorFields(controller.aoteJiazhuBox.gameObject);
         controller.conversionCenterBox = Box<ConversionCenterControl>(ui, false);
+        Runner.FillInspectorFields(controller.conversionCenterBox.gameObject);
         controller.accessGiftBagBox = Box<AccessGiftBagBoxControl>(ui, false);
-        foreach (UIBoxBase box in new UIBoxBase[] { controller.strngthBox, controller.shopBox, controller.supperGiftBagBox,
-            controller.aoteJiazhuBox, controller.conversionCenterBox, controller.accessGiftBagBox })
+        Runner.FillInspectorFields(controller.accessGiftBagBox.gameObject);
+        foreach (UIBoxBase box in new UIBoxBase[] { controller.strngthBox, controller.shopBox, controller.supperGiftBagBox })
         {
             Runner.FillInspectorFields(box.gameObject);
         }
@@ -199,8 +201,8 @@ public static class MenuScene
         {
             Transform gift = Build.Object("Gift" + j, bag.transform).transform;
             Build.Add<tk2dTextMesh>("Count", gift);
-            Build.Child(gift, "Icon/BG");
-            gift.FindChild("Icon").gameObject.AddComponent<tk2dSprite>();
+            Build.Add<tk2dSprite>("Icon", gift);
+            Build.Object("BG", gift.FindChild("Icon"));
             bag.GiftList.Add(gift);
         }
 
