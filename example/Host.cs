@@ -109,7 +109,8 @@ public static class Host
     }
 
     /// <summary>
-    /// Each active object that shows something: its path, then its sprite name or text.
+    /// Each active object on the screen that shows something: its path, then its sprite name or
+    /// text.
     /// </summary>
     public static string Screen()
     {
@@ -120,7 +121,9 @@ public static class Host
                 : shown is tk2dTextMesh ? ((tk2dTextMesh)shown).text
                 : shown is EasyFontTextMesh ? ((EasyFontTextMesh)shown).text
                 : shown is TextMesh ? ((TextMesh)shown).text : null;
-            if (!string.IsNullOrEmpty(what))
+            // A box slid away to 1000 units or more has left the screen.
+            Vector3 at = shown.transform.position;
+            if (!string.IsNullOrEmpty(what) && Mathf.Abs(at.x) < 1000 && Mathf.Abs(at.y) < 1000)
             {
                 text.Append(Path(shown.transform)).Append(": ").Append(what.Replace("\n", " ")).Append('\n');
             }

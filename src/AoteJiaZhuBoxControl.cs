@@ -111,7 +111,7 @@ public class AoteJiaZhuBoxControl : UIBoxBase
     private void BuyBtOnClick()
     {
         AudioManger.Instance.PlaySound(AudioManger.SoundName.CashMachine);
-        PayBuildPayManage.Instance.Pay(7, BuyCallBack);
+        PayBuildPayManage.Instance.Pay(9, BuyCallBack);
     }
 
     /// <summary>

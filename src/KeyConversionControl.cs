@@ -53,12 +53,7 @@ public class KeyConversionControl : UIBoxBase
         MonoSingletonBase<EventLayerController>.Instance.SetEventLayer(EventLayer.UI);
         HOTween.To(this.transform, playTime, new TweenParms()
                     .Prop("localPosition", -hidePos)
-                    .Ease(EaseType.EaseInOutBack).OnComplete(HideCall));
-    }
-
-    void HideCall()
-    {
-        gameObject.SetActive(false);
+                    .Ease(EaseType.EaseInOutBack));
     }
 
     public override void BackOnClick()

@@ -27,11 +27,7 @@ public class SystemAwardBoxControl : UIBoxBase
 		BlackBGControl.Instance.HideBlackBG(playTime);
 		UIController.Instance.Hide(UIBoxType.SystemAwardBox);
 		MonoSingletonBase<EventLayerController>.Instance.SetEventLayer(EventLayer.UI);
-		HOTween.To (this.transform, playTime, new TweenParms().Prop("localPosition", -hidePos).Ease(EaseType.EaseInOutBack).OnComplete(HideCall));
-	}
-
-	void HideCall() {
-		gameObject.SetActive(false);
+		HOTween.To (this.transform, playTime, new TweenParms().Prop("localPosition", -hidePos).Ease(EaseType.EaseInOutBack));
 	}
 
 	public override void BackOnClick(){

@@ -73,9 +73,13 @@ public class ShopAndWheelsTests : EngineTest
         return award;
     }
 
+    /// <summary>
+    /// Active and on the screen: a box slid 1000 units away has left it.
+    /// </summary>
     static bool Shown(string name)
     {
-        return GameObject.Find(name) != null;
+        GameObject box = GameObject.Find(name);
+        return box != null && Mathf.Abs(box.transform.position.x) < 1000 && Mathf.Abs(box.transform.position.y) < 1000;
     }
 
     [Fact]
@@ -218,6 +222,8 @@ public class ShopAndWheelsTests : EngineTest
         before = Items();
         Host.Click("SupperGiftBagBoxControl", "BuyBtOnClick");
         Assert.Equal(before, Items());
+        Assert.Equal(UIBoxType.GiftBox, UIController.Instance.curBoxType);
+        Host.Execute("key escape");
         Host.Execute("key escape");
         Runner.RunSeconds(1);
         Assert.False(Shown("SupperGiftBagBoxControl"));
