@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using PathologicalGames;
 
@@ -71,9 +72,12 @@ public static class PlayScene
         ui.gameResumeBox = Part<GameResumeBox>(dialogCamera, true);
         ui.gameResumeBox.NumberText.gameObject.SetActive(false);
         ui.pauseBox = Part<PauseBox>(dialogCamera, false);
+        Sprite(ui.pauseBox.gameObject, "PauseBox");
+        Sprite(ui.pauseBox.QuitGameBox, "QuitGameBox");
         ui.rebornBox = Part<RebornBox>(dialogCamera, false);
-        ui.scoreBox = Part<ScoreBox>(dialogCamera, false);
-        ui.showAward = Part<ShowAward>(dialogCamera, false);
+        Sprite(ui.rebornBox.gameObject, "RebornBox");
+        ui.scoreBox = ResultBox(dialogCamera);
+        ui.showAward = AwardBox(dialogCamera);
         ui.gameRecordBox = Part<GameRecordBox>(dialogCamera, false);
         ui.gamePayBox = PayBox(dialogCamera);
         ui.protectShieldBox = Part<ProtectShieldBox>(dialogCamera, false);
@@ -177,6 +181,50 @@ public static class PlayScene
         Runner.FillInspectorFields(box.gameObject);
         box.discountGiftEffect.gameObject.SetActive(false);
         box.gameObject.SetActive(false);
+        return box;
+    }
+
+    /// <summary>
+    /// A sprite of that name on the object (a name from the atlas; nothing is drawn).
+    /// </summary>
+    static void Sprite(GameObject on, string spriteName)
+    {
+        on.AddComponent<tk2dSprite>().SetSprite(spriteName);
+    }
+
+    /// <summary>
+    /// The results: the three stars and the buttons, a sprite each.
+    /// </summary>
+    static ScoreBox ResultBox(Transform parent)
+    {
+        ScoreBox box = Part<ScoreBox>(parent, false);
+        for (int i = 1; i <= 3; i++)
+        {
+            Sprite(Build.Object("Star" + i, box.StarTran), "star");
+        }
+        Sprite(Build.Object("BackMenuButton", box.ButtonGroup.transform), "BackMenuButton");
+        Sprite(Build.Object("UpgradeButton", box.ButtonGroup.transform), "UpgradeButton");
+        return box;
+    }
+
+    /// <summary>
+    /// The star awards: a row a star, each with three slots of an icon and its count.
+    /// </summary>
+    static ShowAward AwardBox(Transform parent)
+    {
+        ShowAward box = Part<ShowAward>(parent, false);
+        box.AwardGOList = new List<Transform>();
+        for (int star = 1; star <= 3; star++)
+        {
+            Transform row = Build.Object("AwardStar" + star, box.transform).transform;
+            for (int i = 0; i < 3; i++)
+            {
+                Transform award = Build.Object("Award" + i, row).transform;
+                Build.Add<tk2dSprite>("Icon", award);
+                Build.Add<tk2dTextMesh>("Count", award);
+            }
+            box.AwardGOList.Add(row);
+        }
         return box;
     }
 

@@ -434,6 +434,7 @@ public class GamePayBox : MonoBehaviour
             }
         }
 
+        AudioManger.Instance.UnPauseMusic();
         ScoreBox.Instance.payBoxHide = true;
         if (Instance.IsGuanqiaLibao)
         {

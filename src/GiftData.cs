@@ -1,5 +1,5 @@
 /// <summary>
-/// The gift boxes' offers: 1 coins, 2 jewels, 8 the new player's coins.
+/// The gift boxes' offers: 1 coins, 2 jewels, 3 the in-run shields, 8 the new player's coins.
 /// </summary>
 public class GiftData : DataTableBase<GiftData>
 {
