@@ -162,14 +162,18 @@ public static class PlayScene
     }
 
     /// <summary>
-    /// The gift box: the discount box with its five item slots, and the effect that repeats them
-    /// when a gift is bought (beside the box, which hides first).
+    /// The gift box: the discount box with its title, price, buy button and five item slots, which
+    /// go when it hides, and the effect that repeats the slots when a gift is bought (beside the
+    /// box, which hides first).
     /// </summary>
     static GamePayBox PayBox(Transform parent)
     {
         GamePayBox box = Build.Add<GamePayBox>("GamePayBox", parent);
         box.DiscountGiftBox = Build.Object("DiscountGiftBox", box.transform);
         box.GiftItem = Build.Object("GiftItem", box.DiscountGiftBox.transform).transform;
+        box.TitleNameSprite = Build.Add<tk2dSprite>("TitleNameSprite", box.DiscountGiftBox.transform);
+        box.DiscountGiftHintText = Build.Add<EasyFontTextMesh>("DiscountGiftHintText", box.DiscountGiftBox.transform);
+        box.BuyButtonSprite = Build.Add<tk2dSprite>("BuyButtonSprite", box.DiscountGiftBox.transform);
         box.discountGiftEffect = Build.Add<DiscountGiftEffect>("DiscountGiftEffect", box.transform);
         foreach (Transform slots in new[] { box.GiftItem, box.discountGiftEffect.transform })
         {

@@ -151,7 +151,7 @@ public class EndOfRunTests : EngineTest
     {
         StartRun("XunBao", 2);
         Lose();
-        Assert.Contains("GamePayBox/TitleNameSprite: gift_title_5", Host.Screen());
+        Assert.Contains("DiscountGiftBox/TitleNameSprite: gift_title_5", Host.Screen());
         Host.Click("ScoreBox", "BackMenuOnClick");
         Assert.Equal("PlayGameScene", Application.loadedLevelName);
 
@@ -237,7 +237,7 @@ public class EndOfRunTests : EngineTest
         int magnets = PlayerData.Instance.GetItemNum(PlayerData.ItemType.Magnet);
         PickUp("GuangZhiKuiZengGift");
         Assert.True(GameData.Instance.IsPause);
-        Assert.Contains("GamePayBox/TitleNameSprite: gift_title_2", Host.Screen());
+        Assert.Contains("DiscountGiftBox/TitleNameSprite: gift_title_2", Host.Screen());
 
         Host.Click("GamePayBox", "GetDiscountGfitOnClick");
         Assert.Equal(magnets + 1, PlayerData.Instance.GetItemNum(PlayerData.ItemType.Magnet));
