@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using PathologicalGames;
 
@@ -71,9 +72,12 @@ public static class PlayScene
         ui.gameResumeBox = Part<GameResumeBox>(dialogCamera, true);
         ui.gameResumeBox.NumberText.gameObject.SetActive(false);
         ui.pauseBox = Part<PauseBox>(dialogCamera, false);
+        Sprite(ui.pauseBox.gameObject, "PauseBox");
+        Sprite(ui.pauseBox.QuitGameBox, "QuitGameBox");
         ui.rebornBox = Part<RebornBox>(dialogCamera, false);
-        ui.scoreBox = Part<ScoreBox>(dialogCamera, false);
-        ui.showAward = Part<ShowAward>(dialogCamera, false);
+        Sprite(ui.rebornBox.gameObject, "RebornBox");
+        ui.scoreBox = ResultBox(dialogCamera);
+        ui.showAward = AwardBox(dialogCamera);
         ui.gameRecordBox = Part<GameRecordBox>(dialogCamera, false);
         ui.gamePayBox = PayBox(dialogCamera);
         ui.protectShieldBox = Part<ProtectShieldBox>(dialogCamera, false);
@@ -158,14 +162,18 @@ public static class PlayScene
     }
 
     /// <summary>
-    /// The gift box: the discount box with its five item slots, and the effect that repeats them
-    /// when a gift is bought (beside the box, which hides first).
+    /// The gift box: the discount box with its title, price, buy button and five item slots, which
+    /// go when it hides, and the effect that repeats the slots when a gift is bought (beside the
+    /// box, which hides first).
     /// </summary>
     static GamePayBox PayBox(Transform parent)
     {
         GamePayBox box = Build.Add<GamePayBox>("GamePayBox", parent);
         box.DiscountGiftBox = Build.Object("DiscountGiftBox", box.transform);
         box.GiftItem = Build.Object("GiftItem", box.DiscountGiftBox.transform).transform;
+        box.TitleNameSprite = Build.Add<tk2dSprite>("TitleNameSprite", box.DiscountGiftBox.transform);
+        box.DiscountGiftHintText = Build.Add<EasyFontTextMesh>("DiscountGiftHintText", box.DiscountGiftBox.transform);
+        box.BuyButtonSprite = Build.Add<tk2dSprite>("BuyButtonSprite", box.DiscountGiftBox.transform);
         box.discountGiftEffect = Build.Add<DiscountGiftEffect>("DiscountGiftEffect", box.transform);
         foreach (Transform slots in new[] { box.GiftItem, box.discountGiftEffect.transform })
         {
@@ -177,6 +185,50 @@ public static class PlayScene
         Runner.FillInspectorFields(box.gameObject);
         box.discountGiftEffect.gameObject.SetActive(false);
         box.gameObject.SetActive(false);
+        return box;
+    }
+
+    /// <summary>
+    /// A sprite of that name on the object (a name from the atlas; nothing is drawn).
+    /// </summary>
+    static void Sprite(GameObject on, string spriteName)
+    {
+        on.AddComponent<tk2dSprite>().SetSprite(spriteName);
+    }
+
+    /// <summary>
+    /// The results: the three stars and the buttons, a sprite each.
+    /// </summary>
+    static ScoreBox ResultBox(Transform parent)
+    {
+        ScoreBox box = Part<ScoreBox>(parent, false);
+        for (int i = 1; i <= 3; i++)
+        {
+            Sprite(Build.Object("Star" + i, box.StarTran), "star");
+        }
+        Sprite(Build.Object("BackMenuButton", box.ButtonGroup.transform), "BackMenuButton");
+        Sprite(Build.Object("UpgradeButton", box.ButtonGroup.transform), "UpgradeButton");
+        return box;
+    }
+
+    /// <summary>
+    /// The star awards: a row a star, each with three slots of an icon and its count.
+    /// </summary>
+    static ShowAward AwardBox(Transform parent)
+    {
+        ShowAward box = Part<ShowAward>(parent, false);
+        box.AwardGOList = new List<Transform>();
+        for (int star = 1; star <= 3; star++)
+        {
+            Transform row = Build.Object("AwardStar" + star, box.transform).transform;
+            for (int i = 0; i < 3; i++)
+            {
+                Transform award = Build.Object("Award" + i, row).transform;
+                Build.Add<tk2dSprite>("Icon", award);
+                Build.Add<tk2dTextMesh>("Count", award);
+            }
+            box.AwardGOList.Add(row);
+        }
         return box;
     }
 
