@@ -20,7 +20,8 @@ public static class PlayScene
                 roads.AddPrefab(Build.Prefab(Build.Object("BuildingGroup_" + i, null)).transform);
             }
         }
-        PoolManager.Pools.Create("TipPool").AddPrefab(Build.Prefab(Build.Add<TipItemData>("TipItem", null).gameObject).transform);
+        roads.AddPrefab(Build.Prefab(Build.Add<StraightRoad>("StraightRoad", null).gameObject).transform);
+        TipPool();
         Runner.RegisterResource("UIScene/GameShopItem", Build.ShopItem("GameShopItem"));
 
         // The UI camera routes touches (GameEventLayerController) and is the tk2d camera that
@@ -40,8 +41,9 @@ public static class PlayScene
         data.origRunSpeed = 23;
         data.startRunSpeed = 23;
         data.maxRunSpeed = 35;
-        Part<CameraController>(null, true);
-        Part<CameraFollow>(null, true);
+        // The main camera rides behind the runner on its rig.
+        Transform mainCamera = Part<CameraFollow>(Part<CameraController>(null, true).transform, true).transform;
+        mainCamera.localPosition = new Vector3(0, 3, -6);
         Part<CreateItemGroupManage>(null, true);
         Part<CreateRoadManage>(null, true);
         Part<TipPoolManager>(null, true);
@@ -64,8 +66,9 @@ public static class PlayScene
         ui.gameBackClickManage = Part<GameBackClickManage>(null, true);
         ui.newPlayerGuide = Build.Add<NewPlayerGuide>("NewPlayerGuide", dialogCamera);
         ui.newPlayerGuide.GuideObj = Build.Object("GuideObj", ui.newPlayerGuide.transform);
+        ui.newPlayerGuide.arrow = GuideSprite("arrow", ui.newPlayerGuide.GuideObj.transform);
+        ui.newPlayerGuide.hand = GuideSprite("hand", ui.newPlayerGuide.GuideObj.transform);
         ui.newPlayerGuide.GuideObj.SetActive(false);
-        Runner.FillInspectorFields(ui.newPlayerGuide.gameObject);
 
         ui.gameStartBox = Part<GameStartBox>(dialogCamera, false);
         ui.gameResumeBox = Part<GameResumeBox>(dialogCamera, true);
@@ -114,9 +117,17 @@ public static class PlayScene
         player.protectShield = Build.Object("protectShield", player.transform);
         player.protectShield.SetActive(false);
         Check<ItemGroupCheck>(player, new Vector3(0, 1, 0), new Vector3(1, 2, 1), true);
-        Check<ItemTypeCheck>(player, new Vector3(0, 1, -3), new Vector3(6, 2, 1), true);
+        // Tall enough to meet what the runner has just jumped over.
+        Check<ItemTypeCheck>(player, new Vector3(0, 0, -3), new Vector3(6, 6, 1), true);
         Check<ItemAnimationCheck>(player, new Vector3(0, 1, 30), new Vector3(6, 2, 1), true);
         Runner.FillInspectorFields(player.gameObject);
+    }
+
+    static Transform GuideSprite(string name, Transform parent)
+    {
+        tk2dSprite sprite = Build.Add<tk2dSprite>(name, parent);
+        sprite.SetSprite("guide_" + name);
+        return sprite.transform;
     }
 
     static GameObject Check<T>(PlayerController player, Vector3 position, Vector3 size, bool active) where T : Component
@@ -135,8 +146,11 @@ public static class PlayScene
     static PlayerUI HUD(Transform parent)
     {
         PlayerUI hud = Build.Add<PlayerUI>("PlayerUI", parent);
-        hud.MagnetTimeProgress = Build.Add<UIProgress>("MagnetTimeProgress", hud.transform);
-        hud.ProtectOnceTimeProgress = Build.Add<UIProgress>("ProtectOnceTimeProgress", hud.transform);
+        hud.MagnetTimeProgress = Progress("MagnetTimeProgress", hud.transform);
+        hud.ProtectOnceTimeProgress = Progress("ProtectOnceTimeProgress", hud.transform);
+        hud.MagnetItemData = PropButton("MagnetItemData", PlayerData.ItemType.Magnet, hud.transform);
+        hud.ShieldItemData = PropButton("ShieldItemData", PlayerData.ItemType.ProtectShield, hud.transform);
+        hud.MustKillItemData = PropButton("MustKillItemData", PlayerData.ItemType.MustKill, hud.transform);
         ScoreCount score = Build.Add<tk2dTextMesh>("ScoreCount", hud.transform).gameObject.AddComponent<ScoreCount>();
         score.MaxScoreIcon = Build.Add<tk2dSprite>("MaxScoreIcon", score.transform).gameObject;
         Runner.FillInspectorFields(hud.gameObject);
@@ -148,13 +162,55 @@ public static class PlayScene
     }
 
     /// <summary>
+    /// A timed bar of the HUD: its front sprite, clipped as the time runs out.
+    /// </summary>
+    static UIProgress Progress(string name, Transform parent)
+    {
+        UIProgress bar = Build.Add<UIProgress>(name, parent);
+        bar.front = Build.Add<tk2dClippedSprite>("front", bar.transform);
+        bar.front.SetSprite(name == "MagnetTimeProgress" ? "progress_magnet" : "progress_shield");
+        return bar;
+    }
+
+    /// <summary>
+    /// A prop button of the HUD: its count and the shade that sweeps off it when the prop starts.
+    /// </summary>
+    static PropItemData PropButton(string name, PlayerData.ItemType type, Transform parent)
+    {
+        PropItemData button = Build.Add<PropItemData>(name, parent);
+        button.itemType = type;
+        Runner.FillInspectorFields(button.gameObject);
+        button.clippedSprite.SetSprite("prop_clipped");
+        button.clippedSprite.gameObject.SetActive(false);
+        return button;
+    }
+
+    /// <summary>
     /// A star of the goal tracker: its threshold text and its icon.
     /// </summary>
     static Transform Star(Transform target, int index)
     {
-        Transform star = Build.Child(target, "Star" + index + "/Icon").parent;
+        Transform star = Build.Child(target, "Star" + index).transform;
+        Build.Add<tk2dSprite>("Icon", star).SetSprite("star");
         Build.Add<tk2dTextMesh>("Count", star);
         return star;
+    }
+
+    /// <summary>
+    /// "TipPool": the pickup effect that shows a tip, the "+n" tip (each number riding on its
+    /// label) and the charge particle.
+    /// </summary>
+    static void TipPool()
+    {
+        SpawnPool pool = PoolManager.Pools.Create("TipPool");
+        TipItemData tip = Build.Add<TipItemData>("TipItem", null);
+        Runner.FillInspectorFields(tip.gameObject);
+        tip.coinNumText.transform.SetParent(tip.coinTipsText.transform, false);
+        tip.energyNumText.transform.SetParent(tip.energyTipsText.transform, false);
+        tip.scoreNumText.transform.SetParent(tip.scoreTipsText.transform, false);
+        pool.AddPrefab(Build.Prefab(tip.gameObject).transform);
+        pool.AddPrefab(Build.Prefab(Build.Add<ItemParticle>("ItemParticle", null).gameObject).transform);
+        pool.AddPrefab(Build.Prefab(Build.Add<ParticleSystem>("ChongNengBlue", null).gameObject).transform);
     }
 
     /// <summary>
@@ -212,11 +268,10 @@ public static class PlayScene
     static void ItemPool()
     {
         SpawnPool pool = PoolManager.Pools.Create("ItemPool");
-        GameObject group = Build.Add<ItemGroup>("ItemGroup", null).gameObject;
-        Edge(group, "EnterItemGroupCollider", 0);
-        // Most groups are three road pieces long.
-        Edge(group, "LeaveItemGroupCollider", 3 * CreateRoadManage.EachRoadLength);
-        pool.AddPrefab(Build.Prefab(group).transform);
+        ItemGroup group = Build.Add<ItemGroup>("ItemGroup", null);
+        group.enterCollider = Edge(group, "EnterItemGroupCollider");
+        group.leaveCollider = Edge(group, "LeaveItemGroupCollider");
+        pool.AddPrefab(Build.Prefab(group.gameObject).transform);
         foreach (ItemType type in System.Enum.GetValues(typeof(ItemType)))
         {
             pool.AddPrefab(Build.Prefab(Item(type)).transform);
@@ -229,18 +284,20 @@ public static class PlayScene
         Build.Trigger(skill.gameObject, new Vector3(6, 4, 4));
         skill.gameObject.AddComponent<Rigidbody>().isKinematic = true;
         pool.AddPrefab(Build.Prefab(skill.gameObject).transform);
-        pool.AddPrefab(Build.Prefab(Build.Add<CollectEffect>("UICoin", null).gameObject).transform);
+        GameObject coin = Build.Add<CollectEffect>("UICoin", null).gameObject;
+        coin.AddComponent<tk2dSprite>().SetSprite("golden");
+        pool.AddPrefab(Build.Prefab(coin).transform);
         pool.AddPrefab(Build.Prefab(Build.Add<UIMissinAnim>("UIMissionIcon", null).gameObject).transform);
         pool.AddPrefab(Build.Prefab(Build.Object("UpArrow", null)).transform);
         pool.AddPrefab(Build.Prefab(Build.Object("DownArrow", null)).transform);
     }
 
-    static void Edge(GameObject group, string tag, float z)
+    static Transform Edge(ItemGroup group, string tag)
     {
         GameObject edge = Build.Object(tag, group.transform);
         edge.tag = tag;
-        edge.transform.localPosition = new Vector3(0, 0, z);
         Build.Trigger(edge, new Vector3(10, 10, 1));
+        return edge.transform;
     }
 
     /// <summary>
@@ -251,7 +308,9 @@ public static class PlayScene
     {
         GameObject go = Build.Object(type.ToString(), null);
         go.tag = "Item";
-        Build.Trigger(go, new Vector3(1.5f, 2, 1)).center = new Vector3(0, 1, 0);
+        // The runner jumps over the low ones (a jump rises about 1.2).
+        bool low = type == ItemType.JumpObstacle || type == ItemType.RollAndJump;
+        Build.Trigger(go, new Vector3(1.5f, low ? 0.6f : 2, 1)).center = new Vector3(0, low ? 0.3f : 1, 0);
         ItemBase item;
         switch (type)
         {

@@ -7,5 +7,10 @@ public class BackgroundEffect : MonoBehaviour
 {
     public void ShowPS()
     {
+        gameObject.SetActive(true);
+        foreach (ParticleSystem ps in GetComponentsInChildren<ParticleSystem>())
+        {
+            ps.Play();
+        }
     }
 }

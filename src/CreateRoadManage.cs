@@ -1,7 +1,10 @@
 using UnityEngine;
+using System.Collections.Generic;
+using PathologicalGames;
 
 /// <summary>
-/// Lays the road pieces under the item groups.
+/// Lays the road pieces under the item groups, end to end ahead of the runner, and returns the
+/// pieces the runner has left behind to the pool.
 /// </summary>
 public class CreateRoadManage : MonoBehaviour
 {
@@ -20,16 +23,51 @@ public class CreateRoadManage : MonoBehaviour
     [HideInInspector]
     public int randomIndex;
 
+    /// <summary>
+    /// Where the next piece goes; the first item group starts here too.
+    /// </summary>
+    public Vector3 nextRoadPos = new Vector3(0, 0, EachRoadLength);
+
+    private SpawnPool roadPool;
+    private List<RoadBase> roadList = new List<RoadBase>();
+
     void Awake()
     {
         Instance = this;
     }
 
     /// <summary>
-    /// Returns how many pieces cover the length.
+    /// Lays as many pieces as cover the length and returns how many.
     /// </summary>
     public int CreateRoad(RoadType roadType, float length)
     {
-        return Mathf.CeilToInt(length / EachRoadLength);
+        if (roadPool == null)
+        {
+            roadPool = PoolManager.Pools["RoadPool"];
+        }
+        int roadNum = Mathf.CeilToInt(length / EachRoadLength);
+        for (int i = 0; i < roadNum; i++)
+        {
+            Transform roadTran = roadPool.Spawn("StraightRoad", transform);
+            roadTran.localPosition = nextRoadPos;
+            RoadBase road = roadTran.GetComponent<RoadBase>();
+            road.Init(roadType);
+            roadList.Add(road);
+            nextRoadPos += new Vector3(0, 0, EachRoadLength);
+        }
+        return roadNum;
+    }
+
+    /// <summary>
+    /// A piece goes once the runner is a whole piece past its end, out of the camera's view.
+    /// </summary>
+    void Update()
+    {
+        while (roadList.Count > 0 && roadList[0].transform.position.z + EachRoadLength * 2 < PlayerController.Instance.transform.position.z)
+        {
+            roadList[0].Reset();
+            roadPool.Despawn(roadList[0].transform);
+            roadList.RemoveAt(0);
+        }
     }
 }

@@ -323,7 +323,36 @@ public class GameData : MonoSingletonBase<GameData>
                 // energy sends 0.25.
                 PlayerEnergyEvent(curEnergyNum * 1f / maxEnergyNum);
             }
+            // A full bar turns the runner giant.
+            if (curEnergyNum >= maxEnergyNum && CurPlayerState != PlayerState.Enlarge)
+            {
+                StartCoroutine(EnlargeCountDown());
+            }
         }
+    }
+
+    /// <summary>
+    /// Giant for EnlargeTime with the hero's bonus, not counting paused time (Enlarge pauses for
+    /// its first second). Then back to Normal, which lets a win held meanwhile come, and the bar
+    /// starts again from 0.
+    /// </summary>
+    private IEnumerator EnlargeCountDown()
+    {
+        CurPlayerState = PlayerState.Enlarge;
+        PlayerController.Instance.Enlarge();
+        float enlargeTime = EnlargeTime * EnlargeTimeAddPercent;
+        while (enlargeTime > 0)
+        {
+            while (IsPause)
+            {
+                yield return 0;
+            }
+            enlargeTime -= Time.deltaTime;
+            yield return 0;
+        }
+        PlayerController.Instance.Recovery();
+        CurPlayerState = PlayerState.Normal;
+        CurEnergyNum = 0;
     }
 
     public event PlayerDataChangeHandler PlayerEnergyEvent;

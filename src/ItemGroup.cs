@@ -1,7 +1,11 @@
 using UnityEngine;
+using System.Collections.Generic;
+using System.Globalization;
+using PathologicalGames;
 
 /// <summary>
-/// A pooled group of items laid along the road, read from ItemGroupData.
+/// A pooled group of items laid along the road, read from ItemGroupData. Its enter collider sits
+/// at the start of the group and its leave collider at the end, where ItemGroupCheck meets them.
 /// </summary>
 public class ItemGroup : MonoBehaviour
 {
@@ -12,18 +16,51 @@ public class ItemGroup : MonoBehaviour
     [HideInInspector]
     public RoadType roadType;
 
+    public Transform enterCollider;
+    public Transform leaveCollider;
+
+    private SpawnPool itemPool;
+    private List<ItemBase> itemList = new List<ItemBase>();
+
+    /// <summary>
+    /// Spawns each item of "Name:x:z|..." under the group at its lane x and its z from the start.
+    /// </summary>
     public void Init(int id)
     {
+        if (itemPool == null)
+        {
+            itemPool = PoolManager.Pools["ItemPool"];
+        }
         itemGroupId = id;
         itemGroupLength = ItemGroupData.Instance.GetItemGroupLength(id);
         roadType = ItemGroupData.Instance.GetRoadType(id);
+        enterCollider.localPosition = Vector3.zero;
+        leaveCollider.localPosition = new Vector3(0, 0, itemGroupLength);
+
+        foreach (string itemStr in ItemGroupData.Instance.GetItemStr(id).Split('|'))
+        {
+            string[] itemArr = itemStr.Split(':');
+            Transform itemTran = itemPool.Spawn(itemArr[0], transform);
+            float x = float.Parse(itemArr[1], CultureInfo.InvariantCulture);
+            float z = float.Parse(itemArr[2], CultureInfo.InvariantCulture);
+            itemTran.localPosition = new Vector3(x, 0, z);
+            ItemBase item = itemTran.GetComponent<ItemBase>();
+            item.Init();
+            itemList.Add(item);
+        }
     }
 
     /// <summary>
-    /// Returns the group's length.
+    /// Puts the items back in the pool. Returns the group's length.
     /// </summary>
     public float Reset()
     {
+        for (int i = 0; i < itemList.Count; i++)
+        {
+            itemList[i].Reset();
+            itemPool.Despawn(itemList[i].transform);
+        }
+        itemList.Clear();
         return itemGroupLength;
     }
 }

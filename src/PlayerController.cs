@@ -159,6 +159,9 @@ public class PlayerController : MonoBehaviour{
 		runSpeed = MonoSingletonBase<GameData>.Instance.runSpeed;
 		if(SingletonBase<PlayerData>.Instance.GetNewPlayerState()){
 			newPlayerGuideCheck.SetActive(true);
+			// Until the guide ends, its swipes move the runner; the release of a guide swipe would
+			// clear the move it gives.
+			isCanTouch = false;
 		}else{
 			newPlayerGuideCheck.SetActive(false);
 		}

@@ -5,11 +5,13 @@ using Xunit;
 public class PlaySceneTests : EngineTest
 {
     /// <summary>
-    /// Loads the play scene as the menu leaves the player: hero 101 chosen, in the mode given.
+    /// Loads the play scene as the menu leaves the player: hero 101 chosen, in the mode given, the
+    /// new-player guide done.
     /// </summary>
     static void LoadRun(string mode)
     {
         Scenes.Register();
+        PlayerData.Instance.SetNewPlayerToFalse();
         PlayerData.Instance.SetGameMode(mode);
         PlayerData.Instance.SetSelectedModel(101);
         PlayerData.Instance.SetSelectedLevel(1);

@@ -1,0 +1,266 @@
+using UnityEngine;
+using Holoville.HOTween;
+using PathologicalGames;
+using Xunit;
+
+/// <summary>
+/// The run's jobs, from the play scene as the menu leaves it. Returning players run the endless
+/// loop 29901kk (groups from z 30, 90 long) or a level's groups 20LL01kk, at 23 a second.
+/// </summary>
+public class RunTests : EngineTest
+{
+    static PlayerController Player { get { return PlayerController.Instance; } }
+    static GameData Data { get { return GameData.Instance; } }
+
+    /// <summary>
+    /// Loads the run and steps until the runner runs.
+    /// </summary>
+    static void Run(string mode, int level = 1, bool newPlayer = false, int hero = 101)
+    {
+        Scenes.Register();
+        PlayerData.Instance.SetGameMode(mode);
+        PlayerData.Instance.SetSelectedModel(hero);
+        PlayerData.Instance.SetSelectedLevel(level);
+        if (!newPlayer)
+        {
+            PlayerData.Instance.SetNewPlayerToFalse();
+        }
+        Runner.LoadScene("PlayGameScene");
+        Until(() => Data.isStartRun);
+    }
+
+    static void Until(System.Func<bool> done)
+    {
+        for (int i = 0; i < 6000 && !done(); i++)
+        {
+            Runner.Step();
+        }
+        Assert.True(done());
+    }
+
+    static void RunTo(float z)
+    {
+        Until(() => Player.transform.position.z >= z);
+    }
+
+    static bool Shown(string path)
+    {
+        GameObject shown = GameObject.Find(path);
+        return shown != null && shown.activeInHierarchy;
+    }
+
+    [Fact]
+    public void SwipesChangeLaneJumpAndRoll()
+    {
+        Run("WuJin");
+        Host.Execute("swipe left");
+        Runner.RunSeconds(0.5f);
+        Assert.Equal(-1.8f, Player.transform.position.x, 1);
+        Host.Execute("swipe right");
+        Host.Execute("swipe right");
+        Runner.RunSeconds(0.5f);
+        Assert.Equal(1.8f, Player.transform.position.x, 1);
+
+        Host.Execute("swipe up");
+        Assert.Equal(PlayerState.Jump, Data.CurPlayerState);
+        Assert.True(Player.transform.position.y > 0.5f);
+        Runner.RunSeconds(1);
+        Host.Execute("swipe down");
+        Assert.Equal(PlayerState.Roll, Data.CurPlayerState);
+    }
+
+    [Fact]
+    public void RoadStreamsAheadAndGoesBehindWhileTheScoreGrows()
+    {
+        Run("WuJin");
+        Assert.Contains(Object.FindObjectsOfType(typeof(StraightRoad)), road => ((StraightRoad)road).transform.position.z == 30);
+        Assert.Equal(2990101, CreateItemGroupManage.Instance.itemGroupList[0].GetComponent<ItemGroup>().itemGroupId);
+        float score = Data.ScoreCount;
+        Runner.RunSeconds(400 / 60f);
+        float z = Player.transform.position.z;
+        Assert.Equal(score + 100, Data.ScoreCount);
+        Assert.Equal(z, CameraController.Instance.transform.position.z, 1);
+
+        Object[] roads = Object.FindObjectsOfType(typeof(StraightRoad));
+        Assert.All(roads, road => Assert.True(((StraightRoad)road).transform.position.z + 60 >= z));
+        Assert.Contains(roads, road => ((StraightRoad)road).transform.position.z > z + 60);
+        ItemGroup first = CreateItemGroupManage.Instance.itemGroupList[0].GetComponent<ItemGroup>();
+        Assert.Equal(2990102, first.itemGroupId);
+        Assert.True(first.transform.position.z + first.itemGroupLength > z);
+    }
+
+    [Fact]
+    public void PickupsAddCoinsScoreOrEnergyWithTheirTips()
+    {
+        Run("WuJin", hero: 201);
+        RunTo(65);
+        Assert.Contains("PlayerUI/CoinCount: 3", Host.Screen());
+        // The magnet (z 100) pulls in the side coins.
+        RunTo(188);
+        Assert.Contains("coinTipsText/coinNumText: +50", Host.Screen());
+        Assert.Contains("PlayerUI/CoinCount: 57", Host.Screen());
+        RunTo(258);
+        Assert.Contains("coinTipsText/coinNumText: +5", Host.Screen());
+        Assert.Equal(62, Data.CollectCoin);
+        // A token of another hero than the runner's is score.
+        float score = Data.ScoreCount;
+        RunTo(372);
+        Assert.Contains("scoreTipsText/scoreNumText: +1000", Host.Screen());
+        Assert.True(Data.ScoreCount >= score + 1000);
+    }
+
+    [Fact]
+    public void PropsOnTheRoadStartTheirEffects()
+    {
+        Run("WuJin");
+        RunTo(102);
+        Assert.True(Player.magnetCheck.activeSelf);
+        Assert.True(Shown("PlayerUI/MagnetTimeProgress"));
+        RunTo(120);
+        Assert.Equal(5, Data.CollectCoin);
+        RunTo(202);
+        Assert.Equal(46, Data.runSpeed);
+        Runner.RunSeconds(1.2f);
+        Assert.Equal(23, Data.runSpeed);
+        RunTo(288);
+        Assert.True(Player.CheckProtectShield());
+        RunTo(320);
+        Assert.True(Player.transform.position.y > 3);
+        RunTo(363);
+        Assert.True(Player.IsMustKillong);
+        float hp = Data.PlayerHP;
+        RunTo(390);
+        // The must-kill blast has cleared the obstacles at z 380.
+        Assert.Equal(hp, Data.PlayerHP);
+        Assert.True(Player.CheckProtectShield());
+    }
+
+    [Fact]
+    public void HudButtonsStartPropsFromStockOrOpenTheGiftBox()
+    {
+        Run("WuJin");
+        // The run began by raising the one shield the player had.
+        Assert.Contains("ShieldItemData/numberText: 0", Host.Screen());
+        Host.Click("PlayerUI", "MagnetOnClick");
+        Assert.True(Player.magnetCheck.activeSelf);
+        Assert.Contains("MagnetItemData/numberText: 0", Host.Screen());
+        Host.Click("PlayerUI", "MustKillOnClick");
+        Assert.True(Player.IsMustKillong);
+        Assert.Equal(0, PlayerData.Instance.GetItemNum(PlayerData.ItemType.MustKill));
+
+        Host.Click("PlayerUI", "ShieldOnClick");
+        Assert.True(Shown("GameGiftBox"));
+        Assert.True(Data.IsPause);
+    }
+
+    [Fact]
+    public void HitsTakeHpUnlessShieldedRolledUnderOrKnockedAway()
+    {
+        Run("WuJin");
+        RunTo(82);
+        Assert.Equal(3, Data.PlayerHP);
+        Assert.False(Player.CheckProtectShield());
+        RunTo(131);
+        Host.Execute("swipe down");
+        RunTo(178);
+        Host.Execute("swipe left");
+        RunTo(191);
+        // The roll went under z 140; the obstacle on the left lane at z 190 hit.
+        Assert.Equal(2, Data.PlayerHP);
+        Assert.Contains("PlayerUI/HPCount: 2", Host.Screen());
+        Assert.True(HOTween.IsTweening(CameraFollow.Instance.transform));
+        Runner.RunSeconds(0.2f);
+        Assert.True(GameObject.Find("HurtEffect/Left").GetComponent<tk2dSlicedSprite>().color.a > 0);
+        Host.Execute("swipe right");
+        RunTo(232);
+        Assert.Equal(2, Data.KillLittleCount);
+        Assert.Equal(2, Data.PlayerHP);
+    }
+
+    [Fact]
+    public void JumpedObstaclesCountForTheLevelGoal()
+    {
+        Run("XunBao", 2);
+        RunTo(42);
+        Host.Execute("swipe up");
+        RunTo(82);
+        Host.Execute("swipe up");
+        RunTo(100);
+        Assert.Equal(2, Data.JumpObstacleCount);
+        Assert.Contains("MissionState/CurMissionCount: X2", Host.Screen());
+        Assert.True(Shown("MissionState/TargetTran/Star1/Icon"));
+        Assert.False(Shown("MissionState/TargetTran/Star2/Icon"));
+    }
+
+    [Fact]
+    public void NewPlayerGuideAsksForEachSwipe()
+    {
+        Run("WuJin", newPlayer: true);
+        GameObject guide = NewPlayerGuide.Instance.GuideObj;
+        string[] swipes = { "left", "right", "down", "up" };
+        float[] arrows = { 0, 180, 90, 270 };
+        for (int i = 0; i < 4; i++)
+        {
+            Until(() => guide.activeSelf);
+            Assert.True(Data.IsPause);
+            Assert.Equal(Quaternion.Euler(0, 0, arrows[i]), NewPlayerGuide.Instance.arrow.localRotation);
+            Host.Execute(i == 0 ? "swipe up" : "swipe left");
+            Assert.True(guide.activeSelf);
+            Host.Execute("swipe " + swipes[i]);
+            Assert.False(guide.activeSelf);
+            Assert.False(Data.IsPause);
+            if (i == 0)
+            {
+                Runner.RunSeconds(0.5f);
+                Assert.Equal(-1.8f, Player.transform.position.x, 1);
+            }
+        }
+        Runner.RunSeconds(1.5f);
+        Assert.False(PlayerData.Instance.GetNewPlayerState());
+        Assert.Equal(3, Data.PlayerHP);
+    }
+
+    [Fact]
+    public void FullEnergyMakesTheRunnerGiantForAWhile()
+    {
+        Run("WuJin");
+        RunTo(290);
+        // Five little obstacles knocked away.
+        Assert.Contains("PlayerUI/EnergyCount: 25%", Host.Screen());
+        Until(() => Data.CurPlayerState == PlayerState.Enlarge);
+        float start = Time.time;
+        Assert.Contains("PlayerUI/EnergyCount: 100%", Host.Screen());
+        Runner.RunSeconds(1.2f);
+        Transform model = Player.GetComponentInChildren<AnimationManager>().transform;
+        Assert.Equal(0.8f, model.localScale.x, 2);
+        Assert.True(Player.enlargeCheck.activeSelf);
+        Assert.Equal(23 * 1.5f, Data.runSpeed);
+
+        Until(() => Data.CurPlayerState != PlayerState.Enlarge);
+        // The first second the runner grows, paused.
+        Assert.Equal(1 + GameData.EnlargeTime * Data.EnlargeTimeAddPercent, Time.time - start, 1);
+        Assert.Equal(0.4f, model.localScale.x, 2);
+        Assert.False(Player.enlargeCheck.activeSelf);
+        Assert.Contains("PlayerUI/EnergyCount: 0%", Host.Screen());
+    }
+
+    [Fact]
+    public void LevelGoalCountsAndTheWinComesAfterTheLastGroup()
+    {
+        Run("XunBao", 1);
+        RunTo(290);
+        Assert.Contains("MissionState/CurMissionCount: X60", Host.Screen());
+        Assert.True(Shown("MissionState/TargetTran/Star3/Icon"));
+        Assert.False(Data.isWin);
+
+        Until(() => Data.isWin);
+        Assert.True(Player.transform.position.z > 300);
+        Assert.False(Shown("PlayerUI"));
+        Assert.NotNull(Object.FindObjectOfType<WinItem>());
+        // The runner stops at the win group's WinItem.
+        Runner.RunSeconds(5);
+        float z = Player.transform.position.z;
+        Runner.RunSeconds(1);
+        Assert.Equal(z, Player.transform.position.z);
+    }
+}
