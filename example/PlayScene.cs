@@ -123,6 +123,9 @@ public static class PlayScene
         Runner.FillInspectorFields(player.gameObject);
     }
 
+    /// <summary>
+    /// The guide's arrow or hand, a sprite named after it.
+    /// </summary>
     static Transform GuideSprite(string name, Transform parent)
     {
         tk2dSprite sprite = Build.Add<tk2dSprite>(name, parent);
@@ -146,8 +149,8 @@ public static class PlayScene
     static PlayerUI HUD(Transform parent)
     {
         PlayerUI hud = Build.Add<PlayerUI>("PlayerUI", parent);
-        hud.MagnetTimeProgress = Progress("MagnetTimeProgress", hud.transform);
-        hud.ProtectOnceTimeProgress = Progress("ProtectOnceTimeProgress", hud.transform);
+        hud.MagnetTimeProgress = Progress("MagnetTimeProgress", "progress_magnet", hud.transform);
+        hud.ProtectOnceTimeProgress = Progress("ProtectOnceTimeProgress", "progress_shield", hud.transform);
         hud.MagnetItemData = PropButton("MagnetItemData", PlayerData.ItemType.Magnet, hud.transform);
         hud.ShieldItemData = PropButton("ShieldItemData", PlayerData.ItemType.ProtectShield, hud.transform);
         hud.MustKillItemData = PropButton("MustKillItemData", PlayerData.ItemType.MustKill, hud.transform);
@@ -164,11 +167,11 @@ public static class PlayScene
     /// <summary>
     /// A timed bar of the HUD: its front sprite, clipped as the time runs out.
     /// </summary>
-    static UIProgress Progress(string name, Transform parent)
+    static UIProgress Progress(string name, string sprite, Transform parent)
     {
         UIProgress bar = Build.Add<UIProgress>(name, parent);
         bar.front = Build.Add<tk2dClippedSprite>("front", bar.transform);
-        bar.front.SetSprite(name == "MagnetTimeProgress" ? "progress_magnet" : "progress_shield");
+        bar.front.SetSprite(sprite);
         return bar;
     }
 

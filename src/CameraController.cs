@@ -19,7 +19,6 @@ public class CameraController : MonoBehaviour
     /// </summary>
     public void StartRun()
     {
-        transform.localRotation = Quaternion.identity;
         MoveForward();
     }
 

@@ -199,8 +199,7 @@ public class MissionState : MonoBehaviour
 
     /// <summary>
     /// Time-limit: keeps the highest star count i whose threshold is still above num, and hides
-    /// star i + 1 when the count drops. Normal: awards at most one star per call, the highest newly
-    /// reached.
+    /// star i + 1 when the count drops. Normal: lights every star newly reached, in order.
     /// </summary>
     void FinishMissionEvent(float num)
     {
@@ -222,7 +221,7 @@ public class MissionState : MonoBehaviour
         }
         else
         {
-            for (int i = 3; i > 0; i--)
+            for (int i = 1; i <= 3; i++)
             {
                 if (num >= MissionStepCount[i - 1] && i > missionAlreadyGet)
                 {
@@ -233,7 +232,6 @@ public class MissionState : MonoBehaviour
                     // From makes the star shrink in from 3.2x to its reset scale of 1.
                     HOTween.From(tempTran, 0.5f, new TweenParms().Prop("localScale", new Vector3(3.2f, 3.2f, 3.2f)).Ease(EaseType.EaseInOutBack));
                     StartCoroutine("FinishEffect", i.ToString());
-                    break;
                 }
             }
         }

@@ -54,11 +54,11 @@ public class PlayerUI : MonoBehaviour
     }
 
     /// <summary>
-    /// The energy bar's fill, 0 to 1.
+    /// The energy bar's fill, 0 to 1; energy got while giant keeps it full.
     /// </summary>
     void ShowEnergy(float percent)
     {
-        EnergyCount.text = (int)(percent * 100) + "%";
+        EnergyCount.text = (int)(Mathf.Clamp01(percent) * 100) + "%";
     }
 
     void MagnetOnClick()

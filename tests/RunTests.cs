@@ -250,6 +250,8 @@ public class RunTests : EngineTest
         Run("XunBao", 1);
         RunTo(290);
         Assert.Contains("MissionState/CurMissionCount: X60", Host.Screen());
+        // The ingot took the count from 10 past both other stars at once.
+        Assert.True(Shown("MissionState/TargetTran/Star2/Icon"));
         Assert.True(Shown("MissionState/TargetTran/Star3/Icon"));
         Assert.False(Data.isWin);
 
