@@ -299,7 +299,8 @@ public static class PlayScene
     {
         GameObject edge = Build.Object(tag, group.transform);
         edge.tag = tag;
-        Build.Trigger(edge, new Vector3(10, 10, 1));
+        // High enough for a runner thrown up by a spring.
+        Build.Trigger(edge, new Vector3(10, 20, 1));
         return edge.transform;
     }
 
