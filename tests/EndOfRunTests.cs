@@ -75,7 +75,7 @@ public class EndOfRunTests : EngineTest
     {
         StartRun("XunBao", 1);
         int coins = Coins();
-        GameData.Instance.CollectCoin += 40;
+        GameData.Instance.CollectCoin = 40;
         Lose();
 
         string screen = Host.Screen();
@@ -95,7 +95,7 @@ public class EndOfRunTests : EngineTest
         StartRun("XunBao", 1);
         int coins = Coins();
         // Level 1's goal counts coins: 10, 20 and 30 for the three stars.
-        GameData.Instance.CollectCoin += 25;
+        GameData.Instance.CollectCoin = 25;
         MissionState.Instance.Win();
         Runner.RunSeconds(8.5f);
         Assert.Null(GameObject.Find("ScoreBox"));
@@ -129,7 +129,7 @@ public class EndOfRunTests : EngineTest
         PlayerData.Instance.SetLevelStarState(1, 1);
         StartRun("XunBao", 1);
         int magnets = PlayerData.Instance.GetItemNum(PlayerData.ItemType.Magnet);
-        GameData.Instance.CollectCoin += 30;
+        GameData.Instance.CollectCoin = 30;
         MissionState.Instance.Win();
         Runner.RunSeconds(9.5f);
 
