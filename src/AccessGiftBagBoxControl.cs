@@ -1,5 +1,4 @@
 using UnityEngine;
-using Holoville.HOTween;
 
 /// <summary>
 /// The paid gift bags box, opened from the hero box: one GiftBagItem row per AccessGiftBagData row,
@@ -13,8 +12,6 @@ public class AccessGiftBagBoxControl : UIBoxBase
     private Vector3 FirstItemPos = new Vector3(-200f, 0f, 0f);
     private float ItemWidth = 200f;
 
-    private float playTime = 0.4f;
-    private Vector3 hidePos = new Vector3(0, 1000f, 0);
 
     /// <summary>
     /// Rows are named "GiftBagItem" + id, from the left.
@@ -34,10 +31,7 @@ public class AccessGiftBagBoxControl : UIBoxBase
 
     public override void Show()
     {
-        transform.localPosition = hidePos;
-        gameObject.SetActive(true);
-        BlackBGControl.Instance.ShowBlackBG(19, playTime, 0.5f, EventLayer.UI);
-        HOTween.To(transform, playTime, new TweenParms().Prop("localPosition", Vector3.zero).Ease(EaseType.EaseInOutBack));
+        SlideIn();
     }
 
     /// <summary>
@@ -45,21 +39,13 @@ public class AccessGiftBagBoxControl : UIBoxBase
     /// </summary>
     public override void Hide()
     {
-        BlackBGControl.Instance.HideBlackBG(playTime);
-        UIController.Instance.Hide(UIBoxType.AccessGiftBagBox);
-        MonoSingletonBase<EventLayerController>.Instance.SetEventLayer(EventLayer.UI);
-        HOTween.To(transform, playTime, new TweenParms().Prop("localPosition", -hidePos).Ease(EaseType.EaseInOutBack).OnComplete(HideCall));
+        SlideOut(UIBoxType.AccessGiftBagBox);
     }
 
     public override void BackOnClick()
     {
         AudioManger.Instance.PlaySound(AudioManger.SoundName.CloseBtClick);
         Hide();
-    }
-
-    void HideCall()
-    {
-        gameObject.SetActive(false);
     }
 
     private void CloseBtOnClick()

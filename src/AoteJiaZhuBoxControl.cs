@@ -1,5 +1,4 @@
 using UnityEngine;
-using Holoville.HOTween;
 using PayBuild;
 
 /// <summary>
@@ -22,8 +21,6 @@ public class AoteJiaZhuBoxControl : UIBoxBase
     private Vector3 FirstItemPos = new Vector3(-200f, 0f, 0f);
     private float ItemWidth = 100f;
 
-    private float playTime = 0.4f;
-    private Vector3 hidePos = new Vector3(0, 1000f, 0);
 
     /// <summary>
     /// Kept from the scene's start, as the hero box reads isAoteJiaZhu before the first Show; the
@@ -75,10 +72,7 @@ public class AoteJiaZhuBoxControl : UIBoxBase
                 index++;
             }
         }
-        transform.localPosition = hidePos;
-        gameObject.SetActive(true);
-        BlackBGControl.Instance.ShowBlackBG(19, playTime, 0.5f, EventLayer.UI);
-        HOTween.To(transform, playTime, new TweenParms().Prop("localPosition", Vector3.zero).Ease(EaseType.EaseInOutBack));
+        SlideIn();
     }
 
     /// <summary>
@@ -86,21 +80,13 @@ public class AoteJiaZhuBoxControl : UIBoxBase
     /// </summary>
     public override void Hide()
     {
-        BlackBGControl.Instance.HideBlackBG(playTime);
-        UIController.Instance.Hide(UIBoxType.AoteJiazhuBox);
-        MonoSingletonBase<EventLayerController>.Instance.SetEventLayer(EventLayer.UI);
-        HOTween.To(transform, playTime, new TweenParms().Prop("localPosition", -hidePos).Ease(EaseType.EaseInOutBack).OnComplete(HideCall));
+        SlideOut(UIBoxType.AoteJiazhuBox);
     }
 
     public override void BackOnClick()
     {
         AudioManger.Instance.PlaySound(AudioManger.SoundName.CloseBtClick);
         Hide();
-    }
-
-    void HideCall()
-    {
-        gameObject.SetActive(false);
     }
 
     private void CloseBtOnClick()

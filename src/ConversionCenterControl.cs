@@ -1,5 +1,4 @@
 using UnityEngine;
-using Holoville.HOTween;
 
 /// <summary>
 /// The exchange box, one ConversionItem row per ConversionCenterData row. Opened from the hero box
@@ -21,8 +20,6 @@ public class ConversionCenterControl : UIBoxBase
     private Vector3 FirstItemPos = new Vector3(0f, 160f, 0f);
     private float ItemHight = 80f;
 
-    private float playTime = 0.4f;
-    private Vector3 hidePos = new Vector3(0, 1000f, 0);
 
     /// <summary>
     /// Rows are named "ConversionItem" + id, from the top.
@@ -49,18 +46,12 @@ public class ConversionCenterControl : UIBoxBase
         {
             ItemContainer.FindChild("ConversionItem" + i).GetComponent<ConversionItem>().InitItem(i);
         }
-        transform.localPosition = hidePos;
-        gameObject.SetActive(true);
-        BlackBGControl.Instance.ShowBlackBG(19, playTime, 0.5f, EventLayer.UI);
-        HOTween.To(transform, playTime, new TweenParms().Prop("localPosition", Vector3.zero).Ease(EaseType.EaseInOutBack));
+        SlideIn();
     }
 
     public override void Hide()
     {
-        BlackBGControl.Instance.HideBlackBG(playTime);
-        UIController.Instance.Hide(UIBoxType.ConversionCenterBox);
-        MonoSingletonBase<EventLayerController>.Instance.SetEventLayer(EventLayer.UI);
-        HOTween.To(transform, playTime, new TweenParms().Prop("localPosition", -hidePos).Ease(EaseType.EaseInOutBack).OnComplete(HideCall));
+        SlideOut(UIBoxType.ConversionCenterBox);
     }
 
     /// <summary>
@@ -74,11 +65,6 @@ public class ConversionCenterControl : UIBoxBase
         {
             UIController.Instance.Show(UIBoxType.ActivityCenterBox);
         }
-    }
-
-    void HideCall()
-    {
-        gameObject.SetActive(false);
     }
 
     private void CloseBtOnClick()

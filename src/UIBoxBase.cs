@@ -1,4 +1,5 @@
 using UnityEngine;
+using Holoville.HOTween;
 
 /// <summary>
 /// Base of the menu boxes that UIController shows and hides by UIBoxType.
@@ -29,5 +30,32 @@ public class UIBoxBase : MonoBehaviour
     public virtual void BackOnClick()
     {
         Hide();
+    }
+
+    /// <summary>
+    /// Drops the box in from 1000 above over the dim backdrop, in 0.4 seconds.
+    /// </summary>
+    protected void SlideIn()
+    {
+        transform.localPosition = new Vector3(0, 1000f, 0);
+        gameObject.SetActive(true);
+        BlackBGControl.Instance.ShowBlackBG(19, 0.4f, 0.5f, EventLayer.UI);
+        HOTween.To(transform, 0.4f, new TweenParms().Prop("localPosition", Vector3.zero).Ease(EaseType.EaseInOutBack));
+    }
+
+    /// <summary>
+    /// Drops the box out below and turns it off; the box it was opened over is shown again.
+    /// </summary>
+    protected void SlideOut(UIBoxType boxType)
+    {
+        BlackBGControl.Instance.HideBlackBG(0.4f);
+        UIController.Instance.Hide(boxType);
+        MonoSingletonBase<EventLayerController>.Instance.SetEventLayer(EventLayer.UI);
+        HOTween.To(transform, 0.4f, new TweenParms().Prop("localPosition", new Vector3(0, -1000f, 0)).Ease(EaseType.EaseInOutBack).OnComplete(SlideOutEnd));
+    }
+
+    void SlideOutEnd()
+    {
+        gameObject.SetActive(false);
     }
 }
