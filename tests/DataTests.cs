@@ -1,4 +1,3 @@
-using PathologicalGames;
 using UnityEngine;
 using Xunit;
 
@@ -22,40 +21,20 @@ public class DataTests : EngineTest
     [Fact]
     public void GameDataCountersReachTheLevelGoal()
     {
-        // Level 1's goal counts coins: 10, 20 and 30 for the three stars.
+        // Level 4's goal counts little monsters knocked away: 1, 2 and 3 for the three stars.
+        Scenes.Register();
+        PlayerData.Instance.SetNewPlayerToFalse();
         PlayerData.Instance.SetGameMode("XunBao");
-        PlayerData.Instance.SetSelectedLevel(1);
-        GameObject icon = new GameObject("UIMissionIcon");
-        icon.AddComponent<UIMissinAnim>();
-        Runner.FillInspectorFields(icon);
-        PoolManager.Pools.Create("ItemPool").AddPrefab(icon.transform);
-        Runner.MakePrefab(icon);
-        ShowMission banner = new GameObject("ShowMission").AddComponent<ShowMission>();
-        Runner.FillInspectorFields(banner.gameObject);
-        MissionState state = new GameObject("MissionState").AddComponent<MissionState>();
-        Runner.FillInspectorFields(state.gameObject);
-        for (int i = 1; i <= 3; i++)
-        {
-            Transform star = new GameObject("Star" + i).transform;
-            star.parent = state.TargetTran;
-            new GameObject("Count").AddComponent<tk2dTextMesh>().transform.parent = star;
-            new GameObject("Icon").transform.parent = star;
-        }
-        Runner.FillInspectorFields(state.gameObject);
+        PlayerData.Instance.SetSelectedLevel(4);
+        Runner.LoadScene("PlayGameScene");
         Runner.Step();
-        banner.Init();
-        SingletonBase<MissionCheckManager>.Instance.Init();
-        state.Init();
 
-        for (int i = 0; i < 25; i++)
-        {
-            GameData.Instance.CollectCoin += 1;
-        }
+        GameData.Instance.KillLittleCount += 1;
+        GameData.Instance.KillLittleCount += 1;
         Runner.RunSeconds(1);
 
-        Assert.Equal("X25", state.CurMissionCount.text);
-        Assert.Equal(2, state.MissionAlreadyGet);
-        Assert.True(state.TargetTran.FindChild("Star2").FindChild("Icon").gameObject.activeSelf);
-        Assert.False(state.TargetTran.FindChild("Star3").FindChild("Icon").gameObject.activeSelf);
+        Assert.Equal("X2", MissionState.Instance.CurMissionCount.text);
+        Assert.Equal(2, MissionState.Instance.MissionAlreadyGet);
+        Assert.Equal(20f, GameData.Instance.ScoreCount);
     }
 }

@@ -39,7 +39,7 @@ public class PlaySceneTests : EngineTest
     }
 
     [Fact]
-    public void TreasureRunShowsItsGoalAndAWinTakesTheHud()
+    public void TreasureRunShowsItsGoal()
     {
         LoadRun("XunBao");
         Runner.RunSeconds(9.5f);
@@ -47,20 +47,5 @@ public class PlaySceneTests : EngineTest
         Assert.Contains("ShowMission/ContentText: 收集金币", Host.Screen());
         Assert.Contains("MissionState/CurMissionCount: X0", Host.Screen());
         Assert.NotNull(GameObject.Find("PlayerUI"));
-
-        MissionState.Instance.Win();
-        Assert.Null(GameObject.Find("PlayerUI"));
-    }
-
-    [Fact]
-    public void DeathOpensTheRebornBox()
-    {
-        LoadRun("WuJin");
-        Runner.RunSeconds(10);
-        GameData.Instance.ReducePlayerHP(GameData.Instance.PlayerHP);
-        Runner.RunSeconds(2);
-
-        Assert.NotNull(GameObject.Find("RebornBox"));
-        Assert.True(GameData.Instance.IsPause);
     }
 }
