@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using PathologicalGames;
 
@@ -40,6 +41,27 @@ public static class Build
             parent = child != null ? child : Object(name, parent).transform;
         }
         return parent;
+    }
+
+    /// <summary>
+    /// The star awards' rows under the box, "AwardStar1..3", each with three slots "Award0..2" of
+    /// an icon and its count.
+    /// </summary>
+    public static List<Transform> AwardStars(Transform box)
+    {
+        List<Transform> rows = new List<Transform>();
+        for (int star = 1; star <= 3; star++)
+        {
+            Transform row = Object("AwardStar" + star, box).transform;
+            for (int i = 0; i < 3; i++)
+            {
+                Transform award = Object("Award" + i, row).transform;
+                Add<tk2dSprite>("Icon", award);
+                Add<tk2dTextMesh>("Count", award);
+            }
+            rows.Add(row);
+        }
+        return rows;
     }
 
     /// <summary>

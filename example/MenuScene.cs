@@ -174,23 +174,15 @@ public static class MenuScene
         LevelInfoBoxControl box = Box<LevelInfoBoxControl>(ui, false);
         Runner.FillInspectorFields(box.gameObject);
         box.DiaoluoGOList = new List<Transform>();
-        box.AwardGOList = new List<Transform>();
         for (int i = 1; i <= 6; i++)
         {
             box.DiaoluoGOList.Add(Build.Add<tk2dSprite>("Diaoluo" + i, box.transform).transform);
         }
+        box.AwardGOList = Build.AwardStars(box.transform);
         for (int i = 1; i <= 3; i++)
         {
             Build.Add<tk2dTextMesh>("Count", Build.Child(box.Target, "Star" + i));
-            Transform star = Build.Object("AwardStar" + i, box.transform).transform;
-            Build.Object("GetButton", star);
-            for (int j = 0; j < 3; j++)
-            {
-                Transform item = Build.Object("Award" + j, star).transform;
-                Build.Add<tk2dSprite>("Icon", item);
-                Build.Add<tk2dTextMesh>("Count", item);
-            }
-            box.AwardGOList.Add(star);
+            Build.Object("GetButton", box.AwardGOList[i - 1]);
         }
         return box;
     }

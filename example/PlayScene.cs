@@ -276,18 +276,7 @@ public static class PlayScene
     static ShowAward AwardBox(Transform parent)
     {
         ShowAward box = Part<ShowAward>(parent, false);
-        box.AwardGOList = new List<Transform>();
-        for (int star = 1; star <= 3; star++)
-        {
-            Transform row = Build.Object("AwardStar" + star, box.transform).transform;
-            for (int i = 0; i < 3; i++)
-            {
-                Transform award = Build.Object("Award" + i, row).transform;
-                Build.Add<tk2dSprite>("Icon", award);
-                Build.Add<tk2dTextMesh>("Count", award);
-            }
-            box.AwardGOList.Add(row);
-        }
+        box.AwardGOList = Build.AwardStars(box.transform);
         return box;
     }
 
