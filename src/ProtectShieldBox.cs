@@ -36,7 +36,7 @@ public class ProtectShieldBox : MonoBehaviour
     public void Hide()
     {
         GameBackClickManage.Instance.CurShowType = GameBackClickManage.ShowType.Game;
-        GameBackClickManage.Instance.PreType = GameBackClickManage.ShowType.PauseBox;
+        GameBackClickManage.Instance.PreType = GameBackClickManage.ShowType.ProtectShieldBox;
         BlackBGJalreVikScene.Instance.HideBlackBG(playTime);
         gameObject.SetActive(false);
         GameResumeBox.Instance.ResumeGame();
