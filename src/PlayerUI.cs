@@ -77,8 +77,9 @@ public class PlayerUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Starts one prop from the player's stock. With none left the game pauses for the gift box,
-    /// which unpauses it when closed (or through BuyPropsCallBack when paid).
+    /// Starts one prop from the player's stock. With none left the game pauses for the coin gift, as
+    /// the other shortfalls of the run open it; the gift box unpauses it when closed (or through
+    /// BuyPropsCallBack when paid).
     /// </summary>
     void UseProps(PlayerData.ItemType itemType)
     {
@@ -89,7 +90,7 @@ public class PlayerUI : MonoBehaviour
         if (PlayerData.Instance.GetItemNum(itemType) <= 0)
         {
             GameData.Instance.IsPause = true;
-            GameGiftBox.Instance.Show(itemType, true);
+            GameGiftBox.Instance.Show(PlayerData.ItemType.Coin, true);
             return;
         }
         switch (itemType)

@@ -75,7 +75,12 @@ public class UIController : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.Escape) && PublicSceneObject.IsReceiveAndroidBackKeyEvent)
         {
             UIBoxBase box = GetBox(curBoxType);
-            if (box != null)
+            // The summon panel is no box of its own: the back key closes it as its close button does.
+            if (curBoxType == UIBoxType.AotemanZaohuan)
+            {
+                AotemanZaohuan.Instance.SendMessage("CloseBtOnClick");
+            }
+            else if (box != null)
             {
                 box.BackOnClick();
             }

@@ -233,9 +233,14 @@ public class EndOfRunTests : EngineTest
     [Fact]
     public void TheInRunGiftOnLevelOneGivesGiftTwoWithoutBilling()
     {
+        // The gift lies on the left lane of level 1's second group.
         StartRun("XunBao", 1);
         int magnets = PlayerData.Instance.GetItemNum(PlayerData.ItemType.Magnet);
-        PickUp("GuangZhiKuiZengGift");
+        Host.Execute("swipe left");
+        for (int i = 0; i < 600 && GameObject.Find("GamePayBox") == null; i++)
+        {
+            Runner.Step();
+        }
         Assert.True(GameData.Instance.IsPause);
         Assert.Contains("DiscountGiftBox/TitleNameSprite: gift_title_2", Host.Screen());
 

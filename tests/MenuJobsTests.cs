@@ -116,7 +116,10 @@ public class MenuJobsTests : EngineTest
         Press("ModelBox", "LeftBtnOnClick");
         Press("ModelBox", "StartGameOnClick");
         Shows("AotemanZaohuan/NameSprite: Aoteman_name");
-        Press("AotemanZaohuan", "CloseBtOnClick");
+        Host.Execute("key escape");
+        Runner.RunSeconds(1);
+        Assert.Null(GameObject.Find("AotemanZaohuan"));
+        Assert.Equal(UIBoxType.ModelBox, UIController.Instance.curBoxType);
         Press("ModelBox", "RightBtnOnClick");
         Press("ModelBox", "StartGameOnClick");
         Assert.Equal(UIBoxType.DuplicateBox, UIController.Instance.curBoxType);

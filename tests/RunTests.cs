@@ -148,9 +148,12 @@ public class RunTests : EngineTest
         Assert.True(Player.IsMustKillong);
         Assert.Equal(0, PlayerData.Instance.GetItemNum(PlayerData.ItemType.MustKill));
 
+        // None left: the coin gift, and closing it goes on with the run.
         Host.Click("PlayerUI", "ShieldOnClick");
-        Assert.True(Shown("GameGiftBox"));
+        Assert.Contains("GameGiftBox/titleSprite: gift_title_coin", Host.Screen());
         Assert.True(Data.IsPause);
+        Host.Click("GameGiftBox", "CloseOnClick");
+        Assert.False(Data.IsPause);
     }
 
     [Fact]
