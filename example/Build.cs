@@ -87,11 +87,13 @@ public static class Build
 
     /// <summary>
     /// A shop pack prefab (ShopItem), as "UIScene/ShopItem" and "UIScene/GameShopItem" hold it: its
-    /// texts and icon, and the count rows whose children SetNumberText finds by name.
+    /// texts and icon, and the count rows whose children SetNumberText finds by name, on the layer
+    /// of the shop that lists it.
     /// </summary>
-    public static GameObject ShopItem(string name)
+    public static GameObject ShopItem(string name, int layer)
     {
         ShopItem item = Add<ShopItem>(name, null);
+        item.gameObject.layer = layer;
         item.DoubleCoin = Add<EasyFontTextMesh>("DoubleCoin", item.transform).gameObject;
         item.CoinGiftCount = CountRow("CoinGiftCount", item.transform);
         item.JewelGiftCount = CountRow("JewelGiftCount", item.transform);

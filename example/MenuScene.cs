@@ -14,12 +14,16 @@ public static class MenuScene
         Build.ModelPool();
         Prefabs();
 
+        // Touches start on the dialog layer, where the sign-in is, until the main menu's buttons come
+        // in.
         Transform ui = Build.Object("UICamera", null).transform;
         ui.gameObject.layer = 5;
-        ui.gameObject.AddComponent<EventLayerController>();
+        ui.gameObject.AddComponent<EventLayerController>().CurEventLayer = EventLayer.Dialog;
+        ui.GetComponent<tk2dUICamera>().AssignRaycastLayerMask(4096);
         Transform dialog = Build.Object("DialogCamera", null).transform;
         dialog.gameObject.layer = 12;
         dialog.gameObject.AddComponent<DialogCameraLayerControl>();
+        dialog.GetComponent<tk2dUICamera>().AssignRaycastLayerMask(4096);
         // The backdrop starts clear; the boxes fade it in behind them.
         Build.Add<tk2dSprite>("BlackBGControl", ui).color = new Color(1, 1, 1, 0);
         ui.FindChild("BlackBGControl").gameObject.AddComponent<BlackBGControl>();
@@ -51,7 +55,7 @@ public static class MenuScene
         controller.modelBox = HeroBox(ui);
         controller.duplicateBox = Box<DuplicateBoxManage>(ui, false);
         Runner.FillInspectorFields(controller.duplicateBox.gameObject);
-        Build.Object("Hand", controller.duplicateBox.finger);
+        Build.Add<tk2dSprite>("Hand", controller.duplicateBox.finger).SetSprite("finger");
         controller.levelInfoBox = LevelInfoBox(ui);
         controller.strngthBox = Box<StrengthBoxManage>(ui, false);
         controller.shopBox = Box<ShopManage>(ui, false);
@@ -60,11 +64,12 @@ public static class MenuScene
         Under(money.Body, money.goldenCount, money.jewelCount);
         // The gift popup keeps its Instance for the boxes that open it, then hides.
         controller.giftBox = Box<GiftBox>(ui, true);
+        controller.giftBox.gameObject.layer = 13;
         Runner.FillInspectorFields(controller.giftBox.gameObject);
 
         controller.turnplateBox = Box<TurnplateControl>(ui, false);
         Runner.FillInspectorFields(controller.turnplateBox.gameObject);
-        controller.turnplateBox.TurnplateLattice.gameObject.AddComponent<tk2dSprite>();
+        controller.turnplateBox.TurnplateLattice.gameObject.AddComponent<tk2dSprite>().SetSprite("turnplate_lattice");
         Transform award = controller.turnplateBox.Award;
         IconCount(award);
         Build.Add<TextMesh>("AwardText", award);
@@ -114,7 +119,8 @@ public static class MenuScene
 
     /// <summary>
     /// The hero box: the carousel with its card (ModelInfo), page dots, summon dialog and the
-    /// upgrade panel with its one-key full level dialog; the stat bars hold eight cells each.
+    /// upgrade panel with its one-key full level dialog; the stat bars hold eight cells each, hidden
+    /// until the bar turns them on.
     /// </summary>
     static ModelBox HeroBox(Transform ui)
     {
@@ -122,11 +128,15 @@ public static class MenuScene
         UpgradePart upgrade = Build.Add<UpgradePart>("UpgradePart", box.transform);
         upgrade.gameObject.SetActive(false);
         upgrade.oneKeyFullLevelBox = Box<OneKeyFullLevelBox>(upgrade.transform, false);
+        upgrade.oneKeyFullLevelBox.gameObject.layer = 12;
         box.upgradePart = upgrade.gameObject;
         box.modelInfoTran = Build.Object("modelInfoTran", box.transform).transform;
         box.modelInfo = upgrade.modelInfo = Build.Add<ModelInfo>("ModelInfo", box.modelInfoTran);
         box.modelInfo.upgradePart = upgrade;
         box.aotemanZaohuan = Box<AotemanZaohuan>(box.transform, false).transform;
+        box.aotemanZaohuan.gameObject.layer = 12;
+        // The carousel's full-screen slide area.
+        Build.Object("SlideArea", box.transform);
         box.pagePoint = Build.Add<PagePoint>("PagePoint", box.transform);
         box.pagePoint.pointList = new List<tk2dSprite>();
         for (int i = 1; i <= 5; i++)
@@ -139,6 +149,8 @@ public static class MenuScene
         box.updatePartAttribute = (upgrade.upgradeAttribute = Build.Object("upgradeAttribute", upgrade.transform)).transform;
         box.updatePartManji = (upgrade.ManjiObj = Build.Object("ManjiObj", upgrade.transform)).transform;
         Runner.FillInspectorFields(box.gameObject);
+        Sprite(box.aoteJiazhu, "aoteJiazhu");
+        Sprite(box.conversionCenter, "conversionCenter");
         Under(box.selectPart.transform, box.modelInfoTran, box.conversionCenter, box.selectBottomPart, box.aoteJiazhu, box.newplayerGift, box.pageChangeLeft, box.pageChangeRight);
         // The page dots slide with the bottom part, under the carousel.
         Under(box.selectBottomPart, box.pagePoint);
@@ -159,7 +171,9 @@ public static class MenuScene
         {
             for (int i = 1; i <= 8; i++)
             {
-                Build.Add<tk2dSprite>("Cell" + i, front).SetSprite("cell");
+                tk2dSprite cell = Build.Add<tk2dSprite>("Cell" + i, front);
+                cell.SetSprite("cell");
+                cell.gameObject.SetActive(false);
             }
         }
         return box;
@@ -181,7 +195,9 @@ public static class MenuScene
         box.AwardGOList = Build.AwardStars(box.transform);
         for (int i = 1; i <= 3; i++)
         {
-            Build.Add<tk2dTextMesh>("Count", Build.Child(box.Target, "Star" + i));
+            Transform star = Build.Child(box.Target, "Star" + i);
+            Sprite(star, "star");
+            Build.Add<tk2dTextMesh>("Count", star);
             Build.Object("GetButton", box.AwardGOList[i - 1]);
         }
         return box;
@@ -192,7 +208,7 @@ public static class MenuScene
     /// </summary>
     static void Prefabs()
     {
-        Runner.RegisterResource("UIScene/ShopItem", Build.ShopItem("ShopItem"));
+        Runner.RegisterResource("UIScene/ShopItem", Build.ShopItem("ShopItem", 5));
         // A claimed day shows its check mark.
         Sprite(Prefab<SigninItem>("SignInItem").isSigninTran, "signined");
         Prefab<AwardItem>("AwardItem");
@@ -234,11 +250,12 @@ public static class MenuScene
     }
 
     /// <summary>
-    /// A prefab registered under "UIScene/name", with its placeholders filled.
+    /// A prefab registered under "UIScene/name", on the UI layer, with its placeholders filled.
     /// </summary>
     static T Prefab<T>(string name) where T : Component
     {
         T item = Build.Add<T>(name, null);
+        item.gameObject.layer = 5;
         Runner.FillInspectorFields(item.gameObject);
         Runner.RegisterResource("UIScene/" + name, item.gameObject);
         return item;

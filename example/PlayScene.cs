@@ -23,15 +23,18 @@ public static class PlayScene
         }
         roads.AddPrefab(Build.Prefab(Build.Add<StraightRoad>("StraightRoad", null).gameObject).transform);
         TipPool();
-        Runner.RegisterResource("UIScene/GameShopItem", Build.ShopItem("GameShopItem"));
+        Runner.RegisterResource("UIScene/GameShopItem", Build.ShopItem("GameShopItem", 15));
 
         // The UI camera routes touches (GameEventLayerController) and is the tk2d camera that
-        // GameModelBox finds by name; the dialog camera holds the boxes and the dim backdrop.
+        // GameModelBox finds by name; the dialog camera holds the boxes and the dim backdrop. Touches
+        // start on the UI layer.
         Transform uiCamera = Build.Add<tk2dCamera>("UICamera", null).transform;
         uiCamera.gameObject.layer = 5;
         uiCamera.gameObject.AddComponent<GameEventLayerController>();
+        uiCamera.GetComponent<tk2dUICamera>().AssignRaycastLayerMask(32);
         Transform dialogCamera = Build.Add<tk2dUICamera>("DialogCamera", null).transform;
         dialogCamera.gameObject.layer = 12;
+        dialogCamera.GetComponent<tk2dUICamera>().AssignRaycastLayerMask(0);
         tk2dSprite backdrop = Build.Add<tk2dSprite>("BlackBGJalreVikScene", dialogCamera);
         backdrop.color = new Color(1, 1, 1, 0);
         backdrop.gameObject.AddComponent<BlackBGJalreVikScene>();
@@ -65,8 +68,11 @@ public static class PlayScene
         ui.missionState.Star3Tran = Star(ui.missionState.TargetTran, 3);
         Runner.FillInspectorFields(ui.missionState.gameObject);
         ui.gameBackClickManage = Part<GameBackClickManage>(null, true);
+        // The guide takes its swipes on the run's UI layer, through its full-screen slide area.
         ui.newPlayerGuide = Build.Add<NewPlayerGuide>("NewPlayerGuide", dialogCamera);
+        ui.newPlayerGuide.gameObject.layer = 5;
         ui.newPlayerGuide.GuideObj = Build.Object("GuideObj", ui.newPlayerGuide.transform);
+        Build.Object("SlideArea", ui.newPlayerGuide.GuideObj.transform);
         ui.newPlayerGuide.arrow = GuideSprite("arrow", ui.newPlayerGuide.GuideObj.transform);
         ui.newPlayerGuide.hand = GuideSprite("hand", ui.newPlayerGuide.GuideObj.transform);
         ui.newPlayerGuide.GuideObj.SetActive(false);
@@ -84,9 +90,13 @@ public static class PlayScene
         ui.gameRecordBox = Part<GameRecordBox>(dialogCamera, false);
         ui.gamePayBox = PayBox(dialogCamera);
         ui.protectShieldBox = Part<ProtectShieldBox>(dialogCamera, false);
+        // Each box on the layer that its Show asks for: the money bar comes with the hero view.
         ui.gameGiftBox = Part<GameGiftBox>(dialogCamera, false);
+        ui.gameGiftBox.gameObject.layer = 15;
         ui.gameMoneyBox = Part<GameMoneyBox>(dialogCamera, false);
+        ui.gameMoneyBox.gameObject.layer = 14;
         ui.gameShopBox = Part<GameShopBox>(dialogCamera, false);
+        ui.gameShopBox.gameObject.layer = 15;
         ui.gameModelBox = ModelBox(dialogCamera);
     }
 
@@ -121,8 +131,8 @@ public static class PlayScene
         player.protectShield = Build.Object("protectShield", player.transform);
         player.protectShield.SetActive(false);
         Check<ItemGroupCheck>(player, new Vector3(0, 1, 0), new Vector3(1, 2, 1), true);
-        // Tall enough to meet what the runner has just jumped over.
-        Check<ItemTypeCheck>(player, new Vector3(0, 0, -3), new Vector3(6, 6, 1), true);
+        // As wide as the runner's lane, and tall enough to meet what the runner has just jumped over.
+        Check<ItemTypeCheck>(player, new Vector3(0, 0, -3), new Vector3(1.8f, 6, 1), true);
         Check<ItemAnimationCheck>(player, new Vector3(0, 1, 30), new Vector3(6, 2, 1), true);
         Runner.FillInspectorFields(player.gameObject);
     }
@@ -159,7 +169,9 @@ public static class PlayScene
         hud.ShieldItemData = PropButton("ShieldItemData", PlayerData.ItemType.ProtectShield, hud.transform);
         hud.MustKillItemData = PropButton("MustKillItemData", PlayerData.ItemType.MustKill, hud.transform);
         ScoreCount score = Build.Add<tk2dTextMesh>("ScoreCount", hud.transform).gameObject.AddComponent<ScoreCount>();
-        score.MaxScoreIcon = Build.Add<tk2dSprite>("MaxScoreIcon", score.transform).gameObject;
+        tk2dSprite record = Build.Add<tk2dSprite>("MaxScoreIcon", score.transform);
+        record.SetSprite("max_score");
+        score.MaxScoreIcon = record.gameObject;
         Runner.FillInspectorFields(hud.gameObject);
         hud.MagnetTimeProgress.gameObject.SetActive(false);
         hud.ProtectOnceTimeProgress.gameObject.SetActive(false);
@@ -281,15 +293,17 @@ public static class PlayScene
     }
 
     /// <summary>
-    /// The hero box with its upgrade panel: each stat bar is five cells and a last child, and the
-    /// full-level badge is a sprite.
+    /// The hero box with its upgrade panel, on the third dialog layer, its one-key dialog on the
+    /// fourth: each stat bar is five cells and a last child, and the full-level badge is a sprite.
     /// </summary>
     static GameModelBox ModelBox(Transform parent)
     {
         GameModelBox box = Build.Add<GameModelBox>("GameModelBox", parent);
+        box.gameObject.layer = 14;
         GameUpgradePart part = Build.Add<GameUpgradePart>("GameUpgradePart", box.transform);
         box.upgradePart = part;
         part.gameOneKeyFullLevelBox = Build.Add<GameOneKeyFullLevelBox>("GameOneKeyFullLevelBox", part.transform);
+        part.gameOneKeyFullLevelBox.gameObject.layer = 15;
         Runner.FillInspectorFields(box.gameObject);
         part.ManjiObj.AddComponent<tk2dSprite>();
         foreach (Transform bar in new[] { part.hpOrigFront, part.attackOrigFront, part.protectOrigFront, part.hpUpgradeFront, part.attackUpgradeFront, part.protectUpgradeFront })

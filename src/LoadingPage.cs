@@ -21,10 +21,12 @@ public class LoadingPage : MonoBehaviour
     }
 
     /// <summary>
-    /// Brings in the main menu's buttons, after the sign-in or at the menu scene's start.
+    /// Brings in the main menu's buttons, after the sign-in or at the menu scene's start, and turns
+    /// touches to them.
     /// </summary>
     public void ShowMainInterfaceButton()
     {
+        MonoSingletonBase<EventLayerController>.Instance.SetEventLayer(EventLayer.UI);
         UIController.Instance.mainInterface.ShowButton();
     }
 }

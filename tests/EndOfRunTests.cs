@@ -113,6 +113,10 @@ public class EndOfRunTests : EngineTest
         Runner.RunSeconds(1);
         Host.Execute("key escape");
         Runner.RunSeconds(1);
+        // The day's sign-in comes first.
+        Host.Click("SigninBox", "OnClick");
+        Host.Click("SigninBox", "SureButton");
+        Runner.RunSeconds(1);
         Host.Click("MainInterfaceControl", "StartXunbaoModeOnClick");
         Runner.RunSeconds(1);
         Host.Click("ModelBox", "StartGameOnClick");
@@ -191,6 +195,8 @@ public class EndOfRunTests : EngineTest
         Host.Execute("key escape");
         Assert.NotNull(GameObject.Find("PauseBox"));
         float score = GameData.Instance.ScoreCount;
+        // No swipe reaches the run under the box.
+        Host.Execute("swipe left");
         Runner.RunSeconds(1);
         Assert.Equal(score, GameData.Instance.ScoreCount);
 
@@ -321,7 +327,7 @@ public class EndOfRunTests : EngineTest
         Assert.Equal(402, PlayerData.Instance.GetSelectedModel());
         Assert.Contains("GameMoneyBox/jewelCount: 90", Host.Screen());
         Host.Click("GameUpgradePart", "UpgradeToFullLevelOnClick");
-        Host.Click("GameUpgradePart", "SecondSureOnClick");
+        Host.Click("GameUpgradePart/GameOneKeyFullLevelBox", "SecondSureOnClick");
         Assert.Equal(402, PlayerData.Instance.GetSelectedModel());
 
         Host.Click("GameMoneyBox", "AddJewelOnClick");

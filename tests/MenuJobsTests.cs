@@ -84,6 +84,22 @@ public class MenuJobsTests : EngineTest
     }
 
     [Fact]
+    public void ATouchReachesNoButtonUnderTheSignInAndNoLockedLevel()
+    {
+        MenuSceneTests.StartMenu(false);
+        Press("MainInterfaceControl", "StartWujingModeOnClick");
+        Assert.Equal("XunBao", Data.GetGameMode());
+        Assert.Equal(UIBoxType.MainInterface, UIController.Instance.curBoxType);
+
+        Host.Click("SigninBox", "OnClick");
+        Host.Click("SigninBox", "SureButton");
+        Press("MainInterfaceControl", "StartXunbaoModeOnClick");
+        Press("ModelBox", "StartGameOnClick");
+        Press("DuplicateBoxManage/itemParent/DuplicateItem2/ChallengeBt", "Click");
+        Assert.Equal(UIBoxType.DuplicateBox, UIController.Instance.curBoxType);
+    }
+
+    [Fact]
     public void QuitBoxCancelsOrEndsTheProgram()
     {
         MenuSceneTests.StartMenu(true);
@@ -150,7 +166,7 @@ public class MenuJobsTests : EngineTest
         OpenHeroBox("Wujing");
         Press("ModelInfo", "UpgradeOnClick");
         Press("UpgradePart", "UpgradeToFullLevelOnClick");
-        Press("UpgradePart", "SecondSureOnClick");
+        Press("UpgradePart/OneKeyFullLevelBox", "SecondSureOnClick");
         Assert.Equal(new[] { 103 }, Data.GetModelState());
 
         Press("UpgradePart", "UpgradeOnClick");

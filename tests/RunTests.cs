@@ -181,7 +181,7 @@ public class RunTests : EngineTest
     }
 
     [Fact]
-    public void JumpedObstaclesCountForTheLevelGoal()
+    public void ObstaclesJumpedInTheRunnersLaneCountForTheLevelGoal()
     {
         Run("XunBao", 2);
         RunTo(42);
@@ -193,6 +193,11 @@ public class RunTests : EngineTest
         Assert.Contains("MissionState/CurMissionCount: X2", Host.Screen());
         Assert.True(Shown("MissionState/TargetTran/Star1/Icon"));
         Assert.False(Shown("MissionState/TargetTran/Star2/Icon"));
+        // A row across all three lanes at z 135: only the runner's own counts.
+        RunTo(128);
+        Host.Execute("swipe up");
+        RunTo(150);
+        Assert.Equal(3, Data.JumpObstacleCount);
     }
 
     [Fact]
