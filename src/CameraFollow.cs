@@ -2,8 +2,7 @@ using UnityEngine;
 using Holoville.HOTween;
 
 /// <summary>
-/// The main camera, behind the runner on the CameraController rig: it follows the runner from
-/// lane to lane and shakes on a hit.
+/// The main camera, behind the runner on the CameraController rig: it shakes on a hit.
 /// </summary>
 public class CameraFollow : MonoBehaviour
 {
@@ -15,19 +14,6 @@ public class CameraFollow : MonoBehaviour
     {
         Instance = this;
         origPos = transform.localPosition;
-    }
-
-    /// <summary>
-    /// Eases toward the runner's lane; not while shaking.
-    /// </summary>
-    void LateUpdate()
-    {
-        if (HOTween.IsTweening(transform))
-        {
-            return;
-        }
-        Vector3 lanePos = origPos + new Vector3(PlayerController.Instance.transform.position.x, 0, 0);
-        transform.localPosition = Vector3.Lerp(transform.localPosition, lanePos, 5 * Time.deltaTime);
     }
 
     /// <summary>

@@ -4,8 +4,8 @@ using System.Globalization;
 
 /// <summary>
 /// Base of the data tables. Table T loads Resources/Data/T.txt once: tab-separated, a header line
-/// of column names, then one row per id (the first column). A list in a cell is split by '|'. A
-/// missing id logs an error and reads as 0 or "".
+/// of column names, then one row per id (the first column). A list in a cell is split by '|'. Asking
+/// for an id that is not in the table throws.
 /// </summary>
 public class DataTableBase<T> : SingletonBase<T> where T : new()
 {
@@ -43,25 +43,17 @@ public class DataTableBase<T> : SingletonBase<T> where T : new()
 
     protected string GetString(int id, string column)
     {
-        string[] cells;
-        if (!rows.TryGetValue(id, out cells))
-        {
-            Debug.LogError(typeof(T).Name + ": no row " + id);
-            return "";
-        }
-        return cells[columns[column]];
+        return rows[id][columns[column]];
     }
 
     protected int GetInt(int id, string column)
     {
-        string cell = GetString(id, column);
-        return cell.Length == 0 ? 0 : int.Parse(cell);
+        return int.Parse(GetString(id, column));
     }
 
     protected float GetFloat(int id, string column)
     {
-        string cell = GetString(id, column);
-        return cell.Length == 0 ? 0f : float.Parse(cell, CultureInfo.InvariantCulture);
+        return float.Parse(GetString(id, column), CultureInfo.InvariantCulture);
     }
 
     protected string[] GetStrings(int id, string column)
@@ -75,7 +67,7 @@ public class DataTableBase<T> : SingletonBase<T> where T : new()
         int[] values = new int[cells.Length];
         for (int i = 0; i < cells.Length; i++)
         {
-            values[i] = cells[i].Length == 0 ? 0 : int.Parse(cells[i]);
+            values[i] = int.Parse(cells[i]);
         }
         return values;
     }

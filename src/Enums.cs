@@ -172,13 +172,6 @@ public enum ModleKind
 /// </summary>
 public enum SpriteOrder
 {
-    QuitGameBoxBG = 9,
     ActivityBoxBG = 19,
-    NewTurnplateAwardBG = 27,
-    StrengthBoxBG = 40,
-    LevelInfoBoxBG = 49,
-    ShopBoxBG = 50,
     AotemanZaohuanBoxBG = 59,
-    OneKeyFullLevelBoxBG = 59,
-    SigninAwardBG = 67,
 }

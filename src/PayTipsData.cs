@@ -7,7 +7,6 @@ public class PayTipsData : DataTableBase<PayTipsData>
     {
         Shop = 4,
         Strength = 5,
-        OneKeyFullLevel = 6,
     }
 
     public string GetContent(int id)

@@ -54,7 +54,6 @@ public class PlayerData : SingletonBase<PlayerData>
             case ItemType.Magnet: return 1;
             case ItemType.ProtectShield: return 1;
             case ItemType.MustKill: return 1;
-            case ItemType.JinQiXi: return 5;
             default: return 0;
         }
     }
@@ -490,13 +489,8 @@ public class PlayerData : SingletonBase<PlayerData>
     }
 
     /// <summary>
-    /// True once the free level gift (levels 1 and 2) is taken.
+    /// Marks the free level gift (levels 1 and 2) taken.
     /// </summary>
-    public bool GetGuanqiaLibaoState()
-    {
-        return PlayerPrefs.GetInt("GuanqiaLibao", 0) == 1;
-    }
-
     public void SetGuanqiaLibaoState(bool state)
     {
         PlayerPrefs.SetInt("GuanqiaLibao", state ? 1 : 0);
