@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Text.RegularExpressions;
 using PathologicalGames;
 using PayBuild;
@@ -14,13 +12,9 @@ public class EndOfRunTests : EngineTest
     /// <summary>
     /// Loads the play scene as the menu leaves a player past the guide, and runs the intro.
     /// </summary>
-    static void StartRun(string mode, int level)
+    static void StartRun(string mode, int level, int hero = 101)
     {
-        Scenes.Register();
-        PlayerData.Instance.SetNewPlayerToFalse();
-        PlayerData.Instance.SetGameMode(mode);
-        PlayerData.Instance.SetSelectedLevel(level);
-        Runner.LoadScene("PlayGameScene");
+        LoadRun(mode, level, false, hero);
         Runner.RunSeconds(12);
     }
 
@@ -268,19 +262,7 @@ public class EndOfRunTests : EngineTest
         Assert.Equal(coins, Coins());
         Assert.NotNull(GameObject.Find("GamePayBox/DiscountGiftBox"));
 
-        TextWriter console = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        try
-        {
-            Host.Execute("key escape");
-            Runner.RunSeconds(1);
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        Assert.Contains("Music: resume", log.ToString());
+        Assert.Contains("Music: resume", Log("key escape", "wait 1"));
         Assert.Null(GameObject.Find("GamePayBox/DiscountGiftBox"));
         Assert.False(GameData.Instance.IsPause);
     }
@@ -297,14 +279,7 @@ public class EndOfRunTests : EngineTest
         Assert.Equal(shields, PlayerData.Instance.GetItemNum(PlayerData.ItemType.ProtectShield));
 
         PayBuildPayManage.Instance.SetAnswerForTest("Success");
-        try
-        {
-            Host.Click("ProtectShieldBox", "BuyOnClick");
-        }
-        finally
-        {
-            PayBuildPayManage.Instance.SetAnswerForTest("Fail");
-        }
+        Host.Click("ProtectShieldBox", "BuyOnClick");
         Assert.Equal(shields + 3, PlayerData.Instance.GetItemNum(PlayerData.ItemType.ProtectShield));
         Assert.Null(GameObject.Find("ProtectShieldBox"));
         Assert.False(GameData.Instance.IsPause);
@@ -314,8 +289,7 @@ public class EndOfRunTests : EngineTest
     public void TheHeroViewUpgradesWithJewelsBillingUnpaidAndBackClosesEachBox()
     {
         PlayerData.Instance.UpdateModelState(401);
-        PlayerData.Instance.SetSelectedModel(401);
-        StartRun("XunBao", 1);
+        StartRun("XunBao", 1, 401);
         Lose();
         Host.Click("ScoreBox", "UpgradeOnClick");
         Runner.RunSeconds(1);

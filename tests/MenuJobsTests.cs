@@ -27,7 +27,7 @@ public class MenuJobsTests : EngineTest
 
     static void OpenHeroBox(string mode)
     {
-        MenuSceneTests.StartMenu(true);
+        StartMenu(true);
         Press("MainInterfaceControl", "Start" + mode + "ModeOnClick");
     }
 
@@ -44,7 +44,7 @@ public class MenuJobsTests : EngineTest
     public void SignInOnTheNextDayCountsTheStreakAndAddsTheDaysReward()
     {
         SignedIn(1, 30);
-        MenuSceneTests.StartMenu(true);
+        StartMenu(true);
         Assert.Equal(2, Data.GetSignInTimes());
         Assert.Equal(2, Data.GetItemNum(PlayerData.ItemType.Magnet));
         Assert.Equal(new Vector3(0, -300, 0), UIController.Instance.mainInterface.StartGame.localPosition);
@@ -54,7 +54,7 @@ public class MenuJobsTests : EngineTest
     public void StreakBonusesShowAndAStreakBrokenAfterDayThreePaysTheThreeDayBonus()
     {
         SignedIn(3, 50);
-        MenuSceneTests.StartMenu(false);
+        StartMenu(false);
         Host.Click("SigninBox", "ContinuouFiveAwardBtn");
         Shows("SigninBox/signinItemParent/continuouDaySprite: 5dayreward");
         Shows("ContinuouItem/AwardItem(Clone)/iconSprite: must_kill");
@@ -86,7 +86,7 @@ public class MenuJobsTests : EngineTest
     [Fact]
     public void ATouchReachesNoButtonUnderTheSignInAndNoLockedLevel()
     {
-        MenuSceneTests.StartMenu(false);
+        StartMenu(false);
         Press("MainInterfaceControl", "StartWujingModeOnClick");
         Assert.Equal("XunBao", Data.GetGameMode());
         Assert.Equal(UIBoxType.MainInterface, UIController.Instance.curBoxType);
@@ -102,7 +102,7 @@ public class MenuJobsTests : EngineTest
     [Fact]
     public void QuitBoxCancelsOrEndsTheProgram()
     {
-        MenuSceneTests.StartMenu(true);
+        StartMenu(true);
         Press("MainInterfaceControl", "BackBtOnClick");
         Press("QuitGameBoxControl", "CancleQuitOnClick");
         Assert.Null(GameObject.Find("QuitGameBoxControl"));
@@ -196,7 +196,6 @@ public class MenuJobsTests : EngineTest
         Assert.Equal(UIBoxType.DuplicateBox, UIController.Instance.curBoxType);
         Press("DuplicateBoxManage/itemParent/DuplicateItem1/ChallengeBt", "Click");
         Shows("LevelInfoBoxControl/AwardStar2/Award1/Icon: magnet");
-        Runner.RegisterScene("PlayGameScene", () => { });
         Host.Click("LevelInfoBoxControl", "StartGameBtOnClick");
         Assert.Equal(25, Data.GetStrength());
         Assert.Equal("PlayGameScene", Application.loadedLevelName);
@@ -235,15 +234,8 @@ public class MenuJobsTests : EngineTest
         Assert.False(Data.GetNewPlayerGiftState());
 
         PayBuildPayManage.Instance.SetAnswerForTest("Success");
-        try
-        {
-            Press("ModelBox", "ShowNewPlayerGiftBox");
-            Press("GiftBox", "GetOnClick");
-        }
-        finally
-        {
-            PayBuildPayManage.Instance.SetAnswerForTest("Fail");
-        }
+        Press("ModelBox", "ShowNewPlayerGiftBox");
+        Press("GiftBox", "GetOnClick");
         Assert.Equal(7200, Data.GetItemNum(PlayerData.ItemType.Coin));
         Assert.Null(GameObject.Find("ModelBox/selectPart/newplayerGift"));
     }

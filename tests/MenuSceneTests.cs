@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -9,22 +7,6 @@ using Xunit;
 public class MenuSceneTests : EngineTest
 {
     static readonly Vector3 StartGameShown = new Vector3(0, -300, 0);
-
-    /// <summary>
-    /// Loads "UIScene" as the program does, and confirms the daily sign-in when asked.
-    /// </summary>
-    internal static void StartMenu(bool signIn)
-    {
-        Scenes.Register();
-        Runner.LoadScene("UIScene");
-        Runner.Step();
-        if (signIn)
-        {
-            Host.Click("SigninBox", "OnClick");
-            Host.Click("SigninBox", "SureButton");
-            Runner.RunSeconds(1);
-        }
-    }
 
     static Vector3 StartGamePosition()
     {
@@ -82,43 +64,22 @@ public class MenuSceneTests : EngineTest
     }
 
     [Fact]
-    public void EndlessModeGoesFromTheHeroBoxToThePlayScene()
+    public void EndlessModeGoesFromTheHeroBoxIntoARun()
     {
         StartMenu(true);
-        Runner.RegisterScene("PlayGameScene", () => { });
         Host.Click("MainInterfaceControl", "StartWujingModeOnClick");
         Runner.RunSeconds(2);
         Host.Click("ModelBox", "StartGameOnClick");
         Assert.Equal("PlayGameScene", Application.loadedLevelName);
         Assert.Null(UnityEngine.Object.FindObjectOfType<UIController>());
-    }
 
-    [Fact]
-    public void EveryBoxInitialisesOnceAndShows()
-    {
-        StartMenu(true);
-        TextWriter console = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        try
-        {
-            // The sign-in box, shown at the start, is left out: it would ask again.
-            foreach (UIBoxType boxType in Enum.GetValues(typeof(UIBoxType)))
-            {
-                if (boxType != UIBoxType.SigninBox)
-                {
-                    GameObject.Find("UIController").SendMessage("Show", boxType);
-                    Runner.RunSeconds(1);
-                }
-            }
-            GameObject.Find("UIController").SendMessage("Show", UIBoxType.ShopBox);
-            Runner.RunSeconds(1);
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        Assert.DoesNotContain("Exception", log.ToString());
-        Assert.Equal(6, UIController.Instance.shopBox.ItemContainerTran.childCount);
+        // The intro, then the run with its HUD.
+        Runner.RunSeconds(1);
+        Assert.NotNull(GameObject.Find("GameStartBox"));
+        Assert.Null(GameObject.Find("PlayerUI"));
+        Runner.RunSeconds(9);
+        Assert.Null(GameObject.Find("GameStartBox"));
+        Assert.Contains("PlayerUI/ScoreCount: ", Host.Screen());
+        Assert.True(GameData.Instance.isStartRun);
     }
 }

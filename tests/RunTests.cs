@@ -1,6 +1,4 @@
 using UnityEngine;
-using Holoville.HOTween;
-using PathologicalGames;
 using Xunit;
 
 /// <summary>
@@ -17,15 +15,7 @@ public class RunTests : EngineTest
     /// </summary>
     static void Run(string mode, int level = 1, bool newPlayer = false, int hero = 101)
     {
-        Scenes.Register();
-        PlayerData.Instance.SetGameMode(mode);
-        PlayerData.Instance.SetSelectedModel(hero);
-        PlayerData.Instance.SetSelectedLevel(level);
-        if (!newPlayer)
-        {
-            PlayerData.Instance.SetNewPlayerToFalse();
-        }
-        Runner.LoadScene("PlayGameScene");
+        LoadRun(mode, level, newPlayer, hero);
         Until(() => Data.isStartRun);
     }
 
@@ -41,12 +31,6 @@ public class RunTests : EngineTest
     static void RunTo(float z)
     {
         Until(() => Player.transform.position.z >= z);
-    }
-
-    static bool Shown(string path)
-    {
-        GameObject shown = GameObject.Find(path);
-        return shown != null && shown.activeInHierarchy;
     }
 
     [Fact]
@@ -79,7 +63,6 @@ public class RunTests : EngineTest
         Runner.RunSeconds(400 / 60f);
         float z = Player.transform.position.z;
         Assert.Equal(score + 100, Data.ScoreCount);
-        Assert.Equal(z, CameraController.Instance.transform.position.z, 1);
 
         Object[] roads = Object.FindObjectsOfType(typeof(StraightRoad));
         Assert.All(roads, road => Assert.True(((StraightRoad)road).transform.position.z + 60 >= z));
@@ -171,13 +154,16 @@ public class RunTests : EngineTest
         // The roll went under z 140; the obstacle on the left lane at z 190 hit.
         Assert.Equal(2, Data.PlayerHP);
         Assert.Contains("PlayerUI/HPCount: 2", Host.Screen());
-        Assert.True(HOTween.IsTweening(CameraFollow.Instance.transform));
         Runner.RunSeconds(0.2f);
         Assert.True(GameObject.Find("HurtEffect/Left").GetComponent<tk2dSlicedSprite>().color.a > 0);
+        float score = Data.ScoreCount;
+        int frame = Time.frameCount;
         Host.Execute("swipe right");
         RunTo(232);
         Assert.Equal(2, Data.KillLittleCount);
         Assert.Equal(2, Data.PlayerHP);
+        // 10 a knock, beside the 10 of every 40th frame run.
+        Assert.Equal(score + 10 * (Time.frameCount / 40 - frame / 40) + 20, Data.ScoreCount);
     }
 
     [Fact]

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using PayBuild;
 using UnityEngine;
 using Xunit;
@@ -15,14 +14,9 @@ public class ShopAndWheelsTests : EngineTest
     /// <summary>
     /// The menu after the first day's sign-in (200 coins), with the box the click opens.
     /// </summary>
-    static void StartMenu(string objectName, string method)
+    static void Open(string objectName, string method)
     {
-        Scenes.Register();
-        Runner.LoadScene("UIScene");
-        Runner.Step();
-        Host.Click("SigninBox", "OnClick");
-        Host.Click("SigninBox", "SureButton");
-        Runner.RunSeconds(1);
+        StartMenu(true);
         if (objectName == "ModelBox")
         {
             Host.Click("MainInterfaceControl", "StartWujingModeOnClick");
@@ -30,28 +24,6 @@ public class ShopAndWheelsTests : EngineTest
         }
         Host.Click(objectName, method);
         Runner.RunSeconds(1);
-    }
-
-    /// <summary>
-    /// What the commands print.
-    /// </summary>
-    static string Log(params string[] commands)
-    {
-        TextWriter console = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        try
-        {
-            foreach (string command in commands)
-            {
-                Host.Execute(command);
-            }
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        return log.ToString();
     }
 
     static int[] Items()
@@ -73,19 +45,10 @@ public class ShopAndWheelsTests : EngineTest
         return award;
     }
 
-    /// <summary>
-    /// Active and on the screen: a box slid 1000 units away has left it.
-    /// </summary>
-    static bool Shown(string name)
-    {
-        GameObject box = GameObject.Find(name);
-        return box != null && Mathf.Abs(box.transform.position.x) < 1000 && Mathf.Abs(box.transform.position.y) < 1000;
-    }
-
     [Fact]
     public void ActivityCentreOpensEachBoxThatClosesBackToItAndBackGoesToTheMenu()
     {
-        StartMenu("MainInterfaceControl", "ActivityCenterBtOnClick");
+        Open("MainInterfaceControl", "ActivityCenterBtOnClick");
         Assert.Contains("UICamera/ActivityCenterControl: ActivityCenterBox", Host.Screen());
         string[,] boxes = {
             { "TurnplateBtOnClick", "TurnplateControl", "CloseTurnplateBtOnClick" },
@@ -114,7 +77,7 @@ public class ShopAndWheelsTests : EngineTest
     [Fact]
     public void OldWheelTakes1000CoinsAndGrantsTheAwardItStopsOnOrAsksBillingWhenShort()
     {
-        StartMenu("MainInterfaceControl", "ActivityCenterBtOnClick");
+        Open("MainInterfaceControl", "ActivityCenterBtOnClick");
         Host.Click("ActivityCenterControl", "TurnplateBtOnClick");
         Assert.Equal(12, GameObject.Find("TurnplateControl/AwardItemContainer").transform.childCount);
         int[] before = Items();
@@ -136,7 +99,7 @@ public class ShopAndWheelsTests : EngineTest
     [Fact]
     public void NewWheelTakes1000CoinsTurnsToTheAwardAndGrantsIt()
     {
-        StartMenu("MainInterfaceControl", "ActivityCenterBtOnClick");
+        Open("MainInterfaceControl", "ActivityCenterBtOnClick");
         Host.Click("ActivityCenterControl", "NewTurnplateBtOnClick");
         int[] before = Items();
         Host.Click("NewTurnplateBoxControl", "TurnplateBtOnClick");
@@ -174,7 +137,7 @@ public class ShopAndWheelsTests : EngineTest
     [Fact]
     public void RedeemCodeBoxLogsTheCodeTyped()
     {
-        StartMenu("MainInterfaceControl", "ActivityCenterBtOnClick");
+        Open("MainInterfaceControl", "ActivityCenterBtOnClick");
         Host.Click("ActivityCenterControl", "KeyConversionBtOnClick");
         int[] before = Items();
         Assert.Contains("Log:  Conversion Key: GIFT2024", Log("text GIFT2024", "click KeyConversionControl SureBtOnClick"));
@@ -184,9 +147,10 @@ public class ShopAndWheelsTests : EngineTest
     [Fact]
     public void ExchangeConvertsWhenThereIsEnoughAndClosesBackToTheHeroBox()
     {
-        StartMenu("ModelBox", "ConversionCenterOnClick");
+        // The 5 JinQiXi of one magnet, and no HuoQiXi.
+        Data.SetItemNum(PlayerData.ItemType.JinQiXi, 5);
+        Open("ModelBox", "ConversionCenterOnClick");
         Assert.Equal(ConversionCenterData.Instance.GetDataRow(), GameObject.Find("ConversionCenterControl/ItemContainer").transform.childCount);
-        // A new player has the 5 JinQiXi of one magnet, and no HuoQiXi.
         Assert.Contains("ConversionItem1/MaterialCount: 5I5", Host.Screen());
         Host.Click("ConversionCenterControl/ItemContainer/ConversionItem1", "ConvertBtOnClick");
         Assert.Equal(0, Data.GetItemNum(PlayerData.ItemType.JinQiXi));
@@ -211,7 +175,7 @@ public class ShopAndWheelsTests : EngineTest
     [Fact]
     public void SuperGiftBagTakes88JewelsForItsFiveItemsAndNothingWhenShort()
     {
-        StartMenu("MainInterfaceControl", "NewActivityBtOnClick");
+        Open("MainInterfaceControl", "NewActivityBtOnClick");
         int[] before = Items();
         Host.Click("SupperGiftBagBoxControl", "BuyBtOnClick");
         Assert.Equal(before[(int)PlayerData.ItemType.Jewel] - 88 + 20, Data.GetItemNum(PlayerData.ItemType.Jewel));
@@ -233,7 +197,7 @@ public class ShopAndWheelsTests : EngineTest
     [Fact]
     public void AccessGiftBagsAreListedAndAddNothingUnpaid()
     {
-        StartMenu("ModelBox", "ShowAccessGiftBagBox");
+        Open("ModelBox", "ShowAccessGiftBagBox");
         Assert.Equal(AccessGiftBagData.Instance.GetDataRow(), GameObject.Find("AccessGiftBagBoxControl/ItemContainer").transform.childCount);
         Assert.Contains("GiftBagItem3/Gift2/Count: 100", Host.Screen());
         int[] before = Items();
@@ -241,14 +205,7 @@ public class ShopAndWheelsTests : EngineTest
         Assert.Equal(before, Items());
 
         PayBuildPayManage.Instance.SetAnswerForTest("Success");
-        try
-        {
-            Host.Click("AccessGiftBagBoxControl/ItemContainer/GiftBagItem2", "GetBagBtOnClick");
-        }
-        finally
-        {
-            PayBuildPayManage.Instance.SetAnswerForTest("Fail");
-        }
+        Host.Click("AccessGiftBagBoxControl/ItemContainer/GiftBagItem2", "GetBagBtOnClick");
         Assert.Equal(before[0] + 10000, Data.GetItemNum(PlayerData.ItemType.Coin));
         Assert.Equal(before[(int)PlayerData.ItemType.MustKill] + 3, Data.GetItemNum(PlayerData.ItemType.MustKill));
         Host.Execute("key escape");
@@ -258,21 +215,14 @@ public class ShopAndWheelsTests : EngineTest
     [Fact]
     public void HeroBundleListsTheHeroesNotOwnedAndGrantsThemOnlyWhenPaid()
     {
-        StartMenu("ModelBox", "ShowAoteJiazhuBox");
+        Open("ModelBox", "ShowAoteJiazhuBox");
         Assert.False(Shown("AoteJiaZhuBoxControl/ItemContainer/AoteJiazhuItem1"));
         Assert.Contains("AoteJiazhuItem5/Icon: " + ModelData.Instance.GetPlayerIcon(501), Host.Screen());
         Assert.Contains("buy aotejiazhu fail", Log("click AoteJiaZhuBoxControl BuyBtOnClick"));
         Assert.Single(Data.GetModelState());
 
         PayBuildPayManage.Instance.SetAnswerForTest("Success");
-        try
-        {
-            Host.Click("AoteJiaZhuBoxControl", "BuyBtOnClick");
-        }
-        finally
-        {
-            PayBuildPayManage.Instance.SetAnswerForTest("Fail");
-        }
+        Host.Click("AoteJiaZhuBoxControl", "BuyBtOnClick");
         Runner.RunSeconds(1);
         Assert.Equal(new[] { 101, 201, 301, 401, 501 }, Data.GetModelState());
         Assert.False(Shown("AoteJiaZhuBoxControl"));
@@ -282,7 +232,7 @@ public class ShopAndWheelsTests : EngineTest
     [Fact]
     public void ShopShowsSixPacksBuysOnlyWhenPaidAndClosesToTheBoxUnder()
     {
-        StartMenu("MoneyBox", "AddJewelOnClick");
+        Open("MoneyBox", "AddJewelOnClick");
         Assert.Equal(UIBoxType.ShopBox, UIController.Instance.curBoxType);
         for (int i = 1; i <= 6; i++)
         {
@@ -293,14 +243,7 @@ public class ShopAndWheelsTests : EngineTest
         Assert.Equal(coins, Data.GetItemNum(PlayerData.ItemType.Coin));
 
         PayBuildPayManage.Instance.SetAnswerForTest("Success");
-        try
-        {
-            Host.Click("ShopManage/ItemContainerTran/Item2", "BuyOnClick");
-        }
-        finally
-        {
-            PayBuildPayManage.Instance.SetAnswerForTest("Fail");
-        }
+        Host.Click("ShopManage/ItemContainerTran/Item2", "BuyOnClick");
         Assert.Equal(coins + 11000, Data.GetItemNum(PlayerData.ItemType.Coin));
         Host.Click("ShopManage", "CloseOnClick");
         Runner.RunSeconds(1);
@@ -311,7 +254,7 @@ public class ShopAndWheelsTests : EngineTest
     [Fact]
     public void MoneyBarFollowsEveryChangeAndItsButtonsOpenTheShop()
     {
-        StartMenu("MoneyBox", "AddGoldenOnClick");
+        Open("MoneyBox", "AddGoldenOnClick");
         Assert.Equal(UIBoxType.ShopBox, UIController.Instance.curBoxType);
         Data.AddItemNum(PlayerData.ItemType.Coin, 1234);
         Data.ReduceItemNum(PlayerData.ItemType.Jewel, 40);
