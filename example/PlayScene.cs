@@ -40,11 +40,7 @@ public static class PlayScene
         backdrop.gameObject.AddComponent<BlackBGJalreVikScene>();
 
         Part<LoadingPage>(null, true);
-        GameData data = Part<GameData>(null, true);
-        data.runSpeed = 23;
-        data.origRunSpeed = 23;
-        data.startRunSpeed = 23;
-        data.maxRunSpeed = 35;
+        Part<GameData>(null, true);
         // The main camera rides behind the runner on its rig.
         Transform mainCamera = Part<CameraFollow>(Part<CameraController>(null, true).transform, true).transform;
         mainCamera.localPosition = new Vector3(0, 3, -6);
