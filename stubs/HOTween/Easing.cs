@@ -3,20 +3,16 @@ using System;
 
 namespace Holoville.HOTween
 {
-    /// <summary>Linear, then In, Out and InOut of each family.</summary>
+    /// <summary>Linear, then In, Out and InOut of each family (Sine, Quad, Cubic, Quart, Quint,
+    /// Expo, Circ, Back, Elastic, Bounce), numbered in that order; only those the game names.</summary>
     public enum EaseType
     {
         Linear,
-        EaseInSine, EaseOutSine, EaseInOutSine,
-        EaseInQuad, EaseOutQuad, EaseInOutQuad,
-        EaseInCubic, EaseOutCubic, EaseInOutCubic,
-        EaseInQuart, EaseOutQuart, EaseInOutQuart,
-        EaseInQuint, EaseOutQuint, EaseInOutQuint,
-        EaseInExpo, EaseOutExpo, EaseInOutExpo,
-        EaseInCirc, EaseOutCirc, EaseInOutCirc,
-        EaseInBack, EaseOutBack, EaseInOutBack,
-        EaseInElastic, EaseOutElastic, EaseInOutElastic,
-        EaseInBounce, EaseOutBounce, EaseInOutBounce,
+        EaseOutQuad = 5, EaseInOutQuad,
+        EaseOutCubic = 8,
+        EaseInBack = 22, EaseOutBack, EaseInOutBack,
+        EaseOutElastic = 26,
+        EaseInBounce = 28, EaseOutBounce, EaseInOutBounce,
     }
 }
 
@@ -46,10 +42,7 @@ namespace Holoville.HOTween.Core.Easing
         {
             switch (family)
             {
-                case 0: return 1 - MathF.Cos(t * MathF.PI / 2);
-                case 1: case 2: case 3: case 4: return MathF.Pow(t, family + 1);
-                case 5: return MathF.Pow(2, 10 * (t - 1));
-                case 6: return 1 - MathF.Sqrt(1 - t * t);
+                case 1: case 2: return MathF.Pow(t, family + 1);
                 case 7:
                     // Back: overshoot s, 1.70158 (a 10% overshoot) unless given.
                     float s = p > 0 ? p : 1.70158f;

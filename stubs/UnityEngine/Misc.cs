@@ -13,14 +13,12 @@ namespace UnityEngine
     public static class Time
     {
         internal const float FrameTime = 1f / 60f;
-        internal static double now, unscaledNow;
+        internal static double now;
 
         public static float deltaTime { get; private set; } = FrameTime;
         public static float smoothDeltaTime => deltaTime;
         public static float unscaledDeltaTime => FrameTime;
         public static float time => (float)now;
-        /// <summary>Advances by frames, not by the clock.</summary>
-        public static float realtimeSinceStartup => (float)unscaledNow;
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1f;
 
@@ -29,26 +27,25 @@ namespace UnityEngine
             frameCount++;
             deltaTime = FrameTime * timeScale;
             now += deltaTime;
-            unscaledNow += FrameTime;
         }
 
         internal static void Reset()
         {
-            now = unscaledNow = 0;
+            now = 0;
             frameCount = 0;
             timeScale = 1f;
             deltaTime = FrameTime;
         }
     }
 
-    public enum KeyCode { None = 0, Escape = 27, Home = 278 }
+    public enum KeyCode { Escape = 27, Home = 278 }
 
-    /// <summary>Mouse button 0 and keys, set by the host; presses and releases show as Down/Up in the next frame.</summary>
+    /// <summary>Mouse button 0 and keys, set by the host; presses show as Down, the mouse's releases as Up, in the next frame.</summary>
     public static class Input
     {
         static bool mouseHeld, mousePressed, mouseReleased, mouseDown, mouseUp;
-        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), pressed = new HashSet<KeyCode>(), released = new HashSet<KeyCode>();
-        static HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), pressed = new HashSet<KeyCode>();
+        static HashSet<KeyCode> down = new HashSet<KeyCode>();
 
         public static Vector3 mousePosition { get; private set; }
 
@@ -63,15 +60,13 @@ namespace UnityEngine
         public static void SetKey(KeyCode key, bool pressed)
         {
             if (pressed && held.Add(key)) Input.pressed.Add(key);
-            if (!pressed && held.Remove(key)) released.Add(key);
+            if (!pressed) held.Remove(key);
         }
 
         public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;
         public static bool GetMouseButton(int button) => button == 0 && (mouseHeld || mouseDown);
         public static bool GetMouseButtonUp(int button) => button == 0 && mouseUp;
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetKey(KeyCode key) => held.Contains(key) || down.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => up.Contains(key);
 
         internal static void NextFrame()
         {
@@ -79,16 +74,14 @@ namespace UnityEngine
             mouseUp = mouseReleased;
             mousePressed = mouseReleased = false;
             down = new HashSet<KeyCode>(pressed);
-            up = new HashSet<KeyCode>(released);
             pressed.Clear();
-            released.Clear();
         }
 
         internal static void Reset()
         {
             mouseHeld = mousePressed = mouseReleased = mouseDown = mouseUp = false;
             mousePosition = Vector3.zero;
-            held.Clear(); pressed.Clear(); released.Clear(); down.Clear(); up.Clear();
+            held.Clear(); pressed.Clear(); down.Clear();
         }
     }
 
@@ -188,7 +181,6 @@ namespace UnityEngine
         static string Get(string key, char type) => Data.TryGetValue(key, out var v) && v.type == type ? v.value : null;
 
         public static void SetInt(string key, int value) => Set(key, 'i', value.ToString(CultureInfo.InvariantCulture));
-        public static void SetFloat(string key, float value) => Set(key, 'f', value.ToString("R", CultureInfo.InvariantCulture));
         public static void SetString(string key, string value) => Set(key, 's', value ?? "");
 
         public static int GetInt(string key, int defaultValue = 0)
@@ -197,26 +189,7 @@ namespace UnityEngine
             return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture);
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            string v = Get(key, 'f');
-            return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture);
-        }
-
         public static string GetString(string key, string defaultValue = "") => Get(key, 's') ?? defaultValue;
-
-        public static bool HasKey(string key) => Data.ContainsKey(key);
-
-        public static void DeleteKey(string key)
-        {
-            if (Data.Remove(key)) Save();
-        }
-
-        public static void DeleteAll()
-        {
-            Data.Clear();
-            Save();
-        }
 
         public static void Save()
         {

@@ -36,8 +36,6 @@ namespace UnityEngine
                 if (ReferenceEquals(c.owner, this) && c.methodName == methodName) c.done = true;
         }
 
-        public void StopAllCoroutines() => Runner.StopCoroutines(this);
-
         /// <summary>Calls the method after time seconds of scaled time, even if the object is inactive by then.</summary>
         public void Invoke(string methodName, float time)
         {
@@ -48,7 +46,6 @@ namespace UnityEngine
                 Runner.invokes.Add(new Runner.Invocation { owner = this, method = m, due = Time.now + time });
         }
 
-        public void CancelInvoke() => Runner.invokes.RemoveAll(i => ReferenceEquals(i.owner, this));
         public void CancelInvoke(string methodName) => Runner.invokes.RemoveAll(i => ReferenceEquals(i.owner, this) && i.method.Name == methodName);
 
         public static void print(object message) => Debug.Log(message);

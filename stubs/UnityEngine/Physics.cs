@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum CollisionFlags { None = 0, Sides = 1, CollidedSides = 1, Above = 2, CollidedAbove = 2, Below = 4, CollidedBelow = 4 }
+    public enum CollisionFlags { None = 0, Sides = 1, CollidedSides = 1, Below = 4 }
 
     public abstract class Collider : Component
     {

@@ -87,18 +87,6 @@ namespace UnityEngine
                 if (b.enabledSent && b.started) Send(b, message);
         }
 
-        /// <summary>Sends OnApplicationPause(paused) to the scripts of active scene objects.</summary>
-        public static void SendApplicationPause(bool paused)
-        {
-            Wake();
-            foreach (MonoBehaviour b in behaviours.ToArray())
-            {
-                if (b.destroyed || !b.awoken || !b.gameObject.activeInHierarchy) continue;
-                MethodInfo m = FindMethod(b.GetType(), "OnApplicationPause", 1);
-                if (m != null) Call(b, m, new object[] { paused });
-            }
-        }
-
         /// <summary>For tests: destroys every object, forgets registrations, time and input, and
         /// re-reads PlayerPrefs.</summary>
         public static void Reset()
