@@ -370,12 +370,13 @@ public static class PlayScene
         switch (type)
         {
             case ItemType.Coin:
-                go.AddComponent<Animation>();
+                Animated(go);
                 item = go.AddComponent<Coin>();
                 break;
             case ItemType.HongBao:
             case ItemType.YuanBao:
                 item = go.AddComponent<NewAddCoinItem>();
+                ((NewAddCoinItem)item).anim = Animated(Build.Object("Model", go.transform));
                 break;
             case ItemType.AoteJieZi:
             case ItemType.AoteWangGuan:
@@ -384,11 +385,11 @@ public static class PlayScene
                 item = go.AddComponent<NewAddEnlagerItem>();
                 break;
             case ItemType.Magnet:
-                Build.Add<Animation>("Model", go.transform);
+                Animated(Build.Object("Model", go.transform));
                 item = go.AddComponent<Magnet>();
                 break;
             case ItemType.Mustkill:
-                Build.Add<Animation>("Model", go.transform);
+                Animated(Build.Object("Model", go.transform));
                 item = go.AddComponent<Mustkill>();
                 break;
             case ItemType.ProtectShield:
@@ -418,19 +419,14 @@ public static class PlayScene
                 break;
             case ItemType.SuperMonster:
                 // Child 0 is the monster that plays its attack; the trigger before it meets the runner.
-                Build.Add<Animation>("Model", go.transform);
+                Animated(Build.Object("Model", go.transform));
                 GameObject wave = Build.Add<SuperMonstorTriggle>("SuperMonstorTriggle", go.transform).gameObject;
                 wave.transform.localPosition = new Vector3(0, 1, -10);
                 Build.Trigger(wave, new Vector3(6, 2, 1));
                 item = go.AddComponent<SuperMonstor>();
                 break;
             case ItemType.TollStation:
-                AnimationClip clip = new AnimationClip();
-                clip.name = "Take 001";
-                clip.wrapMode = WrapMode.ClampForever;
-                Animation barrier = go.AddComponent<Animation>();
-                barrier.AddClip(clip, clip.name);
-                barrier.clip = clip;
+                Animated(go);
                 go.AddComponent<TollStationAnim>();
                 item = go.AddComponent<ObstacleBase>();
                 break;
@@ -453,5 +449,20 @@ public static class PlayScene
             ((ObstacleBase)item).isCanAttack = type == ItemType.LittleObstacle;
         }
         return go;
+    }
+
+    /// <summary>
+    /// An Animation on the object with the model's one clip, "Take 001", as its default clip: the
+    /// clip its script plays, held at its end.
+    /// </summary>
+    static Animation Animated(GameObject go)
+    {
+        AnimationClip clip = new AnimationClip();
+        clip.name = "Take 001";
+        clip.wrapMode = WrapMode.ClampForever;
+        Animation animation = go.AddComponent<Animation>();
+        animation.AddClip(clip, clip.name);
+        animation.clip = clip;
+        return animation;
     }
 }

@@ -44,16 +44,8 @@ namespace UnityEngine
         public WrapMode wrapMode { get; set; }
         public bool isPlaying => states.Exists(s => s.enabled);
 
-        /// <summary>Stand-in: a name with no clip gets a 1 s clip, sparing the host from listing
-        /// every clip (Unity returns null here).</summary>
-        public AnimationState this[string name] => State(name);
-
-        AnimationState State(string name)
-        {
-            AnimationState s = states.Find(x => x.name == name);
-            if (s == null) AddClip(new AnimationClip { name = name }, name);
-            return s ?? states.Find(x => x.name == name);
-        }
+        /// <summary>Null for a name with no clip.</summary>
+        public AnimationState this[string name] => states.Find(x => x.name == name);
 
         public void AddClip(AnimationClip clip, string newName)
         {
@@ -61,7 +53,7 @@ namespace UnityEngine
             states.Add(new AnimationState(newName, clip));
         }
 
-        /// <summary>Plays the default clip (stand-in: the first clip when none is set).</summary>
+        /// <summary>Plays the default clip; with none set, plays nothing.</summary>
         public bool Play()
         {
             if (clip != null)
@@ -70,13 +62,15 @@ namespace UnityEngine
                 if (state == null) AddClip(clip, clip.name);
                 return Play(state?.name ?? clip.name);
             }
-            return states.Count > 0 && Play(states[0].name);
+            return false;
         }
 
-        /// <summary>Stops (and rewinds) the others; a state already playing goes on from where it is.</summary>
+        /// <summary>Stops (and rewinds) the others; a state already playing goes on from where it is.
+        /// A name with no clip plays nothing.</summary>
         public bool Play(string animation)
         {
-            AnimationState state = State(animation);
+            AnimationState state = this[animation];
+            if (state == null) return false;
             foreach (AnimationState s in states)
                 if (s != state) Stop(s);
             state.enabled = true;
