@@ -1,10 +1,12 @@
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using PathologicalGames;
 
 /// <summary>
-/// What the scene files hold, built in code: plain objects with their components, and the
-/// prefabs of the pools and of Resources.Load. No art: sprites and models are blank.
+/// What the scene files hold, built in code: plain objects with their components, blank
+/// placeholders in the Inspector fields left unset, and the prefabs of the pools and of
+/// Resources.Load. No art: sprites and models are blank.
 /// </summary>
 public static class Build
 {
@@ -76,11 +78,80 @@ public static class Build
     }
 
     /// <summary>
+    /// Gives every unset Inspector field (public or [SerializeField], not [HideInInspector], not
+    /// readonly) of type GameObject, Transform or a concrete component a new blank child named after
+    /// the field, carrying that component; recursively for the new components. A field whose
+    /// component type an ancestor object carries gets the ancestor's component instead (the
+    /// back-reference a scene would hold, and no endless nesting).
+    /// </summary>
+    public static void FillInspectorFields(GameObject root)
+    {
+        foreach (Component c in root.GetComponentsInChildren<Component>(true))
+        {
+            if (c.gameObject != root)
+            {
+                continue;
+            }
+            for (System.Type t = c.GetType(); t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (InInspector(f) && (UnityEngine.Object)f.GetValue(c) == null && Placeholder(c, f.FieldType, f.Name) is object value)
+                    {
+                        f.SetValue(c, value);
+                    }
+                }
+            }
+        }
+        for (int i = 0; i < root.transform.childCount; i++)
+        {
+            FillInspectorFields(root.transform.GetChild(i).gameObject);
+        }
+    }
+
+    static bool InInspector(FieldInfo f)
+    {
+        return (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsInitOnly
+            && !f.IsDefined(typeof(System.NonSerializedAttribute), false) && !f.IsDefined(typeof(HideInInspector), false)
+            && typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType);
+    }
+
+    static object Placeholder(Component owner, System.Type type, string name)
+    {
+        bool isComponent = typeof(Component).IsAssignableFrom(type) && type != typeof(Transform);
+        if (type != typeof(GameObject) && type != typeof(Transform) && !(isComponent && !type.IsAbstract))
+        {
+            return null;
+        }
+        if (isComponent)
+        {
+            for (Transform t = owner.transform.parent; t != null; t = t.parent)
+            {
+                if (t.gameObject.GetComponent(type) is Component existing)
+                {
+                    return existing;
+                }
+            }
+        }
+        GameObject child = new GameObject(name);
+        child.transform.SetParent(owner.transform, false);
+        if (type == typeof(GameObject))
+        {
+            return child;
+        }
+        if (type == typeof(Transform))
+        {
+            return child.transform;
+        }
+        return child.AddComponent(type);
+    }
+
+    /// <summary>
     /// Fills the Inspector fields still unset with blank placeholders, then makes it a prefab.
     /// </summary>
     public static GameObject Prefab(GameObject go)
     {
-        Runner.FillInspectorFields(go);
+        FillInspectorFields(go);
         Runner.MakePrefab(go);
         return go;
     }
@@ -98,7 +169,7 @@ public static class Build
         item.CoinGiftCount = CountRow("CoinGiftCount", item.transform);
         item.JewelGiftCount = CountRow("JewelGiftCount", item.transform);
         item.JewelCount = CountRow("JewelCount", item.transform);
-        Runner.FillInspectorFields(item.gameObject);
+        FillInspectorFields(item.gameObject);
         // The discount label shows and hides with its tag.
         item.DiscountText.transform.SetParent(item.DiscountGO.transform, false);
         return Prefab(item.gameObject);
@@ -127,7 +198,7 @@ public static class Build
             GameObject model = Object(name, null);
             Animation animation = model.AddComponent<Animation>();
             AnimationManager manager = model.AddComponent<AnimationManager>();
-            foreach (System.Reflection.FieldInfo field in typeof(AnimationManager).GetFields())
+            foreach (FieldInfo field in typeof(AnimationManager).GetFields())
             {
                 if (field.FieldType == typeof(AnimationManager.AnimationSet))
                 {

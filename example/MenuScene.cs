@@ -36,7 +36,7 @@ public static class MenuScene
         // The buttons wait off screen, where Hide leaves them, until ShowButton brings them in.
         MainInterfaceControl main = Box<MainInterfaceControl>(ui, true);
         main.QuitGameBox = controller.quitGameBox.transform;
-        Runner.FillInspectorFields(main.gameObject);
+        Build.FillInspectorFields(main.gameObject);
         Sprite(main.StartGame, "StartGame").transform.localPosition = new Vector3(0, -600, 0);
         Sprite(main.SettingBt, "SettingBt").transform.localPosition = new Vector3(380, 350, 0);
         Sprite(main.NewActivityBt, "NewActivityBt").transform.localPosition = new Vector3(-365, -320, 0);
@@ -45,7 +45,7 @@ public static class MenuScene
         controller.mainInterface = main;
 
         SigninBox signin = Box<SigninBox>(dialog, true);
-        Runner.FillInspectorFields(signin.gameObject);
+        Build.FillInspectorFields(signin.gameObject);
         Under(signin.signinItemParent, signin.itemParent, signin.signinBt, signin.ContinuouItem, signin.continuouDaySprite, signin.progressSignin);
         Under(signin.awardTran, signin.awardItemParent);
         signin.signinItemParent.gameObject.SetActive(false);
@@ -54,21 +54,21 @@ public static class MenuScene
 
         controller.modelBox = HeroBox(ui);
         controller.duplicateBox = Box<DuplicateBoxManage>(ui, false);
-        Runner.FillInspectorFields(controller.duplicateBox.gameObject);
+        Build.FillInspectorFields(controller.duplicateBox.gameObject);
         Build.Add<tk2dSprite>("Hand", controller.duplicateBox.finger).SetSprite("finger");
         controller.levelInfoBox = LevelInfoBox(ui);
         controller.strngthBox = Box<StrengthBoxManage>(ui, false);
         controller.shopBox = Box<ShopManage>(ui, false);
         MoneyBox money = Box<MoneyBox>(ui, true);
-        Runner.FillInspectorFields(money.gameObject);
+        Build.FillInspectorFields(money.gameObject);
         Under(money.Body, money.goldenCount, money.jewelCount);
         // The gift popup keeps its Instance for the boxes that open it, then hides.
         controller.giftBox = Box<GiftBox>(ui, true);
         controller.giftBox.gameObject.layer = 13;
-        Runner.FillInspectorFields(controller.giftBox.gameObject);
+        Build.FillInspectorFields(controller.giftBox.gameObject);
 
         controller.turnplateBox = Box<TurnplateControl>(ui, false);
-        Runner.FillInspectorFields(controller.turnplateBox.gameObject);
+        Build.FillInspectorFields(controller.turnplateBox.gameObject);
         controller.turnplateBox.TurnplateLattice.gameObject.AddComponent<tk2dSprite>().SetSprite("turnplate_lattice");
         Transform award = controller.turnplateBox.Award;
         IconCount(award);
@@ -77,7 +77,7 @@ public static class MenuScene
         Build.Object("jiangli", award);
 
         NewTurnplateBoxControl wheel = controller.newTurnplateBox = Box<NewTurnplateBoxControl>(ui, false);
-        Runner.FillInspectorFields(wheel.gameObject);
+        Build.FillInspectorFields(wheel.gameObject);
         wheel.TurnplateAwardTran.gameObject.AddComponent<tk2dSprite>();
         wheel.AwardCount.gameObject.AddComponent<tk2dTextMesh>();
         for (int i = 0; i < 14; i++)
@@ -106,14 +106,14 @@ public static class MenuScene
         }
         // Active for its Awake, which hides it.
         controller.aoteJiazhuBox = Box<AoteJiaZhuBoxControl>(ui, true);
-        Runner.FillInspectorFields(controller.aoteJiazhuBox.gameObject);
+        Build.FillInspectorFields(controller.aoteJiazhuBox.gameObject);
         controller.conversionCenterBox = Box<ConversionCenterControl>(ui, false);
-        Runner.FillInspectorFields(controller.conversionCenterBox.gameObject);
+        Build.FillInspectorFields(controller.conversionCenterBox.gameObject);
         controller.accessGiftBagBox = Box<AccessGiftBagBoxControl>(ui, false);
-        Runner.FillInspectorFields(controller.accessGiftBagBox.gameObject);
+        Build.FillInspectorFields(controller.accessGiftBagBox.gameObject);
         foreach (UIBoxBase box in new UIBoxBase[] { controller.strngthBox, controller.shopBox, controller.supperGiftBagBox })
         {
-            Runner.FillInspectorFields(box.gameObject);
+            Build.FillInspectorFields(box.gameObject);
         }
     }
 
@@ -148,7 +148,7 @@ public static class MenuScene
         box.updatePartFullLevel = (upgrade.upgradeFullLevel = Build.Object("upgradeFullLevel", upgrade.transform)).transform;
         box.updatePartAttribute = (upgrade.upgradeAttribute = Build.Object("upgradeAttribute", upgrade.transform)).transform;
         box.updatePartManji = (upgrade.ManjiObj = Build.Object("ManjiObj", upgrade.transform)).transform;
-        Runner.FillInspectorFields(box.gameObject);
+        Build.FillInspectorFields(box.gameObject);
         Sprite(box.aoteJiazhu, "aoteJiazhu");
         Sprite(box.conversionCenter, "conversionCenter");
         Under(box.selectPart.transform, box.modelInfoTran, box.conversionCenter, box.selectBottomPart, box.aoteJiazhu, box.newplayerGift, box.pageChangeLeft, box.pageChangeRight);
@@ -186,7 +186,7 @@ public static class MenuScene
     static LevelInfoBoxControl LevelInfoBox(Transform ui)
     {
         LevelInfoBoxControl box = Box<LevelInfoBoxControl>(ui, false);
-        Runner.FillInspectorFields(box.gameObject);
+        Build.FillInspectorFields(box.gameObject);
         box.DiaoluoGOList = new List<Transform>();
         for (int i = 1; i <= 6; i++)
         {
@@ -221,7 +221,7 @@ public static class MenuScene
         Build.Add<tk2dTextMesh>("Count", conversion.TargetIcon.transform);
         Build.Add<tk2dTextMesh>("Count", conversion.MaterialIcon.transform);
         ProgressBar bar = conversion.ProgressBar.AddComponent<ProgressBar>();
-        Runner.FillInspectorFields(bar.gameObject);
+        Build.FillInspectorFields(bar.gameObject);
         bar.Front.SetSprite("progress_front");
 
         // A gift bag row, with room for four gifts.
@@ -256,7 +256,7 @@ public static class MenuScene
     {
         T item = Build.Add<T>(name, null);
         item.gameObject.layer = 5;
-        Runner.FillInspectorFields(item.gameObject);
+        Build.FillInspectorFields(item.gameObject);
         Runner.RegisterResource("UIScene/" + name, item.gameObject);
         return item;
     }

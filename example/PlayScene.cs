@@ -62,7 +62,7 @@ public static class PlayScene
         ui.missionState.Star1Tran = Star(ui.missionState.TargetTran, 1);
         ui.missionState.Star2Tran = Star(ui.missionState.TargetTran, 2);
         ui.missionState.Star3Tran = Star(ui.missionState.TargetTran, 3);
-        Runner.FillInspectorFields(ui.missionState.gameObject);
+        Build.FillInspectorFields(ui.missionState.gameObject);
         ui.gameBackClickManage = Part<GameBackClickManage>(null, true);
         // The guide takes its swipes on the run's UI layer, through its full-screen slide area.
         ui.newPlayerGuide = Build.Add<NewPlayerGuide>("NewPlayerGuide", dialogCamera);
@@ -102,7 +102,7 @@ public static class PlayScene
     static T Part<T>(Transform parent, bool active) where T : Component
     {
         T part = Build.Add<T>(typeof(T).Name, parent);
-        Runner.FillInspectorFields(part.gameObject);
+        Build.FillInspectorFields(part.gameObject);
         part.gameObject.SetActive(active);
         return part;
     }
@@ -130,7 +130,7 @@ public static class PlayScene
         // As wide as the runner's lane, and tall enough to meet what the runner has just jumped over.
         Check<ItemTypeCheck>(player, new Vector3(0, 0, -3), new Vector3(1.8f, 6, 1), true);
         Check<ItemAnimationCheck>(player, new Vector3(0, 1, 30), new Vector3(6, 2, 1), true);
-        Runner.FillInspectorFields(player.gameObject);
+        Build.FillInspectorFields(player.gameObject);
     }
 
     /// <summary>
@@ -168,7 +168,7 @@ public static class PlayScene
         tk2dSprite record = Build.Add<tk2dSprite>("MaxScoreIcon", score.transform);
         record.SetSprite("max_score");
         score.MaxScoreIcon = record.gameObject;
-        Runner.FillInspectorFields(hud.gameObject);
+        Build.FillInspectorFields(hud.gameObject);
         hud.MagnetTimeProgress.gameObject.SetActive(false);
         hud.ProtectOnceTimeProgress.gameObject.SetActive(false);
         score.MaxScoreIcon.SetActive(false);
@@ -194,7 +194,7 @@ public static class PlayScene
     {
         PropItemData button = Build.Add<PropItemData>(name, parent);
         button.itemType = type;
-        Runner.FillInspectorFields(button.gameObject);
+        Build.FillInspectorFields(button.gameObject);
         button.clippedSprite.SetSprite("prop_clipped");
         button.clippedSprite.gameObject.SetActive(false);
         return button;
@@ -219,7 +219,7 @@ public static class PlayScene
     {
         SpawnPool pool = PoolManager.Pools.Create("TipPool");
         TipItemData tip = Build.Add<TipItemData>("TipItem", null);
-        Runner.FillInspectorFields(tip.gameObject);
+        Build.FillInspectorFields(tip.gameObject);
         tip.coinNumText.transform.SetParent(tip.coinTipsText.transform, false);
         tip.energyNumText.transform.SetParent(tip.energyTipsText.transform, false);
         tip.scoreNumText.transform.SetParent(tip.scoreTipsText.transform, false);
@@ -249,7 +249,7 @@ public static class PlayScene
                 Build.Add<tk2dTextMesh>("Count", Build.Add<tk2dSprite>("Item" + i, slots).transform);
             }
         }
-        Runner.FillInspectorFields(box.gameObject);
+        Build.FillInspectorFields(box.gameObject);
         box.discountGiftEffect.gameObject.SetActive(false);
         box.gameObject.SetActive(false);
         return box;
@@ -300,7 +300,7 @@ public static class PlayScene
         box.upgradePart = part;
         part.gameOneKeyFullLevelBox = Build.Add<GameOneKeyFullLevelBox>("GameOneKeyFullLevelBox", part.transform);
         part.gameOneKeyFullLevelBox.gameObject.layer = 15;
-        Runner.FillInspectorFields(box.gameObject);
+        Build.FillInspectorFields(box.gameObject);
         part.ManjiObj.AddComponent<tk2dSprite>();
         foreach (Transform bar in new[] { part.hpOrigFront, part.attackOrigFront, part.protectOrigFront, part.hpUpgradeFront, part.attackUpgradeFront, part.protectUpgradeFront })
         {

@@ -374,37 +374,5 @@ namespace UnityEngine
             CopyFields(value, copy, map, level + 1);
             return copy;
         }
-
-        // ---- the scene file's blank placeholders ----
-
-        /// <summary>Gives every unset Inspector field (public or [SerializeField], not [HideInInspector])
-        /// of type GameObject, Transform or a concrete component a new blank child named after the field,
-        /// carrying that component; recursively for the new components. A field whose component type an
-        /// ancestor object carries gets the ancestor's component instead (the back-reference a scene
-        /// would hold, and no endless nesting).</summary>
-        public static void FillInspectorFields(GameObject root)
-        {
-            foreach (Component c in root.components.ToArray())
-                for (Type t = c.GetType(); !baseTypes.Contains(t); t = t.BaseType)
-                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if (Serialized(f, false) && !f.IsDefined(typeof(HideInInspector), false) && typeof(Object).IsAssignableFrom(f.FieldType)
-                            && (Object)f.GetValue(c) == null && Placeholder(c, f.FieldType, f.Name) is object value)
-                            f.SetValue(c, value);
-            foreach (Transform child in root.transform.children.ToArray()) FillInspectorFields(child.gameObject);
-        }
-
-        static object Placeholder(Component owner, Type type, string name)
-        {
-            bool isComponent = typeof(Component).IsAssignableFrom(type) && type != typeof(Transform);
-            if (type != typeof(GameObject) && type != typeof(Transform) && !(isComponent && !type.IsAbstract)) return null;
-            if (isComponent)
-                for (Transform t = owner.transform.parent; t != null; t = t.parent)
-                    if (t.gameObject.GetComponent(type) is Component existing) return existing;
-            var child = new GameObject(name);
-            child.transform.SetParent(owner.transform, false);
-            if (type == typeof(GameObject)) return child;
-            if (type == typeof(Transform)) return child.transform;
-            return child.AddComponent(type);
-        }
     }
 }
