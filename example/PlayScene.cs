@@ -40,11 +40,7 @@ public static class PlayScene
         backdrop.gameObject.AddComponent<BlackBGJalreVikScene>();
 
         Part<LoadingPage>(null, true);
-        GameData data = Part<GameData>(null, true);
-        data.runSpeed = 23;
-        data.origRunSpeed = 23;
-        data.startRunSpeed = 23;
-        data.maxRunSpeed = 35;
+        Part<GameData>(null, true);
         // The main camera rides behind the runner on its rig.
         Transform mainCamera = Part<CameraFollow>(Part<CameraController>(null, true).transform, true).transform;
         mainCamera.localPosition = new Vector3(0, 3, -6);
@@ -66,7 +62,7 @@ public static class PlayScene
         ui.missionState.Star1Tran = Star(ui.missionState.TargetTran, 1);
         ui.missionState.Star2Tran = Star(ui.missionState.TargetTran, 2);
         ui.missionState.Star3Tran = Star(ui.missionState.TargetTran, 3);
-        Runner.FillInspectorFields(ui.missionState.gameObject);
+        Build.FillInspectorFields(ui.missionState.gameObject);
         ui.gameBackClickManage = Part<GameBackClickManage>(null, true);
         // The guide takes its swipes on the run's UI layer, through its full-screen slide area.
         ui.newPlayerGuide = Build.Add<NewPlayerGuide>("NewPlayerGuide", dialogCamera);
@@ -106,7 +102,7 @@ public static class PlayScene
     static T Part<T>(Transform parent, bool active) where T : Component
     {
         T part = Build.Add<T>(typeof(T).Name, parent);
-        Runner.FillInspectorFields(part.gameObject);
+        Build.FillInspectorFields(part.gameObject);
         part.gameObject.SetActive(active);
         return part;
     }
@@ -134,7 +130,7 @@ public static class PlayScene
         // As wide as the runner's lane, and tall enough to meet what the runner has just jumped over.
         Check<ItemTypeCheck>(player, new Vector3(0, 0, -3), new Vector3(1.8f, 6, 1), true);
         Check<ItemAnimationCheck>(player, new Vector3(0, 1, 30), new Vector3(6, 2, 1), true);
-        Runner.FillInspectorFields(player.gameObject);
+        Build.FillInspectorFields(player.gameObject);
     }
 
     /// <summary>
@@ -172,7 +168,7 @@ public static class PlayScene
         tk2dSprite record = Build.Add<tk2dSprite>("MaxScoreIcon", score.transform);
         record.SetSprite("max_score");
         score.MaxScoreIcon = record.gameObject;
-        Runner.FillInspectorFields(hud.gameObject);
+        Build.FillInspectorFields(hud.gameObject);
         hud.MagnetTimeProgress.gameObject.SetActive(false);
         hud.ProtectOnceTimeProgress.gameObject.SetActive(false);
         score.MaxScoreIcon.SetActive(false);
@@ -198,7 +194,7 @@ public static class PlayScene
     {
         PropItemData button = Build.Add<PropItemData>(name, parent);
         button.itemType = type;
-        Runner.FillInspectorFields(button.gameObject);
+        Build.FillInspectorFields(button.gameObject);
         button.clippedSprite.SetSprite("prop_clipped");
         button.clippedSprite.gameObject.SetActive(false);
         return button;
@@ -223,7 +219,7 @@ public static class PlayScene
     {
         SpawnPool pool = PoolManager.Pools.Create("TipPool");
         TipItemData tip = Build.Add<TipItemData>("TipItem", null);
-        Runner.FillInspectorFields(tip.gameObject);
+        Build.FillInspectorFields(tip.gameObject);
         tip.coinNumText.transform.SetParent(tip.coinTipsText.transform, false);
         tip.energyNumText.transform.SetParent(tip.energyTipsText.transform, false);
         tip.scoreNumText.transform.SetParent(tip.scoreTipsText.transform, false);
@@ -253,7 +249,7 @@ public static class PlayScene
                 Build.Add<tk2dTextMesh>("Count", Build.Add<tk2dSprite>("Item" + i, slots).transform);
             }
         }
-        Runner.FillInspectorFields(box.gameObject);
+        Build.FillInspectorFields(box.gameObject);
         box.discountGiftEffect.gameObject.SetActive(false);
         box.gameObject.SetActive(false);
         return box;
@@ -304,7 +300,7 @@ public static class PlayScene
         box.upgradePart = part;
         part.gameOneKeyFullLevelBox = Build.Add<GameOneKeyFullLevelBox>("GameOneKeyFullLevelBox", part.transform);
         part.gameOneKeyFullLevelBox.gameObject.layer = 15;
-        Runner.FillInspectorFields(box.gameObject);
+        Build.FillInspectorFields(box.gameObject);
         part.ManjiObj.AddComponent<tk2dSprite>();
         foreach (Transform bar in new[] { part.hpOrigFront, part.attackOrigFront, part.protectOrigFront, part.hpUpgradeFront, part.attackUpgradeFront, part.protectUpgradeFront })
         {
@@ -374,12 +370,13 @@ public static class PlayScene
         switch (type)
         {
             case ItemType.Coin:
-                go.AddComponent<Animation>();
+                Animated(go);
                 item = go.AddComponent<Coin>();
                 break;
             case ItemType.HongBao:
             case ItemType.YuanBao:
                 item = go.AddComponent<NewAddCoinItem>();
+                ((NewAddCoinItem)item).anim = Animated(Build.Object("Model", go.transform));
                 break;
             case ItemType.AoteJieZi:
             case ItemType.AoteWangGuan:
@@ -388,11 +385,11 @@ public static class PlayScene
                 item = go.AddComponent<NewAddEnlagerItem>();
                 break;
             case ItemType.Magnet:
-                Build.Add<Animation>("Model", go.transform);
+                Animated(Build.Object("Model", go.transform));
                 item = go.AddComponent<Magnet>();
                 break;
             case ItemType.Mustkill:
-                Build.Add<Animation>("Model", go.transform);
+                Animated(Build.Object("Model", go.transform));
                 item = go.AddComponent<Mustkill>();
                 break;
             case ItemType.ProtectShield:
@@ -422,19 +419,14 @@ public static class PlayScene
                 break;
             case ItemType.SuperMonster:
                 // Child 0 is the monster that plays its attack; the trigger before it meets the runner.
-                Build.Add<Animation>("Model", go.transform);
+                Animated(Build.Object("Model", go.transform));
                 GameObject wave = Build.Add<SuperMonstorTriggle>("SuperMonstorTriggle", go.transform).gameObject;
                 wave.transform.localPosition = new Vector3(0, 1, -10);
                 Build.Trigger(wave, new Vector3(6, 2, 1));
                 item = go.AddComponent<SuperMonstor>();
                 break;
             case ItemType.TollStation:
-                AnimationClip clip = new AnimationClip();
-                clip.name = "Take 001";
-                clip.wrapMode = WrapMode.ClampForever;
-                Animation barrier = go.AddComponent<Animation>();
-                barrier.AddClip(clip, clip.name);
-                barrier.clip = clip;
+                Animated(go);
                 go.AddComponent<TollStationAnim>();
                 item = go.AddComponent<ObstacleBase>();
                 break;
@@ -457,5 +449,20 @@ public static class PlayScene
             ((ObstacleBase)item).isCanAttack = type == ItemType.LittleObstacle;
         }
         return go;
+    }
+
+    /// <summary>
+    /// An Animation on the object with the model's one clip, "Take 001", as its default clip: the
+    /// clip its script plays, held at its end.
+    /// </summary>
+    static Animation Animated(GameObject go)
+    {
+        AnimationClip clip = new AnimationClip();
+        clip.name = "Take 001";
+        clip.wrapMode = WrapMode.ClampForever;
+        Animation animation = go.AddComponent<Animation>();
+        animation.AddClip(clip, clip.name);
+        animation.clip = clip;
+        return animation;
     }
 }
