@@ -46,10 +46,12 @@ public class BlackBGControl : MonoBehaviour {
 			gameObject.layer = 14;
 			break;
 		}
+        HOTween.Kill(BlackBg);
         HOTween.To(BlackBg, playTime, new TweenParms().Prop("color", new Color(1 , 1, 1, colorA)));
     }
 
     public void HideBlackBG(float playTime = 0) {
+        HOTween.Kill(BlackBg);
         HOTween.To(BlackBg, playTime, new TweenParms().Prop("color", new Color(1, 1, 1, 0)));
     }
 }

@@ -271,6 +271,10 @@ public class CreateItemGroupManage : MonoSingletonBase<CreateItemGroupManage>
         RemoveAllItemGroup();
         // The win group is not added to itemGroupList, so the remove methods never despawn it.
         itemGroupTran = itemPool.Spawn("ItemGroup", this.transform);
+        for (int i = itemGroupTran.childCount, j = 0; j < i; j++)
+        {
+            itemGroupTran.GetChild(j).gameObject.SetActive(true);
+        }
         itemGroup = itemGroupTran.GetComponent<ItemGroup>();
         itemGroup.Init(winItemGroupId);
         // Placed after Init so itemGroupLength is known; it sits one group length ahead of the

@@ -148,7 +148,7 @@ public class DuplicateBoxManage : UIBoxBase
     {
         playTime = 0.3f;
         // The box is deactivated only after the 0.3 s slide to hidePos has finished.
-        HOTween.To(transform, playTime, new TweenParms().Prop("position", hidePos).OnComplete(HideCall));
+        HOTween.To(transform, playTime, new TweenParms().Prop("localPosition", hidePos).OnComplete(HideCall));
         UIController.Instance.Hide(UIBoxType.DuplicateBox);
     }
     void HideCall()

@@ -80,6 +80,8 @@ public class GameUpgradePart : MonoBehaviour
             // The before bar never flashes; the after bars flash their top segment when the next
             // level raises the value.
             SetStep(hpOrigFront, IDTool.GetHPStep(ModelData.Instance.GetHP(modelId)));
+            SetStep(attackOrigFront, IDTool.GetAttackStep(ModelData.Instance.GetAttack(modelId)));
+            SetStep(protectOrigFront, IDTool.GetProtectStep(ModelData.Instance.GetProtect(modelId)));
             SetStep(hpUpgradeFront, IDTool.GetHPStep(ModelData.Instance.GetHP(modelId + 1)), ModelData.Instance.GetHP(modelId), ModelData.Instance.GetHP(modelId + 1));
             SetStep(attackUpgradeFront, IDTool.GetAttackStep(ModelData.Instance.GetAttack(modelId + 1)), ModelData.Instance.GetAttack(modelId), ModelData.Instance.GetAttack(modelId + 1));
             SetStep(protectUpgradeFront, IDTool.GetProtectStep(ModelData.Instance.GetProtect(modelId + 1)), ModelData.Instance.GetProtect(modelId), ModelData.Instance.GetProtect(modelId + 1));
@@ -103,7 +105,7 @@ public class GameUpgradePart : MonoBehaviour
             {
                 upgradeTypeSprite.gameObject.SetActive(false);
                 moneySprite.gameObject.SetActive(true);
-                moneySprite.SetSprite(ModelData.Instance.GetUpgradeTypeSprite(modelId));
+                moneySprite.SetSprite(ModelData.Instance.GetUpgradeTypeSprite(modelId + 1));
             }
         }
         else

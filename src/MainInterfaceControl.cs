@@ -119,7 +119,7 @@ public class MainInterfaceControl : UIBoxBase
             .Prop("localPosition", new Vector3(0, -300, 0))
             .Ease(EaseType.EaseOutElastic));
             HOTween.To(SettingBt, playTime, new TweenParms()
-                .Prop("localPosition", new Vector3(195, 340f, 0))
+                .Prop("localPosition", new Vector3(195, 350f, 0))
                 .Ease(EaseType.EaseOutElastic));
 			HOTween.To(NewActivityBt, playTime, new TweenParms ()
 			.Prop ("localPosition", new Vector3 (-165f, -320f, 0))
@@ -134,7 +134,7 @@ public class MainInterfaceControl : UIBoxBase
             HOTween.To(StartGame, playTime, new TweenParms()
             .Prop("localPosition", new Vector3(0, -300, 0)));
             HOTween.To(SettingBt, playTime, new TweenParms()
-                .Prop("localPosition", new Vector3(195, 340f, 0)));
+                .Prop("localPosition", new Vector3(195, 350f, 0)));
 			HOTween.To(NewActivityBt, playTime, new TweenParms ()
 			.Prop ("localPosition", new Vector3 (-165f, -320f, 0)));
             HOTween.To(ActivityCenterBt, playTime, new TweenParms()

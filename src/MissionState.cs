@@ -238,8 +238,8 @@ public class MissionState : MonoBehaviour
     }
 
     /// <summary>
-    /// The text says failed for time-limit goals and done otherwise. It grows in over 0.3 s and
-    /// stays 1.3 s.
+    /// The text says failed for time-limit goals and done otherwise. It grows in over 0.3 s, stays
+    /// 1.3 s and shrinks away over 0.3 s.
     /// </summary>
     IEnumerator FinishEffect(string Id)
     {
@@ -256,6 +256,7 @@ public class MissionState : MonoBehaviour
         HOTween.To(FinishMission.transform, 0.3f, new TweenParms().Prop("localScale", new Vector3(1, 1, 1)));
         yield return new WaitForSeconds(1.3f);
         HOTween.To(FinishMission.transform, 0.3f, new TweenParms().Prop("localScale", Vector3.zero));
+        yield return new WaitForSeconds(0.3f);
         FinishMission.gameObject.SetActive(false);
     }
 
@@ -290,18 +291,19 @@ public class MissionState : MonoBehaviour
     }
 
     /// <summary>
-    /// Handles one change only: it unsubscribes whatever the state and wins only when that state is
-    /// Normal.
+    /// Waits through the held states for the runner to be back on the road, Null after a flight or
+    /// a spring jump and Normal after Enlarge, then wins and unsubscribes.
     /// </summary>
     void ChangePlayerState(PlayerState state)
     {
         switch (state)
         {
+            case PlayerState.Null:
             case PlayerState.Normal:
                 Win();
+                GameData.Instance.PlayerStateChangeEvent -= ChangePlayerState;
                 break;
         }
-        GameData.Instance.PlayerStateChangeEvent -= ChangePlayerState;
     }
 
     public void Win()

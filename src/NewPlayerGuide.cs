@@ -133,7 +133,7 @@ public class NewPlayerGuide : MonoBehaviour
             }
             else if (upPos.x - downPos.x < 0)
             {
-                if (angle < -45 && angle >= -89)
+                if (angle < -45 && angle >= -90)
                 {
                     type = GuideType.Jump;
                 }
@@ -147,7 +147,7 @@ public class NewPlayerGuide : MonoBehaviour
         {
             if (upPos.x - downPos.x > 0)
             {
-                if (angle > -89 && angle < -45)
+                if (angle > -90 && angle < -45)
                 {
                     type = GuideType.Roll;
                 }
@@ -158,7 +158,7 @@ public class NewPlayerGuide : MonoBehaviour
             }
             else if (upPos.x - downPos.x < 0)
             {
-                if (angle > 45 && angle < 89)
+                if (angle > 45 && angle < 90)
                 {
                     type = GuideType.Roll;
                 }

@@ -171,9 +171,8 @@ public class ObstacleBase : ItemBase
         float flytime = 2f;
         while (flytime > 0)
         {
-            // While paused this yields one extra frame but the timer and movement still run on the
-            // next frame, so pause only slows the flight.
-            if (MonoSingletonBase<GameData>.Instance.IsPause)
+            // The flight and its timer stop while paused.
+            while (MonoSingletonBase<GameData>.Instance.IsPause)
             {
                 yield return 0;
             }

@@ -682,7 +682,7 @@ public class PlayerController : MonoBehaviour{
 						activeInput = false;
 					}
 				}else if(Input.mousePosition.x - currentPos.x < 0){
-					if(angle < -45.0f && angle >= -89.0f){
+					if(angle < -45.0f && angle >= -90.0f){
 						if(MonoSingletonBase<GameData>.Instance.CurPlayerState == PlayerState.Enlarge){
 							return;
 						}
@@ -695,7 +695,7 @@ public class PlayerController : MonoBehaviour{
 				}
 			}else if(Input.mousePosition.y - currentPos.y < -10.0f){
 				if(Input.mousePosition.x - currentPos.x > 0){
-					if(angle > -89.0f && angle < -45.0f){
+					if(angle > -90.0f && angle < -45.0f){
 						if(MonoSingletonBase<GameData>.Instance.CurPlayerState == PlayerState.Enlarge){
 							return;
 						}
@@ -706,7 +706,7 @@ public class PlayerController : MonoBehaviour{
 						activeInput = false;
 					}
 				}else if(Input.mousePosition.x - currentPos.x < 0){
-					if(angle > 45.0f && angle < 89.0f){
+					if(angle > 45.0f && angle < 90.0f){
 						if(MonoSingletonBase<GameData>.Instance.CurPlayerState == PlayerState.Enlarge){
 							return;
 						}
@@ -1080,8 +1080,10 @@ public class PlayerController : MonoBehaviour{
 		SingletonBase<PlayerData>.Instance.ReduceItemNum(PlayerData.ItemType.ProtectShield,1);
 		PlayerUI.Instance.ShieldItemData.ShowClippedEffect();
 		AudioManger.Instance.PlaySound(AudioManger.SoundName.Shield);
+		StopCoroutine("CancleProtectShield");
 		protectShield.SetActive(true);
 		protectShieldTime = time;
+		StartCoroutine("CancleProtectShield");
 	}
 	
 	private IEnumerator CancleProtectShield(){
@@ -1198,8 +1200,12 @@ public class PlayerController : MonoBehaviour{
 	
 	public void StartMultipleCoin(float time){
 		AudioManger.Instance.PlaySound(AudioManger.SoundName.CashMachine);
-		// Each pickup raises the multiplier by one; CancleMultipleCoin sets it back to 1.
+		// Each pickup raises the multiplier by one and restarts the time; CancleMultipleCoin sets
+		// it back to 1 and the bought double coin.
+		StopCoroutine("CancleMultipleCoin");
 		MonoSingletonBase<GameData>.Instance.CoinMultiple ++;
+		multipleCoinTime = time;
+		StartCoroutine("CancleMultipleCoin");
 	}
 	
 	private IEnumerator CancleMultipleCoin(){
@@ -1210,6 +1216,6 @@ public class PlayerController : MonoBehaviour{
 			multipleCoinTime -= Time.deltaTime;
 			yield return 0;
 		}
-		MonoSingletonBase<GameData>.Instance.CoinMultiple = 1.0f;
+		MonoSingletonBase<GameData>.Instance.CoinMultiple = 1.0f + SingletonBase<PlayerData>.Instance.GetForeverMultipleCoin();
 	} 
 }

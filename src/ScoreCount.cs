@@ -13,6 +13,11 @@ public class ScoreCount : MonoBehaviour
         creditsCountText = GetComponent<tk2dTextMesh>();
     }
 
+    private void OnDisable()
+    {
+        MonoSingletonBase<GameData>.Instance.ScoreCountEvent -= ScoreCountChange;
+    }
+
     private void ScoreCountChange(float scoreNum)
     {
         creditsCountText.text = ((int)scoreNum).ToString();

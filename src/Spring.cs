@@ -22,8 +22,8 @@ public class Spring : PropsBase
         // Same 2-second launch as obstacle knock-away, about 160 units along (0, 0.259, 0.966).
         while (flytime > 0)
         {
-            // Pause only adds one frame of delay; the timer still runs.
-            if (MonoSingletonBase<GameData>.Instance.IsPause)
+            // The flight and its timer stop while paused.
+            while (MonoSingletonBase<GameData>.Instance.IsPause)
             {
                 yield return 0;
             }

@@ -19,7 +19,7 @@ public class TruckObstacle : ObstacleBase
     IEnumerator Delay()
     {
         moveTime = 0.5f;
-        // In the middle lane moveDirect keeps its last value, which is zero on first use.
+        // In the middle lane it stands still.
         if (transform.localPosition.x <= -1.8f)
         {
             moveDirect = Vector3.right;
@@ -27,6 +27,10 @@ public class TruckObstacle : ObstacleBase
         else if (transform.localPosition.x >= 1.8f)
         {
             moveDirect = Vector3.left;
+        }
+        else
+        {
+            moveDirect = Vector3.zero;
         }
         while (moveTime > 0)
         {

@@ -91,6 +91,8 @@ public class UpgradePart : MonoBehaviour {
             FullLevelPersentText.text = ManJiPersent + "% 小伙伴已满级";
             // 初始化属性值
             SetStep(hpOrigFront, IDTool.GetHPStep(ModelData.Instance.GetHP(modelId)));
+            SetStep(attackOrigFront, IDTool.GetAttackStep(ModelData.Instance.GetAttack(modelId)));
+            SetStep(protectOrigFront, IDTool.GetProtectStep(ModelData.Instance.GetProtect(modelId)));
             SetStep(hpUpgradeFront, IDTool.GetHPStep(ModelData.Instance.GetHP(modelId + 1)),
                 ModelData.Instance.GetHP(modelId),ModelData.Instance.GetHP(modelId + 1));
             SetStep(attackUpgradeFront, IDTool.GetAttackStep(ModelData.Instance.GetAttack(modelId + 1)),
@@ -119,7 +121,7 @@ public class UpgradePart : MonoBehaviour {
             {
                 upgradeTypeSprite.gameObject.SetActive(false);
                 moneySprite.gameObject.SetActive(true);
-                moneySprite.SetSprite(ModelData.Instance.GetUpgradeTypeSprite(modelId));
+                moneySprite.SetSprite(ModelData.Instance.GetUpgradeTypeSprite(modelId + 1));
             }
         }
         else

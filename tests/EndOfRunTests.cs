@@ -294,6 +294,10 @@ public class EndOfRunTests : EngineTest
         Host.Click("ScoreBox", "UpgradeOnClick");
         Runner.RunSeconds(1);
         Assert.Contains("GameUpgradePart/origTitle: 升级前 LV.1", Host.Screen());
+        // Attack and protect 10 fill one cell of each "before" bar.
+        Assert.NotNull(GameObject.Find("GameUpgradePart/attackOrigFront/Cell1"));
+        Assert.Null(GameObject.Find("GameUpgradePart/attackOrigFront/Cell2"));
+        Assert.Null(GameObject.Find("GameUpgradePart/protectOrigFront/Cell2"));
 
         // Level 2 costs 10 jewels of the 100 a new player has.
         Host.Click("GameUpgradePart", "UpgradeOnClick");

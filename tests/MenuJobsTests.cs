@@ -47,6 +47,8 @@ public class MenuJobsTests : EngineTest
         StartMenu(true);
         Assert.Equal(2, Data.GetSignInTimes());
         Assert.Equal(2, Data.GetItemNum(PlayerData.ItemType.Magnet));
+        // Signed in at once, while the backdrop still fades in: it is gone.
+        Assert.Equal(0, GameObject.Find("BlackBGControl").GetComponent<tk2dSprite>().color.a);
         Assert.Equal(new Vector3(0, -300, 0), UIController.Instance.mainInterface.StartGame.localPosition);
     }
 
@@ -165,6 +167,8 @@ public class MenuJobsTests : EngineTest
         Data.UpdateModelState(103);
         OpenHeroBox("Wujing");
         Press("ModelInfo", "UpgradeOnClick");
+        Shows("UpgradePart/upgradeAttribute/attackOrigFront/Cell3: cell");
+        Shows("UpgradePart/upgradeAttribute/protectOrigFront/Cell3: cell");
         Press("UpgradePart", "UpgradeToFullLevelOnClick");
         Press("UpgradePart/OneKeyFullLevelBox", "SecondSureOnClick");
         Assert.Equal(new[] { 103 }, Data.GetModelState());

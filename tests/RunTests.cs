@@ -1,3 +1,5 @@
+using System.Reflection;
+using PathologicalGames;
 using UnityEngine;
 using Xunit;
 
@@ -63,6 +65,12 @@ public class RunTests : EngineTest
         Runner.RunSeconds(400 / 60f);
         float z = Player.transform.position.z;
         Assert.Equal(score + 100, Data.ScoreCount);
+        // The HUD hidden and shown again keeps one score handler.
+        GameObject hud = UIManager.Instance.playerUI.gameObject;
+        hud.SetActive(false);
+        hud.SetActive(true);
+        System.Delegate handlers = (System.Delegate)typeof(GameData).GetField("ScoreCountEvent", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Data);
+        Assert.Single(handlers.GetInvocationList());
 
         Object[] roads = Object.FindObjectsOfType(typeof(StraightRoad));
         Assert.All(roads, road => Assert.True(((StraightRoad)road).transform.position.z + 60 >= z));
@@ -116,6 +124,9 @@ public class RunTests : EngineTest
         // The must-kill blast has cleared the obstacles at z 380.
         Assert.Equal(hp, Data.PlayerHP);
         Assert.True(Player.CheckProtectShield());
+        // The shield from z 285 lasts its 5 seconds.
+        RunTo(402);
+        Assert.False(Player.CheckProtectShield());
     }
 
     [Fact]
@@ -164,6 +175,25 @@ public class RunTests : EngineTest
         Assert.Equal(2, Data.PlayerHP);
         // 10 a knock, beside the 10 of every 40th frame run.
         Assert.Equal(score + 10 * (Time.frameCount / 40 - frame / 40) + 20, Data.ScoreCount);
+    }
+
+    [Fact]
+    public void ATruckCrossesFromASideLaneAndStandsStillInTheMiddle()
+    {
+        Run("WuJin");
+        SpawnPool pool = PoolManager.Pools["ItemPool"];
+        Transform truck = pool.Spawn("TruckObstacle");
+        truck.position = new Vector3(-1.8f, 0, Player.transform.position.z + 60);
+        truck.GetComponent<ItemBase>().PlayItemAnimation();
+        Runner.RunSeconds(2);
+        Assert.Equal(1.8f, truck.position.x, 1);
+        // Back in the pool, it is met again in the middle lane.
+        pool.Despawn(truck);
+        truck = pool.Spawn("TruckObstacle");
+        truck.position = new Vector3(0, 0, Player.transform.position.z + 60);
+        truck.GetComponent<ItemBase>().PlayItemAnimation();
+        Runner.RunSeconds(2);
+        Assert.Equal(0, truck.position.x, 1);
     }
 
     [Fact]
@@ -258,5 +288,16 @@ public class RunTests : EngineTest
         float z = Player.transform.position.z;
         Runner.RunSeconds(1);
         Assert.Equal(z, Player.transform.position.z);
+    }
+
+    [Fact]
+    public void AWinCheckedInASpringJumpComesOnLanding()
+    {
+        Run("XunBao", 1);
+        // The win check comes near z 359, after the last group, with the runner in the air.
+        RunTo(355);
+        Player.StartTakeOff(GameData.SpringJumpSpeed, Player.transform.position);
+        Until(() => Data.isWin);
+        Assert.True(Player.transform.position.z > 380);
     }
 }
