@@ -35,9 +35,9 @@ public static class PlayScene
         Transform dialogCamera = Build.Add<tk2dUICamera>("DialogCamera", null).transform;
         dialogCamera.gameObject.layer = 12;
         dialogCamera.GetComponent<tk2dUICamera>().AssignRaycastLayerMask(0);
-        tk2dSprite backdrop = Build.Add<tk2dSprite>("BlackBGJalreVikScene", dialogCamera);
+        tk2dSprite backdrop = Build.Add<tk2dSprite>("BlackBGGameScene", dialogCamera);
         backdrop.color = new Color(1, 1, 1, 0);
-        backdrop.gameObject.AddComponent<BlackBGJalreVikScene>();
+        backdrop.gameObject.AddComponent<BlackBGGameScene>();
 
         Part<LoadingPage>(null, true);
         Part<GameData>(null, true);

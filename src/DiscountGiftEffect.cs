@@ -26,7 +26,7 @@ public class DiscountGiftEffect : MonoBehaviour {
         this.IsGuanqiaLibao = IsGuanqiaLibao;
 		this.gameObject.SetActive (true);
         
-        BlackBGJalreVikScene.Instance.ShowBlackBG(40, playTime, 0.5f, EventLayer.UI);
+        BlackBGGameScene.Instance.ShowBlackBG(40, playTime, 0.5f, EventLayer.UI);
         ShowItem();
         DiscountGiftPS.Play();
         // Started by name, so it can also be stopped by name.
@@ -43,10 +43,10 @@ public class DiscountGiftEffect : MonoBehaviour {
         if (IsGuanqiaLibao)
         {
             GameResumeBox.Instance.ResumeGame();
-            BlackBGJalreVikScene.Instance.HideBlackBG(playTime);
+            BlackBGGameScene.Instance.HideBlackBG(playTime);
         }
         else {
-            BlackBGJalreVikScene.Instance.ShowBlackBG(30, playTime, 0.5f, EventLayer.UI);
+            BlackBGGameScene.Instance.ShowBlackBG(30, playTime, 0.5f, EventLayer.UI);
         }
         DiscountGiftPS.Stop();
         // Hide refreshes the magnet, shield and must-kill counts, which the bundle may have

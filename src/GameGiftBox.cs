@@ -44,7 +44,7 @@ public class GameGiftBox : MonoBehaviour {
 
         // The backdrop goes on the third dialog layer and the box's input on the fourth, so the
         // backdrop sits under the box.
-        BlackBGJalreVikScene.Instance.ShowBlackBG(60, playTime, 0.5f, EventLayer.ThirdDialog);
+        BlackBGGameScene.Instance.ShowBlackBG(60, playTime, 0.5f, EventLayer.ThirdDialog);
         GameEventLayerController.Instance.SetEventLayer(GameEventLayerController.EventLayer.ForthDialog);
     }
 
@@ -60,7 +60,7 @@ public class GameGiftBox : MonoBehaviour {
             .Ease(EaseType.EaseInOutBounce)
             .OnComplete(HideCall));
 
-        BlackBGJalreVikScene.Instance.HideBlackBG(playTime);
+        BlackBGGameScene.Instance.HideBlackBG(playTime);
 
         GameEventLayerController.Instance.SetEventLayer(GameEventLayerController.Instance.GetPreEventLayer());
     }

@@ -39,7 +39,7 @@ public class GameMoneyBox : MonoBehaviour {
     public void Hide() {
         // Cleared so a later back click can't call a handler from an earlier Show.
         this.BackOnClickEvent = null;
-        BlackBGJalreVikScene.Instance.ShowBlackBG(30, playTime, 0.5f, EventLayer.UI);
+        BlackBGGameScene.Instance.ShowBlackBG(30, playTime, 0.5f, EventLayer.UI);
         gameObject.SetActive(false);
     }
 

@@ -45,7 +45,7 @@ public class GameOneKeyFullLevelBox : MonoBehaviour
         }
         GameEventLayerController.Instance.SetEventLayer(GameEventLayerController.EventLayer.ForthDialog);
         // The backdrop appears with no fade, one layer below the popup's input layer.
-        BlackBGJalreVikScene.Instance.ShowBlackBG(60, 0, 0.5f, EventLayer.ThirdDialog);
+        BlackBGGameScene.Instance.ShowBlackBG(60, 0, 0.5f, EventLayer.ThirdDialog);
         
     }
 
@@ -61,7 +61,7 @@ public class GameOneKeyFullLevelBox : MonoBehaviour
             .Ease(EaseType.EaseInOutBounce)
             .OnComplete(HideCall));
         GameEventLayerController.Instance.SetEventLayer(GameEventLayerController.EventLayer.ThirdDialog);
-        BlackBGJalreVikScene.Instance.HideBlackBG(0);
+        BlackBGGameScene.Instance.HideBlackBG(0);
     }
 
     void HideCall()

@@ -112,7 +112,7 @@ public class GamePayBox : MonoBehaviour
 
         float blackBGPlayTime = 0.5f;
 
-        BlackBGJalreVikScene.Instance.ShowBlackBG(40, blackBGPlayTime,0.5f,EventLayer.UI);
+        BlackBGGameScene.Instance.ShowBlackBG(40, blackBGPlayTime,0.5f,EventLayer.UI);
         // targetTran must already have been set by InitDiscountGift or InitDoubleCoin before this
         // point.
         targetTran.localPosition = hidePos;
@@ -139,7 +139,7 @@ public class GamePayBox : MonoBehaviour
     {
         if (IsGuanqiaLibao)
         {
-            BlackBGJalreVikScene.Instance.HideBlackBG(0);
+            BlackBGGameScene.Instance.HideBlackBG(0);
             if (!ClickGetGift)
             {
                 GameEventLayerController.Instance.SetEventLayer(GameEventLayerController.EventLayer.UI);
@@ -147,7 +147,7 @@ public class GamePayBox : MonoBehaviour
         }
         else 
         {
-            BlackBGJalreVikScene.Instance.ShowBlackBG(30, playTime, 0.5f, EventLayer.UI);
+            BlackBGGameScene.Instance.ShowBlackBG(30, playTime, 0.5f, EventLayer.UI);
             if (!ClickGetGift)
             {
                 ScoreBox.Instance.payBoxHide = true;
@@ -160,7 +160,7 @@ public class GamePayBox : MonoBehaviour
 
     private void ShowDoubleCoinPS()
     {
-        BlackBGJalreVikScene.Instance.ShowBlackBG(40, playTime, 0.5f, EventLayer.UI);
+        BlackBGGameScene.Instance.ShowBlackBG(40, playTime, 0.5f, EventLayer.UI);
         DoubleCoinPS.gameObject.SetActive(true);
         DoubleCoinPS.Play();
         StartCoroutine("HideDoubleCoinPS");
@@ -177,7 +177,7 @@ public class GamePayBox : MonoBehaviour
         {
             GameEventLayerController.Instance.SetEventLayer(GameEventLayerController.EventLayer.UI);
         }
-        BlackBGJalreVikScene.Instance.ShowBlackBG(30, playTime, 0.5f, EventLayer.UI);
+        BlackBGGameScene.Instance.ShowBlackBG(30, playTime, 0.5f, EventLayer.UI);
         DoubleCoinPS.Stop();
         DoubleCoinPS.gameObject.SetActive(false);
     }

@@ -76,7 +76,7 @@ public class GameShopBox : MonoBehaviour
         // HideBlackBG reads playTime before QuitAnim resets it to 0.3. The background therefore
         // fades over the entry time (0.5 s high quality, 0.3 s low) while the box leaves in 0.3 s.
         GameBackClickManage.Instance.CurShowType = GameBackClickManage.ShowType.ModelBox;
-        BlackBGJalreVikScene.Instance.HideBlackBG(playTime);
+        BlackBGGameScene.Instance.HideBlackBG(playTime);
 
         QuitAnim();
     }
@@ -93,7 +93,7 @@ public class GameShopBox : MonoBehaviour
         // and HideCall returns input to ThirdDialog.
         GameEventLayerController.Instance.SetEventLayer(GameEventLayerController.EventLayer.ForthDialog);
         gameObject.SetActive(true);
-        BlackBGJalreVikScene.Instance.ShowBlackBG(80, playTime, 0.5f,EventLayer.ThirdDialog);
+        BlackBGGameScene.Instance.ShowBlackBG(80, playTime, 0.5f,EventLayer.ThirdDialog);
 
         EnterAnim();
     }

@@ -25,7 +25,7 @@ public class PauseBox : MonoBehaviour
         GameEventLayerController.Instance.SetEventLayer(GameEventLayerController.EventLayer.Dialog);
         QuitGameBox.SetActive(false);
         gameObject.SetActive(true);
-        BlackBGJalreVikScene.Instance.ShowBlackBG(30, playTime, 0.5f, EventLayer.UI);
+        BlackBGGameScene.Instance.ShowBlackBG(30, playTime, 0.5f, EventLayer.UI);
     }
 
     /// <summary>
@@ -35,7 +35,7 @@ public class PauseBox : MonoBehaviour
     {
         GameBackClickManage.Instance.CurShowType = GameBackClickManage.ShowType.Game;
         GameBackClickManage.Instance.PreType = GameBackClickManage.ShowType.PauseBox;
-        BlackBGJalreVikScene.Instance.HideBlackBG(playTime);
+        BlackBGGameScene.Instance.HideBlackBG(playTime);
         gameObject.SetActive(false);
     }
 

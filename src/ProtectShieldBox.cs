@@ -27,7 +27,7 @@ public class ProtectShieldBox : MonoBehaviour
         GameEventLayerController.Instance.SetEventLayer(GameEventLayerController.EventLayer.Dialog);
         DescText.text = GiftData.Instance.GetDesc(giftId);
         gameObject.SetActive(true);
-        BlackBGJalreVikScene.Instance.ShowBlackBG(40, playTime, 0.5f, EventLayer.UI);
+        BlackBGGameScene.Instance.ShowBlackBG(40, playTime, 0.5f, EventLayer.UI);
     }
 
     /// <summary>
@@ -37,7 +37,7 @@ public class ProtectShieldBox : MonoBehaviour
     {
         GameBackClickManage.Instance.CurShowType = GameBackClickManage.ShowType.Game;
         GameBackClickManage.Instance.PreType = GameBackClickManage.ShowType.ProtectShieldBox;
-        BlackBGJalreVikScene.Instance.HideBlackBG(playTime);
+        BlackBGGameScene.Instance.HideBlackBG(playTime);
         gameObject.SetActive(false);
         GameResumeBox.Instance.ResumeGame();
     }

@@ -24,12 +24,12 @@ public class RebornBox : MonoBehaviour
         GameBackClickManage.Instance.PreType = GameBackClickManage.ShowType.Null;
         GameBackClickManage.Instance.AndroidBackKeyEnable = true;
         gameObject.SetActive(true);
-        BlackBGJalreVikScene.Instance.ShowBlackBG(30, playTime, 0.5f, EventLayer.UI);
+        BlackBGGameScene.Instance.ShowBlackBG(30, playTime, 0.5f, EventLayer.UI);
     }
 
     public void Hide()
     {
-        BlackBGJalreVikScene.Instance.HideBlackBG(playTime);
+        BlackBGGameScene.Instance.HideBlackBG(playTime);
         gameObject.SetActive(false);
     }
 

@@ -86,7 +86,7 @@ public class ScoreBox : MonoBehaviour
         }
         gameObject.SetActive(true);
         SetButtonDisable();
-        BlackBGJalreVikScene.Instance.ShowBlackBG(30, playTime, 0.5f, EventLayer.UI);
+        BlackBGGameScene.Instance.ShowBlackBG(30, playTime, 0.5f, EventLayer.UI);
         StartCoroutine("WaitToShowButton");
     }
 

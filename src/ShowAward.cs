@@ -51,14 +51,14 @@ public class ShowAward : MonoBehaviour
         GameBackClickManage.Instance.PreType = GameBackClickManage.ShowType.ScoreBox;
         AudioManger.Instance.PlaySound(AudioManger.SoundName.GetAward);
         gameObject.SetActive(true);
-        BlackBGJalreVikScene.Instance.ShowBlackBG(40, playTime, 0.5f, EventLayer.UI);
+        BlackBGGameScene.Instance.ShowBlackBG(40, playTime, 0.5f, EventLayer.UI);
     }
 
     public void Hide()
     {
         ScoreBox.Instance.isGetAward = true;
         GameBackClickManage.Instance.CurShowType = GameBackClickManage.ShowType.Null;
-        BlackBGJalreVikScene.Instance.ShowBlackBG(30, playTime, 0.5f, EventLayer.UI);
+        BlackBGGameScene.Instance.ShowBlackBG(30, playTime, 0.5f, EventLayer.UI);
         gameObject.SetActive(false);
     }
 

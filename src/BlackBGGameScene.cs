@@ -3,11 +3,11 @@ using Holoville.HOTween;
 /// <summary>
 /// 背景动画
 /// </summary>
-public class BlackBGJalreVikScene : MonoBehaviour {
+public class BlackBGGameScene : MonoBehaviour {
     /// <summary>
     /// The first instance enabled is kept as Instance.
     /// </summary>
-    public static BlackBGJalreVikScene Instance;
+    public static BlackBGGameScene Instance;
 
     tk2dSprite BlackBg;
 
