@@ -62,7 +62,7 @@ public class ActivityCenterControl : UIBoxBase
     {
         AudioManger.Instance.PlaySound(AudioManger.SoundName.CloseBtClick);
         BlackBGControl.Instance.HideBlackBG(playTime);
-        MonoSingletonBase<EventLayerController>.Instance.SetEventLayer(EventLayer.UI);
+        EventLayerController.Instance.SetEventLayer(EventLayer.UI);
         Hide();
     }
 

@@ -78,7 +78,7 @@ public class AnimationManager : MonoBehaviour
     /// </summary>
     void Update()
     {
-        if (!isNotPlayingModel && MonoSingletonBase<GameData>.Instance.IsPause)
+        if (!isNotPlayingModel && GameData.Instance.IsPause)
         {
             return;
         }
@@ -101,45 +101,45 @@ public class AnimationManager : MonoBehaviour
         speed_Run = animationRunSpeed * this.run.speedAnimation;
         animation[run.animation.name].speed = speed_Run;
         // Enlarge is kept through runs; any other state is cleared.
-        if (MonoSingletonBase<GameData>.Instance.CurPlayerState != PlayerState.Enlarge)
+        if (GameData.Instance.CurPlayerState != PlayerState.Enlarge)
         {
-            MonoSingletonBase<GameData>.Instance.CurPlayerState = PlayerState.Null;
+            GameData.Instance.CurPlayerState = PlayerState.Null;
         }
     }
 
     public void Jump1()
     {
         // Enlarged runners cannot jump; go back to running.
-        if (MonoSingletonBase<GameData>.Instance.CurPlayerState == PlayerState.Enlarge)
+        if (GameData.Instance.CurPlayerState == PlayerState.Enlarge)
         {
             animationState = Run;
             return;
         }
         animation.Play(jumpUp1.animation.name);
         animation[jumpUp1.animation.name].speed = jumpUp1.speedAnimation;
-        MonoSingletonBase<GameData>.Instance.CurPlayerState = PlayerState.Jump;
+        GameData.Instance.CurPlayerState = PlayerState.Jump;
         // Near the end of the clip (over 95%) the state returns to Run.
         if (animation[jumpUp1.animation.name].normalizedTime > 0.95f)
         {
             animationState = Run;
-            MonoSingletonBase<GameData>.Instance.CurPlayerState = PlayerState.Null;
+            GameData.Instance.CurPlayerState = PlayerState.Null;
         }
     }
 
     public void Jump2()
     {
-        if (MonoSingletonBase<GameData>.Instance.CurPlayerState == PlayerState.Enlarge)
+        if (GameData.Instance.CurPlayerState == PlayerState.Enlarge)
         {
             animationState = Run;
             return;
         }
         animation.Play(jumpUp2.animation.name);
         animation[jumpUp2.animation.name].speed = jumpUp2.speedAnimation;
-        MonoSingletonBase<GameData>.Instance.CurPlayerState = PlayerState.Jump;
+        GameData.Instance.CurPlayerState = PlayerState.Jump;
         if (animation[jumpUp2.animation.name].normalizedTime > 0.95f)
         {
             animationState = Run;
-            MonoSingletonBase<GameData>.Instance.CurPlayerState = PlayerState.Null;
+            GameData.Instance.CurPlayerState = PlayerState.Null;
         }
     }
 
@@ -151,29 +151,29 @@ public class AnimationManager : MonoBehaviour
     public void PreFly()
     {
         animation.Play(preFly.animation.name);
-        MonoSingletonBase<GameData>.Instance.CurPlayerState = PlayerState.PreFly;
+        GameData.Instance.CurPlayerState = PlayerState.PreFly;
 
 
         if (animation[preFly.animation.name].normalizedTime > 0.95f)
         {
             animationState = Fly;
-            MonoSingletonBase<GameData>.Instance.CurPlayerState = PlayerState.Fly;
+            GameData.Instance.CurPlayerState = PlayerState.Fly;
         }
     }
 
     public void LastFly()
     {
         animation.Play(lastFly.animation.name);
-        MonoSingletonBase<GameData>.Instance.CurPlayerState = PlayerState.LastFly;
+        GameData.Instance.CurPlayerState = PlayerState.LastFly;
         // Landing ends the fall and puts run speed back to its base value.
         if (controller.characterController.isGrounded)
         {
-            if (MonoSingletonBase<GameData>.Instance.CurPlayerState != PlayerState.Enlarge)
+            if (GameData.Instance.CurPlayerState != PlayerState.Enlarge)
             {
-                MonoSingletonBase<GameData>.Instance.CurPlayerState = PlayerState.Null;
+                GameData.Instance.CurPlayerState = PlayerState.Null;
             }
             animationState = Run;
-            MonoSingletonBase<GameData>.Instance.runSpeed = MonoSingletonBase<GameData>.Instance.origRunSpeed;
+            GameData.Instance.runSpeed = GameData.Instance.origRunSpeed;
         }
     }
 
@@ -218,7 +218,7 @@ public class AnimationManager : MonoBehaviour
     public void Roll()
     {
         //如果在变大中转为跑步状态
-        if (MonoSingletonBase<GameData>.Instance.CurPlayerState == PlayerState.Enlarge)
+        if (GameData.Instance.CurPlayerState == PlayerState.Enlarge)
         {
             animationState = Run;
             return;
@@ -226,7 +226,7 @@ public class AnimationManager : MonoBehaviour
         // The end check comes first, so a finished roll is not started again.
         if (animation[roll.animation.name].normalizedTime > 0.95f)
         {
-            MonoSingletonBase<GameData>.Instance.CurPlayerState = PlayerState.Null;
+            GameData.Instance.CurPlayerState = PlayerState.Null;
             animationState = Run;
             return;
         }
@@ -236,21 +236,21 @@ public class AnimationManager : MonoBehaviour
             return;
 
         animation.Play(roll.animation.name);
-        MonoSingletonBase<GameData>.Instance.CurPlayerState = PlayerState.Roll;
+        GameData.Instance.CurPlayerState = PlayerState.Roll;
     }
 
     //滑铲
     public void XiaHua()
     {
         //如果在变大中转为跑步状态
-        if (MonoSingletonBase<GameData>.Instance.CurPlayerState == PlayerState.Enlarge)
+        if (GameData.Instance.CurPlayerState == PlayerState.Enlarge)
         {
             animationState = Run;
             return;
         }
         if (animation[xiaHua.animation.name].normalizedTime > 0.95f)
         {
-            MonoSingletonBase<GameData>.Instance.CurPlayerState = PlayerState.Null;
+            GameData.Instance.CurPlayerState = PlayerState.Null;
             animationState = Run;
             return;
         }
@@ -261,7 +261,7 @@ public class AnimationManager : MonoBehaviour
         }
 
         animation.Play(xiaHua.animation.name);
-        MonoSingletonBase<GameData>.Instance.CurPlayerState = PlayerState.Roll;
+        GameData.Instance.CurPlayerState = PlayerState.Roll;
     }
 
     //随机死亡

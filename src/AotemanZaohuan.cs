@@ -32,7 +32,7 @@ public class AotemanZaohuan : MonoBehaviour
         // Marks this dialog as the current box; Hide restores ModelBox as the current box.
         UIController.Instance.curBoxType = UIBoxType.AotemanZaohuan;
 
-        MonoSingletonBase<EventLayerController>.Instance.SetEventLayer(EventLayer.Dialog);
+        EventLayerController.Instance.SetEventLayer(EventLayer.Dialog);
 
         transform.localPosition = hidePos;
 
@@ -70,7 +70,7 @@ public class AotemanZaohuan : MonoBehaviour
                  .Ease(EaseType.EaseInOutBack)
                  .OnComplete(HideCall));
         BlackBGControl.Instance.HideBlackBG(playTime);
-        MonoSingletonBase<EventLayerController>.Instance.SetEventLayer(EventLayer.UI);
+        EventLayerController.Instance.SetEventLayer(EventLayer.UI);
     }
 
     void HideCall()

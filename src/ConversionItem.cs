@@ -46,7 +46,7 @@ public class ConversionItem : MonoBehaviour
 
         // The button collider is turned off when materials fall short, so only a row that can
         // afford the conversion receives clicks.
-        curCount = SingletonBase<PlayerData>.Instance.GetItemNum(itemType);
+        curCount = PlayerData.Instance.GetItemNum(itemType);
         if (curCount < chargeCount)
             ConverBt.enabled = false;
         else
@@ -66,7 +66,7 @@ public class ConversionItem : MonoBehaviour
     {   //设置道具图片
         TargetIcon.SetSprite(ConversionCenterData.Instance.GetTargetIcon(conversionItemId));
         //设置道具现有数量
-        int count = SingletonBase<PlayerData>.Instance.GetItemNum(targetItemType);
+        int count = PlayerData.Instance.GetItemNum(targetItemType);
         TargetIcon.transform.FindChild("Count").GetComponent<tk2dTextMesh>().text = count.ToString();
     }
 
@@ -78,7 +78,7 @@ public class ConversionItem : MonoBehaviour
     {
      
         MaterialIcon.SetSprite(ConversionCenterData.Instance.GetMaterialIcon(conversionItemId));
-        int count = SingletonBase<PlayerData>.Instance.GetItemNum(itemType);
+        int count = PlayerData.Instance.GetItemNum(itemType);
         MaterialIcon.transform.FindChild("Count").GetComponent<tk2dTextMesh>().text = count.ToString();
     }
 
@@ -123,9 +123,9 @@ public class ConversionItem : MonoBehaviour
         StopCoroutine("ShowGetTargetEffect");
         StartCoroutine("ShowGetTargetEffect");
         //扣除数量
-        SingletonBase<PlayerData>.Instance.ReduceItemNum(itemType, chargeCount);
+        PlayerData.Instance.ReduceItemNum(itemType, chargeCount);
         //添加数量
-        SingletonBase<PlayerData>.Instance.AddItemNum(targetItemType, 1);
+        PlayerData.Instance.AddItemNum(targetItemType, 1);
         // InitItem re-reads both counts from PlayerData after the change, which updates the
         // labels, the bar and the button state.
         InitItem(conversionItemId);

@@ -42,7 +42,7 @@ public class CreateItemGroupManage : MonoSingletonBase<CreateItemGroupManage>
         maxItemGroupLength = 0;
         isNewPlayerState = true;
         isLevelOver = false;
-        int selectedLevel = SingletonBase<PlayerData>.Instance.GetSelectedLevel();
+        int selectedLevel = PlayerData.Instance.GetSelectedLevel();
         // Level group ids are 2000000 + level*10000 + 100 + order. Level 3 reads its count from
         // 2030101.
         int groupId = 2000000 + selectedLevel * 10000 + 100 + 1;
@@ -54,7 +54,7 @@ public class CreateItemGroupManage : MonoSingletonBase<CreateItemGroupManage>
 
     public void CreateRandomItemGroup()
     {
-        if (MonoSingletonBase<GameData>.Instance.isWin)
+        if (GameData.Instance.isWin)
         {
             return;
         }
@@ -86,14 +86,14 @@ public class CreateItemGroupManage : MonoSingletonBase<CreateItemGroupManage>
     private int GetGroupId()
     {
         // The new-player group is served only once per Init.
-        if (SingletonBase<PlayerData>.Instance.GetNewPlayerState() && isNewPlayerState)
+        if (PlayerData.Instance.GetNewPlayerState() && isNewPlayerState)
         {
             isNewPlayerState = false;
             return newPlayerItemGroupId;
         }
-        if (!SingletonBase<PlayerData>.Instance.IsWuJinGameMode())
+        if (!PlayerData.Instance.IsWuJinGameMode())
         {
-            int selectedLevel = SingletonBase<PlayerData>.Instance.GetSelectedLevel();
+            int selectedLevel = PlayerData.Instance.GetSelectedLevel();
             int groupId = 2000000 + selectedLevel * 10000;
             if (IsStart)
             {
@@ -138,12 +138,12 @@ public class CreateItemGroupManage : MonoSingletonBase<CreateItemGroupManage>
         int random;
         // Distance tiers: up to 3500 only the 100 set is used; beyond that there is an even split
         // between the 100 and 200 sets.
-        if (MonoSingletonBase<GameData>.Instance.RunDistance <= 3500)
+        if (GameData.Instance.RunDistance <= 3500)
         {
             groupId += 100;
-            if (!SingletonBase<PlayerData>.Instance.IsWuJinGameMode())
+            if (!PlayerData.Instance.IsWuJinGameMode())
             {
-                int selectedLevel = SingletonBase<PlayerData>.Instance.GetSelectedLevel();
+                int selectedLevel = PlayerData.Instance.GetSelectedLevel();
                 groupId += selectedLevel * 10000;
                 random = Random.Range(1, ItemGroupData.Instance.GetDifficultyTypeCount(groupId + 1));
             }
@@ -155,7 +155,7 @@ public class CreateItemGroupManage : MonoSingletonBase<CreateItemGroupManage>
                 random = Random.Range(1, ItemGroupData.Instance.GetDifficultyTypeCount(groupId + 1));
             }
         }
-        else if (MonoSingletonBase<GameData>.Instance.RunDistance <= 6000)
+        else if (GameData.Instance.RunDistance <= 6000)
         {
             int rd = Random.Range(0, 100);
             if (rd < 50)
@@ -166,9 +166,9 @@ public class CreateItemGroupManage : MonoSingletonBase<CreateItemGroupManage>
             {
                 groupId += 200;
             }
-            if (!SingletonBase<PlayerData>.Instance.IsWuJinGameMode())
+            if (!PlayerData.Instance.IsWuJinGameMode())
             {
-                int selectedLevel = SingletonBase<PlayerData>.Instance.GetSelectedLevel();
+                int selectedLevel = PlayerData.Instance.GetSelectedLevel();
                 groupId += selectedLevel * 10000;
                 random = Random.Range(1, ItemGroupData.Instance.GetDifficultyTypeCount(groupId + 1));
             }
@@ -190,9 +190,9 @@ public class CreateItemGroupManage : MonoSingletonBase<CreateItemGroupManage>
             {
                 groupId += 200;
             }
-            if (!SingletonBase<PlayerData>.Instance.IsWuJinGameMode())
+            if (!PlayerData.Instance.IsWuJinGameMode())
             {
-                int selectedLevel = SingletonBase<PlayerData>.Instance.GetSelectedLevel();
+                int selectedLevel = PlayerData.Instance.GetSelectedLevel();
                 groupId += selectedLevel * 10000;
                 random = Random.Range(1, ItemGroupData.Instance.GetDifficultyTypeCount(groupId + 1));
             }
@@ -244,7 +244,7 @@ public class CreateItemGroupManage : MonoSingletonBase<CreateItemGroupManage>
             float length = curItemGroup.Reset();
             // A group whose last two digits equal the level count is the final one; 2030105 ends a
             // five-group level. This holds only while a level has fewer than 100 groups.
-            if (!SingletonBase<PlayerData>.Instance.IsWuJinGameMode() && curItemGroup.itemGroupId % 100 == levelTotalItemGroupCount)
+            if (!PlayerData.Instance.IsWuJinGameMode() && curItemGroup.itemGroupId % 100 == levelTotalItemGroupCount)
             {
                 isLevelOver = true;
             }

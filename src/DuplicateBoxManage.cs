@@ -39,8 +39,8 @@ public class DuplicateBoxManage : UIBoxBase
     {
         Instance = this;
         finger.gameObject.SetActive(false);
-        levelStarState = SingletonBase<PlayerData>.Instance.GetLevelStarState();
-        currenChallengeLevel = SingletonBase<PlayerData>.Instance.GetCurrentChallengeLevel();
+        levelStarState = PlayerData.Instance.GetLevelStarState();
+        currenChallengeLevel = PlayerData.Instance.GetCurrentChallengeLevel();
       
         // The row count comes from LevelData, which replaces the default of 6.
         itemCount = LevelData.Instance.GetDataRow();
@@ -92,15 +92,15 @@ public class DuplicateBoxManage : UIBoxBase
 
     void OnEnable()
     {
-        curStrength = SingletonBase<PlayerData>.Instance.GetStrength();
+        curStrength = PlayerData.Instance.GetStrength();
         curStrngthText.text = "X " + curStrength;
 
         // The handler is removed in OnDisable, so a hidden box does not update the label.
-        SingletonBase<PlayerData>.Instance.StrengthChangeEvent += ChangStrengthValu;
+        PlayerData.Instance.StrengthChangeEvent += ChangStrengthValu;
     }
     void OnDisable()
     {
-        SingletonBase<PlayerData>.Instance.StrengthChangeEvent -= ChangStrengthValu;
+        PlayerData.Instance.StrengthChangeEvent -= ChangStrengthValu;
     }
     void ChangStrengthValu(int num)
     {
@@ -174,7 +174,7 @@ public class DuplicateBoxManage : UIBoxBase
             playTime = 0.3f;
             HOTween.To(transform, playTime, new TweenParms().Prop("localPosition", Vector3.zero));
         }
-        int currentLevel = SingletonBase<PlayerData>.Instance.GetCurrentChallengeLevel();
+        int currentLevel = PlayerData.Instance.GetCurrentChallengeLevel();
         // This scrolls so that the current level sits about two rows from the top. With 10 levels
         // and current level 5, the value is 3/6 = 0.5. With 4 levels the divisor is zero.
         scrollArea.Value = (currentLevel - 2) / (1f * (itemCount - 4));

@@ -57,7 +57,7 @@ public class DuplicateItem : MonoBehaviour {
         // Levels below the current challenge level count as cleared and use state 2. The current
         // level and later ones use state 0 here, and the manager switches the current row to state
         // 1 afterwards.
-        if (levelid < SingletonBase<PlayerData>.Instance.GetCurrentChallengeLevel())
+        if (levelid < PlayerData.Instance.GetCurrentChallengeLevel())
         {
             ChangeChallenge(2);
             iconBG.SetSprite("challenge_bg");
@@ -114,7 +114,7 @@ public class DuplicateItem : MonoBehaviour {
     public void OnClick()
     {
         AudioManger.Instance.PlaySound(AudioManger.SoundName.ButtonClick);
-        int curStrength=SingletonBase<PlayerData>.Instance.GetStrength();
+        int curStrength=PlayerData.Instance.GetStrength();
         
         // When energy is short, the top-up screen opens instead of the level info.
         if (curStrength<thisLevelStrength)
@@ -123,7 +123,7 @@ public class DuplicateItem : MonoBehaviour {
             return;        
         }
         // The selected level is stored before the info box is shown, so the box can read it.
-        SingletonBase<PlayerData>.Instance.SetSelectedLevel(ThisLevelId);
+        PlayerData.Instance.SetSelectedLevel(ThisLevelId);
         UIController.Instance.Show(UIBoxType.LevelInfoBox);   
     }
 }

@@ -74,7 +74,7 @@ public class GameData : MonoSingletonBase<GameData>
         set
         {
             jumpObstacleCount = value;
-            SingletonBase<MissionCheckManager>.Instance.Check(MissionCheckManager.CheckType.RecycleJumpObstacle, jumpObstacleCount);
+            MissionCheckManager.Instance.Check(MissionCheckManager.CheckType.RecycleJumpObstacle, jumpObstacleCount);
         }
     }
     private float rollObstacleCount = 0;
@@ -87,7 +87,7 @@ public class GameData : MonoSingletonBase<GameData>
         set
         {
             rollObstacleCount = value;
-            SingletonBase<MissionCheckManager>.Instance.Check(MissionCheckManager.CheckType.RecycleRollObstacle, rollObstacleCount);
+            MissionCheckManager.Instance.Check(MissionCheckManager.CheckType.RecycleRollObstacle, rollObstacleCount);
         }
     }
     private float busObstacleCount = 0;
@@ -100,7 +100,7 @@ public class GameData : MonoSingletonBase<GameData>
         set
         {
             busObstacleCount = value;
-            SingletonBase<MissionCheckManager>.Instance.Check(MissionCheckManager.CheckType.RecycleBusObstacle, busObstacleCount);
+            MissionCheckManager.Instance.Check(MissionCheckManager.CheckType.RecycleBusObstacle, busObstacleCount);
         }
     }
     private float killDinosaurCount = 0;
@@ -113,10 +113,10 @@ public class GameData : MonoSingletonBase<GameData>
         set
         {
             killDinosaurCount = value;
-            SingletonBase<MissionCheckManager>.Instance.Check(MissionCheckManager.CheckType.KillDinosaur, killDinosaurCount);
+            MissionCheckManager.Instance.Check(MissionCheckManager.CheckType.KillDinosaur, killDinosaurCount);
             // Adds 20 score on every assignment, whatever the new count is, so each kill should
             // assign exactly once.
-            MonoSingletonBase<GameData>.Instance.ScoreCount += 20;
+            GameData.Instance.ScoreCount += 20;
         }
     }
     private float tollStationCount = 0;
@@ -129,7 +129,7 @@ public class GameData : MonoSingletonBase<GameData>
         set
         {
             tollStationCount = value;
-            SingletonBase<MissionCheckManager>.Instance.Check(MissionCheckManager.CheckType.RecycleTollStation, tollStationCount);
+            MissionCheckManager.Instance.Check(MissionCheckManager.CheckType.RecycleTollStation, tollStationCount);
         }
     }
     private float tuoBusObstacleCount = 0;
@@ -142,7 +142,7 @@ public class GameData : MonoSingletonBase<GameData>
         set
         {
             tuoBusObstacleCount = value;
-            SingletonBase<MissionCheckManager>.Instance.Check(MissionCheckManager.CheckType.RecycleTuoBusObstacle, tuoBusObstacleCount);
+            MissionCheckManager.Instance.Check(MissionCheckManager.CheckType.RecycleTuoBusObstacle, tuoBusObstacleCount);
         }
     }
     private float xiahuaRollAndJumpCount = 0;
@@ -155,7 +155,7 @@ public class GameData : MonoSingletonBase<GameData>
         set
         {
             xiahuaRollAndJumpCount = value;
-            SingletonBase<MissionCheckManager>.Instance.Check(MissionCheckManager.CheckType.XiaHuaRollAndJump, xiahuaRollAndJumpCount);
+            MissionCheckManager.Instance.Check(MissionCheckManager.CheckType.XiaHuaRollAndJump, xiahuaRollAndJumpCount);
         }
     }
     private float nengLiangDouCount = 0;
@@ -168,7 +168,7 @@ public class GameData : MonoSingletonBase<GameData>
         set
         {
             nengLiangDouCount = value;
-            SingletonBase<MissionCheckManager>.Instance.Check(MissionCheckManager.CheckType.CollectNengLiangDou, nengLiangDouCount);
+            MissionCheckManager.Instance.Check(MissionCheckManager.CheckType.CollectNengLiangDou, nengLiangDouCount);
         }
     }
     private float caiXingCount = 0;
@@ -181,7 +181,7 @@ public class GameData : MonoSingletonBase<GameData>
         set
         {
             caiXingCount = value;
-            SingletonBase<MissionCheckManager>.Instance.Check(MissionCheckManager.CheckType.CollectCaiXing, caiXingCount);
+            MissionCheckManager.Instance.Check(MissionCheckManager.CheckType.CollectCaiXing, caiXingCount);
         }
     }
     private float chaoRenJieZhiCount = 0;
@@ -194,7 +194,7 @@ public class GameData : MonoSingletonBase<GameData>
         set
         {
             chaoRenJieZhiCount = value;
-            SingletonBase<MissionCheckManager>.Instance.Check(MissionCheckManager.CheckType.CollectChaoRenJieZhi, chaoRenJieZhiCount);
+            MissionCheckManager.Instance.Check(MissionCheckManager.CheckType.CollectChaoRenJieZhi, chaoRenJieZhiCount);
         }
     }
     private float saiWenJieZhiCount = 0;
@@ -207,7 +207,7 @@ public class GameData : MonoSingletonBase<GameData>
         set
         {
             saiWenJieZhiCount = value;
-            SingletonBase<MissionCheckManager>.Instance.Check(MissionCheckManager.CheckType.CollectSaiWenJieZhi, saiWenJieZhiCount);
+            MissionCheckManager.Instance.Check(MissionCheckManager.CheckType.CollectSaiWenJieZhi, saiWenJieZhiCount);
         }
     }
 
@@ -240,7 +240,7 @@ public class GameData : MonoSingletonBase<GameData>
             {
                 CollectCoinEvent(collectCoin);
             }
-            SingletonBase<MissionCheckManager>.Instance.Check(MissionCheckManager.CheckType.CollectCoin, collectCoin);
+            MissionCheckManager.Instance.Check(MissionCheckManager.CheckType.CollectCoin, collectCoin);
         }
     }
 
@@ -256,10 +256,10 @@ public class GameData : MonoSingletonBase<GameData>
         set
         {
             killLittleCount = value;
-            SingletonBase<MissionCheckManager>.Instance.Check(MissionCheckManager.CheckType.KillLitttlObstacle, killLittleCount);
+            MissionCheckManager.Instance.Check(MissionCheckManager.CheckType.KillLitttlObstacle, killLittleCount);
             // Adds 10 score on every assignment, whatever the new count is, so each kill should
             // assign exactly once.
-            MonoSingletonBase<GameData>.Instance.ScoreCount += 10;
+            GameData.Instance.ScoreCount += 10;
         }
     }
 
@@ -426,7 +426,7 @@ public class GameData : MonoSingletonBase<GameData>
             if (isDead)
             {
                 Handheld.Vibrate();
-                MonoSingletonBase<GameEventLayerController>.Instance.SetEventLayer(GameEventLayerController.EventLayer.Dialog);
+                GameEventLayerController.Instance.SetEventLayer(GameEventLayerController.EventLayer.Dialog);
                 // Invoke finds the method by name, so renaming WaitToEnd silently stops the reborn
                 // box. The one-second delay runs on scaled time.
                 Invoke("WaitToEnd", 1f);
@@ -474,7 +474,7 @@ public class GameData : MonoSingletonBase<GameData>
             // second at 60 fps, so a limit can be passed by up to 29 frames before it is seen.
             if (Time.frameCount % 30 == 0)
             {
-                SingletonBase<MissionCheckManager>.Instance.Check(MissionCheckManager.CheckType.LimitTime, playUseTime);
+                MissionCheckManager.Instance.Check(MissionCheckManager.CheckType.LimitTime, playUseTime);
             }
         }
     }
@@ -530,14 +530,14 @@ public class GameData : MonoSingletonBase<GameData>
     /// </summary>
     public override void Init()
     {
-        selectedModelId = SingletonBase<PlayerData>.Instance.GetSelectedModel();
-        WuJinHighestScore = SingletonBase<PlayerData>.Instance.GetWuJinHighestScroe();
+        selectedModelId = PlayerData.Instance.GetSelectedModel();
+        WuJinHighestScore = PlayerData.Instance.GetWuJinHighestScroe();
         SetPlayerHP(IDTool.GetHPStep(ModelData.Instance.GetHP(selectedModelId)));
         playerAttack = ModelData.Instance.GetAttack(selectedModelId);
         // Reset to 1 before adding the permanent bonus; a bonus of 1 gives a multiplier of 2.
         // CoinMultipleEvent fires for both assignments.
         CoinMultiple = 1f;
-        CoinMultiple += SingletonBase<PlayerData>.Instance.GetForeverMultipleCoin();
+        CoinMultiple += PlayerData.Instance.GetForeverMultipleCoin();
         origRunSpeed = startRunSpeed;
         runSpeed = startRunSpeed;
         isDead = false;
@@ -555,10 +555,10 @@ public class GameData : MonoSingletonBase<GameData>
         GuangQiXiConut = 0;
         // These overwrite the static defaults with upgrade-level durations; the field initializers
         // only hold until Init runs.
-        MagnetUseTime = ItemUpgradeData.Instance.GetUseTime(SingletonBase<PlayerData>.Instance.GetItemUpgradeId(PlayerData.ItemType.Magnet));
-        ProtectShieldTime = ItemUpgradeData.Instance.GetUseTime(SingletonBase<PlayerData>.Instance.GetItemUpgradeId(PlayerData.ItemType.ProtectShield));
-        AircraftTime = ItemUpgradeData.Instance.GetUseTime(SingletonBase<PlayerData>.Instance.GetItemUpgradeId(PlayerData.ItemType.Aircraft));
-        EnlargeTime = ItemUpgradeData.Instance.GetUseTime(SingletonBase<PlayerData>.Instance.GetItemUpgradeId(PlayerData.ItemType.Enlarge));
+        MagnetUseTime = ItemUpgradeData.Instance.GetUseTime(PlayerData.Instance.GetItemUpgradeId(PlayerData.ItemType.Magnet));
+        ProtectShieldTime = ItemUpgradeData.Instance.GetUseTime(PlayerData.Instance.GetItemUpgradeId(PlayerData.ItemType.ProtectShield));
+        AircraftTime = ItemUpgradeData.Instance.GetUseTime(PlayerData.Instance.GetItemUpgradeId(PlayerData.ItemType.Aircraft));
+        EnlargeTime = ItemUpgradeData.Instance.GetUseTime(PlayerData.Instance.GetItemUpgradeId(PlayerData.ItemType.Enlarge));
         PlayUseTime = 0f;
         IsAppearLiBao = false;
         SetSkillAddPercent();
@@ -604,7 +604,7 @@ public class GameData : MonoSingletonBase<GameData>
     public void Win()
     {
         AudioManger.Instance.PlaySound(AudioManger.SoundName.Win);
-        MonoSingletonBase<GameEventLayerController>.Instance.SetEventLayer(GameEventLayerController.EventLayer.Nothing);
+        GameEventLayerController.Instance.SetEventLayer(GameEventLayerController.EventLayer.Nothing);
         GameBackClickManage.Instance.AndroidBackKeyEnable = false;
         isWin = true;
         PlayerController.Instance.SetPlayerPostion(PlayerController.RoadPosition.Middle);
@@ -615,7 +615,7 @@ public class GameData : MonoSingletonBase<GameData>
     private IEnumerator WaitToWin()
     {
         // Endless mode shows the score box at once; level mode waits 9 seconds first.
-        if (!SingletonBase<PlayerData>.Instance.IsWuJinGameMode())
+        if (!PlayerData.Instance.IsWuJinGameMode())
         {
             yield return new WaitForSeconds(9);
         }
@@ -629,7 +629,7 @@ public class GameData : MonoSingletonBase<GameData>
         isWin = false;
         // A new endless-mode high score shows the record box instead of the score box. It compares
         // against WuJinHighestScore as loaded in Init.
-        if (SingletonBase<PlayerData>.Instance.GetGameMode().CompareTo("WuJin") == 0 && MonoSingletonBase<GameData>.Instance.ScoreCount > MonoSingletonBase<GameData>.Instance.WuJinHighestScore)
+        if (PlayerData.Instance.GetGameMode().CompareTo("WuJin") == 0 && GameData.Instance.ScoreCount > GameData.Instance.WuJinHighestScore)
         {
             GameRecordBox.Instance.Show();
         }
@@ -647,7 +647,7 @@ public class GameData : MonoSingletonBase<GameData>
         {
             return;
         }
-        selectedModelId = SingletonBase<PlayerData>.Instance.GetSelectedModel();
+        selectedModelId = PlayerData.Instance.GetSelectedModel();
         SetPlayerHP(IDTool.GetHPStep(ModelData.Instance.GetHP(selectedModelId)));
         playerAttack = ModelData.Instance.GetAttack(selectedModelId);
     }
@@ -655,11 +655,11 @@ public class GameData : MonoSingletonBase<GameData>
     {
         // Paired with the unsubscribe in OnDisable, so a disabled instance receives no model
         // changes.
-        SingletonBase<PlayerData>.Instance.UpdateModelChangeEvent += UpdateModel;
+        PlayerData.Instance.UpdateModelChangeEvent += UpdateModel;
     }
 
     void OnDisable()
     {
-        SingletonBase<PlayerData>.Instance.UpdateModelChangeEvent -= UpdateModel;
+        PlayerData.Instance.UpdateModelChangeEvent -= UpdateModel;
     }
 }

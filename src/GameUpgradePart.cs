@@ -54,7 +54,7 @@ public class GameUpgradePart : MonoBehaviour
         gameOneKeyFullLevelBox.Init();
         modelId = id;
         level = IDTool.GetLevel(modelId);
-        ManJiPersent = SingletonBase<PlayerData>.Instance.GetManJiPercent(modelId / 100);
+        ManJiPersent = PlayerData.Instance.GetManJiPercent(modelId / 100);
         maxLevel = ModelData.Instance.GetMaxLevel(modelId);
         // Below max level: show current against next-level values, plus the price of the next
         // level.
@@ -181,7 +181,7 @@ public class GameUpgradePart : MonoBehaviour
         // Jump straight to the max-level id: 305 with maxLevel 10 becomes 310.
         modelId = modelId / 100 * 100 + maxLevel;
         GameData.Instance.selectedModelId = modelId;
-        SingletonBase<PlayerData>.Instance.UpdateModelState(modelId);
+        PlayerData.Instance.UpdateModelState(modelId);
         // Stop before play so the character's sound restarts instead of overlapping.
         AudioManger.Instance.StopSoundByName(ModelData.Instance.GetAudioName(modelId));
         AudioManger.Instance.PlaySoundByName(ModelData.Instance.GetAudioName(modelId));
@@ -197,26 +197,26 @@ public class GameUpgradePart : MonoBehaviour
         AudioManger.Instance.PlaySound(AudioManger.SoundName.ButtonClick);
         if (upgradeType.CompareTo("Coin") == 0)
         {
-            if (upgradeCount > SingletonBase<PlayerData>.Instance.GetItemNum(PlayerData.ItemType.Coin))
+            if (upgradeCount > PlayerData.Instance.GetItemNum(PlayerData.ItemType.Coin))
             {
                 GameGiftBox.Instance.Show(PlayerData.ItemType.Coin,false);
                 return;
             }
             else
             {
-                SingletonBase<PlayerData>.Instance.ReduceItemNum(PlayerData.ItemType.Coin, upgradeCount);
+                PlayerData.Instance.ReduceItemNum(PlayerData.ItemType.Coin, upgradeCount);
             }
         }
         else if (upgradeType.CompareTo("Jewel") == 0)
         {
-            if (upgradeCount > SingletonBase<PlayerData>.Instance.GetItemNum(PlayerData.ItemType.Jewel))
+            if (upgradeCount > PlayerData.Instance.GetItemNum(PlayerData.ItemType.Jewel))
             {
                 GameGiftBox.Instance.Show(PlayerData.ItemType.Jewel, false);
                 return;
             }
             else
             {
-                SingletonBase<PlayerData>.Instance.ReduceItemNum(PlayerData.ItemType.Jewel, upgradeCount);
+                PlayerData.Instance.ReduceItemNum(PlayerData.ItemType.Jewel, upgradeCount);
             }
         }
         else if (upgradeType.CompareTo("Money") == 0)
@@ -238,7 +238,7 @@ public class GameUpgradePart : MonoBehaviour
         AudioManger.Instance.PlaySoundByName(ModelData.Instance.GetAudioName(modelId));
         Init(modelId);
         modelBox.UpgradeModel(modelId);
-        SingletonBase<PlayerData>.Instance.UpdateModelState(modelId);
+        PlayerData.Instance.UpdateModelState(modelId);
     }
 
     void UpgradeToFullLevelOnClick()
@@ -270,7 +270,7 @@ public class GameUpgradePart : MonoBehaviour
     {
         if (result.CompareTo("Success") == 0)
         {
-            SingletonBase<PlayerData>.Instance.AddItemNum(PlayerData.ItemType.Jewel, 200);
+            PlayerData.Instance.AddItemNum(PlayerData.ItemType.Jewel, 200);
         }
         else
         {
@@ -282,7 +282,7 @@ public class GameUpgradePart : MonoBehaviour
     {
         if (result.CompareTo("Success") == 0)
         {
-            SingletonBase<PlayerData>.Instance.AddItemNum(PlayerData.ItemType.Coin, 10000);
+            PlayerData.Instance.AddItemNum(PlayerData.ItemType.Coin, 10000);
         }
         else
         {

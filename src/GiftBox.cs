@@ -64,12 +64,12 @@ public class GiftBox : UIBoxBase
     public override void Show()
     {
         preBoxType = UIController.Instance.curBoxType;
-        preEventLayer = MonoSingletonBase<EventLayerController>.Instance.CurEventLayer;
+        preEventLayer = EventLayerController.Instance.CurEventLayer;
         transform.localPosition = hidePos;
         gameObject.SetActive(true);
 
         BlackBGControl.Instance.ShowBlackBG(60, playTime, 0.5f, EventLayer.SecondDialog);
-        MonoSingletonBase<EventLayerController>.Instance.SetEventLayer(EventLayer.SecondDialog);
+        EventLayerController.Instance.SetEventLayer(EventLayer.SecondDialog);
 
         if (QualitySetting.IsHighQuality)
         {
@@ -96,7 +96,7 @@ public class GiftBox : UIBoxBase
             .OnComplete(HideCall));
 
         BlackBGControl.Instance.HideBlackBG(playTime);
-        MonoSingletonBase<EventLayerController>.Instance.SetEventLayer(preEventLayer);
+        EventLayerController.Instance.SetEventLayer(preEventLayer);
     }
 
     void HideCall()

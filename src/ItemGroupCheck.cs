@@ -11,12 +11,12 @@ public class ItemGroupCheck : MonoBehaviour
         //离开物品组
         if (col.CompareTag("LeaveItemGroupCollider"))
         {
-            MonoSingletonBase<CreateItemGroupManage>.Instance.RemoveItemGroup(col.transform.parent);
+            CreateItemGroupManage.Instance.RemoveItemGroup(col.transform.parent);
         }
         //进入物品组，生成下一个物品组；
         if (col.CompareTag("EnterItemGroupCollider"))
         {
-            MonoSingletonBase<CreateItemGroupManage>.Instance.CreateRandomItemGroup();
+            CreateItemGroupManage.Instance.CreateRandomItemGroup();
             isCreated = true;
         }
     }
@@ -34,7 +34,7 @@ public class ItemGroupCheck : MonoBehaviour
                 return;
             }
             isCreated = false;
-            MonoSingletonBase<CreateItemGroupManage>.Instance.CreateRandomItemGroup();
+            CreateItemGroupManage.Instance.CreateRandomItemGroup();
         }
     }
 

@@ -35,19 +35,19 @@ public class ItemTypeCheck : MonoBehaviour
         switch (type)
         {
             case ItemType.JumpObstacle:
-                MonoSingletonBase<GameData>.Instance.JumpObstacleCount++;
+                GameData.Instance.JumpObstacleCount++;
                 break;
             case ItemType.RollObstacle:
-                MonoSingletonBase<GameData>.Instance.RollObstacleCount++;
+                GameData.Instance.RollObstacleCount++;
                 break;
             case ItemType.LadderBusObstacle:
-                MonoSingletonBase<GameData>.Instance.BusObstacleCount++;
+                GameData.Instance.BusObstacleCount++;
                 break;
             case ItemType.TruckObstacle:
-                MonoSingletonBase<GameData>.Instance.TuoBusObstacleCount++;
+                GameData.Instance.TuoBusObstacleCount++;
                 break;
             case ItemType.TollStation:
-                MonoSingletonBase<GameData>.Instance.TollStationCount++;
+                GameData.Instance.TollStationCount++;
                 break;
         }
     }

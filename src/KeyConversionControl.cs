@@ -50,7 +50,7 @@ public class KeyConversionControl : UIBoxBase
     {
         BlackBGControl.Instance.HideBlackBG(playTime);
         UIController.Instance.Hide(UIBoxType.KeyConversionBox);
-        MonoSingletonBase<EventLayerController>.Instance.SetEventLayer(EventLayer.UI);
+        EventLayerController.Instance.SetEventLayer(EventLayer.UI);
         HOTween.To(this.transform, playTime, new TweenParms()
                     .Prop("localPosition", -hidePos)
                     .Ease(EaseType.EaseInOutBack));

@@ -74,7 +74,7 @@ public class LevelInfoBoxControl : UIBoxBase
     /// </summary>
     void HideCall()
     {
-        MonoSingletonBase<EventLayerController>.Instance.SetEventLayer(EventLayer.UI);
+        EventLayerController.Instance.SetEventLayer(EventLayer.UI);
         this.gameObject.SetActive(false);
     }
 

@@ -26,7 +26,7 @@ public class LoadingPage : MonoBehaviour
     /// </summary>
     public void ShowMainInterfaceButton()
     {
-        MonoSingletonBase<EventLayerController>.Instance.SetEventLayer(EventLayer.UI);
+        EventLayerController.Instance.SetEventLayer(EventLayer.UI);
         UIController.Instance.mainInterface.ShowButton();
     }
 }

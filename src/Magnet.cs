@@ -10,7 +10,7 @@ public class Magnet : PropsBase
 	{
 		// Magnet duration is the base time scaled by a multiplier, so a multiplier of 1.5 on a
 		// base of 10 gives 15 seconds.
-		PlayerController.Instance.StartMagnetCheck(GameData.MagnetUseTime * MonoSingletonBase<GameData>.Instance.MagnetUseTimeAddPercent);
+		PlayerController.Instance.StartMagnetCheck(GameData.MagnetUseTime * GameData.Instance.MagnetUseTimeAddPercent);
 		HideObj();
 	}
 	

@@ -31,13 +31,13 @@ public class MissionCheckManager : SingletonBase<MissionCheckManager>
     public void Init()
     {
         // Endless mode leaves the fields unset; Check also skips that mode.
-        if (SingletonBase<PlayerData>.Instance.IsWuJinGameMode())
+        if (PlayerData.Instance.IsWuJinGameMode())
         {
             //不需要进行 初始化
             return;
         }
 
-        missionId = LevelData.Instance.GetMissionId(SingletonBase<PlayerData>.Instance.GetSelectedLevel());
+        missionId = LevelData.Instance.GetMissionId(PlayerData.Instance.GetSelectedLevel());
         curCheckType = MissionData.Instance.GetCheckType(missionId);
         missionNum = 0;
 
@@ -45,7 +45,7 @@ public class MissionCheckManager : SingletonBase<MissionCheckManager>
 
     public void Check(CheckType checkType, float num)
     {
-        if (SingletonBase<PlayerData>.Instance.IsWuJinGameMode())
+        if (PlayerData.Instance.IsWuJinGameMode())
         {
             return;
         }

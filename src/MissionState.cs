@@ -44,7 +44,7 @@ public class MissionState : MonoBehaviour
     public void Init()
     {
         // Endless mode has no goal, so the tracker is hidden and Instance is left unset.
-        if (SingletonBase<PlayerData>.Instance.GetGameMode().CompareTo("WuJin") == 0)
+        if (PlayerData.Instance.GetGameMode().CompareTo("WuJin") == 0)
         {
             gameObject.SetActive(false);
             return;
@@ -65,7 +65,7 @@ public class MissionState : MonoBehaviour
             itemPool = PoolManager.Pools["ItemPool"];
         }
 
-        if (LevelData.Instance.GetMissionId(SingletonBase<PlayerData>.Instance.GetSelectedLevel()) == 14)
+        if (LevelData.Instance.GetMissionId(PlayerData.Instance.GetSelectedLevel()) == 14)
         {
             isTimeLimitMission = true;
             missionAlreadyGet = 3;
@@ -102,7 +102,7 @@ public class MissionState : MonoBehaviour
         // UpdateState reads the first three entries, and TargetTran needs a Star child for each
         // entry. Normal thresholds ascend, e.g. 10, 20, 30. Time-limit thresholds are read as
         // descending, e.g. 90, 60, 30.
-        MissionStepCount = LevelData.Instance.GetLevelTargetCountArr(SingletonBase<PlayerData>.Instance.GetSelectedLevel());
+        MissionStepCount = LevelData.Instance.GetLevelTargetCountArr(PlayerData.Instance.GetSelectedLevel());
         for (int i = 0; i < MissionStepCount.Length; i++)
         {
             if (isTimeLimitMission)

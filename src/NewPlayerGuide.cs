@@ -195,7 +195,7 @@ public class NewPlayerGuide : MonoBehaviour
     IEnumerator HideNewPlayerGuide()
     {
         yield return new WaitForSeconds(1);
-        SingletonBase<PlayerData>.Instance.SetNewPlayerToFalse();
+        PlayerData.Instance.SetNewPlayerToFalse();
         GameBackClickManage.Instance.AndroidBackKeyEnable = true;
         PlayerController.Instance.newPlayerGuideCheck.SetActive(false);
         PlayerController.Instance.isCanTouch = true;

@@ -339,7 +339,7 @@ public class NewTurnplateBoxControl : UIBoxBase {
             Debug.Log("Rolling....");
             return;
         }
-        int tempCoin = SingletonBase<PlayerData>.Instance.GetItemNum(PlayerData.ItemType.Coin.ToString());
+        int tempCoin = PlayerData.Instance.GetItemNum(PlayerData.ItemType.Coin.ToString());
 
         // A spin needs at least 1000 coins. With fewer, the coin gift box is shown and nothing is
         // charged.
@@ -351,7 +351,7 @@ public class NewTurnplateBoxControl : UIBoxBase {
 
         tempCoin -= 1000;
 
-		SingletonBase<PlayerData>.Instance.SetItemNum(PlayerData.ItemType.Coin.ToString(), tempCoin);
+		PlayerData.Instance.SetItemNum(PlayerData.ItemType.Coin.ToString(), tempCoin);
         // Rolling is set and buttons disabled before the spin starts, so a second click is
         // refused.
         Rolling = true;

@@ -31,7 +31,7 @@ public class ObstacleBase : ItemBase
     {
         // Knock-away wins over every other outcome: in Enlarge state, or when this obstacle is
         // knockable and its attack is below the step for the player's attack, no HP is lost.
-        if (MonoSingletonBase<GameData>.Instance.CurPlayerState == PlayerState.Enlarge || (isCanAttack && attack < IDTool.GetAttackStep(MonoSingletonBase<GameData>.Instance.playerAttack)))
+        if (GameData.Instance.CurPlayerState == PlayerState.Enlarge || (isCanAttack && attack < IDTool.GetAttackStep(GameData.Instance.playerAttack)))
         {
             // Restore the default launch direction and speed, since MustKillEffect may have left
             // other values behind.
@@ -50,7 +50,7 @@ public class ObstacleBase : ItemBase
         }
 
         //无敌时不减血
-        if (MonoSingletonBase<GameData>.Instance.isInvincible)
+        if (GameData.Instance.isInvincible)
         {
             return;
         }
@@ -75,11 +75,11 @@ public class ObstacleBase : ItemBase
             // Marks this obstacle as having hurt the runner; ItemTypeCheck then skips counting it
             // as passed.
             IsHertPlayer = true;
-            MonoSingletonBase<GameData>.Instance.ReducePlayerHP(reducePlayerHP);
+            GameData.Instance.ReducePlayerHP(reducePlayerHP);
             PlayObstacleSound();
             // Only a runner who survives gets the obstacle-removal step; at zero HP it is not
             // started.
-            if (MonoSingletonBase<GameData>.Instance.PlayerHP > 0)
+            if (GameData.Instance.PlayerHP > 0)
             {
                 PlayerController.Instance.StartRemoveObstacle();
             }
@@ -172,7 +172,7 @@ public class ObstacleBase : ItemBase
         while (flytime > 0)
         {
             // The flight and its timer stop while paused.
-            while (MonoSingletonBase<GameData>.Instance.IsPause)
+            while (GameData.Instance.IsPause)
             {
                 yield return 0;
             }
@@ -200,7 +200,7 @@ public class ObstacleBase : ItemBase
             case PlayerController.MustKillKind.Mustkill1:
                 // Straight ahead at four times the current run speed, so it keeps clear of the
                 // runner.
-                attackedSpeed = MonoSingletonBase<GameData>.Instance.runSpeed * 4;
+                attackedSpeed = GameData.Instance.runSpeed * 4;
                 attackedDirect = new Vector3(0f, 0.0f, 1f);
                 break;
             case PlayerController.MustKillKind.MustKill2:
@@ -241,7 +241,7 @@ public class ObstacleBase : ItemBase
                 }
                 break;
             case PlayerController.MustKillKind.MustKill4:
-                attackedSpeed = MonoSingletonBase<GameData>.Instance.runSpeed * 4;
+                attackedSpeed = GameData.Instance.runSpeed * 4;
                 attackedDirect = new Vector3(0f, 0.0f, 1f);
                 break;
             case PlayerController.MustKillKind.MustKill5:
@@ -288,12 +288,12 @@ public class ObstacleBase : ItemBase
         switch (type)
         {
             case ItemType.LittleObstacle:
-                MonoSingletonBase<GameData>.Instance.KillLittleCount++;
-                MonoSingletonBase<GameData>.Instance.CurEnergyNum += 10;
+                GameData.Instance.KillLittleCount++;
+                GameData.Instance.CurEnergyNum += 10;
                 AudioManger.Instance.PlaySound(AudioManger.SoundName.Hit);
                 break;
             case ItemType.DinosaurObstacle:
-                MonoSingletonBase<GameData>.Instance.KillDinosaurCount++;
+                GameData.Instance.KillDinosaurCount++;
                 break;
 
         }

@@ -136,12 +136,12 @@ public class PlayerController : MonoBehaviour{
 		// state.
 		if(animationManager == null){
 			var pool = PoolManager.Pools["ModelPool"];
-			var model = pool.Spawn(ModelData.Instance.GetPrefabName(SingletonBase<PlayerData>.Instance.GetSelectedModel()));
+			var model = pool.Spawn(ModelData.Instance.GetPrefabName(PlayerData.Instance.GetSelectedModel()));
 			modleTran = model;
 			model.parent = transform;
 			model.localPosition = Vector3.zero;
 			model.localScale = playerOrigScale;
-			if(SingletonBase<PlayerData>.Instance.GetSelectedModel() / 100 == 3){
+			if(PlayerData.Instance.GetSelectedModel() / 100 == 3){
 				magnetBodyParticle.transform.parent = model.FindChild("Bip02");
 			}else{
 				magnetBodyParticle.transform.parent = model.FindChild("Bip01");
@@ -156,8 +156,8 @@ public class PlayerController : MonoBehaviour{
 		characterController = GetComponent<CharacterController>();
 		animationManager = GetComponentInChildren<AnimationManager>();
 		animationManager.Init();
-		runSpeed = MonoSingletonBase<GameData>.Instance.runSpeed;
-		if(SingletonBase<PlayerData>.Instance.GetNewPlayerState()){
+		runSpeed = GameData.Instance.runSpeed;
+		if(PlayerData.Instance.GetNewPlayerState()){
 			newPlayerGuideCheck.SetActive(true);
 			// Until the guide ends, its swipes move the runner; the release of a guide swipe would
 			// clear the move it gives.
@@ -166,12 +166,12 @@ public class PlayerController : MonoBehaviour{
 			newPlayerGuideCheck.SetActive(false);
 		}
 		
-		SingletonBase<PlayerData>.Instance.CheckAndSetEveryLevelLiBaoSate();
-		SingletonBase<PlayerData>.Instance.CheckAndSetEveryLevelScoreLiBaoSate();
+		PlayerData.Instance.CheckAndSetEveryLevelLiBaoSate();
+		PlayerData.Instance.CheckAndSetEveryLevelScoreLiBaoSate();
 	}
 
 	private bool IsLiBaoLevel(){
-		var level = SingletonBase<PlayerData>.Instance.GetSelectedLevel();
+		var level = PlayerData.Instance.GetSelectedLevel();
 		if(level == 1 || level == 2 || level == 3 || level == 5 || level == 7 || level == 9 || level == 15 || level == 20){
 			return true;
 		}else{
@@ -180,7 +180,7 @@ public class PlayerController : MonoBehaviour{
 	}
 
 	public void Reborn(){
-		MonoSingletonBase<GameData>.Instance.isStartRun = true;
+		GameData.Instance.isStartRun = true;
 		animationManager.animationState = animationManager.Run;
 		// Restarts the loop that ended when HP reached 0.
 		StartCoroutine("UpdateAction");
@@ -197,7 +197,7 @@ public class PlayerController : MonoBehaviour{
 
 		// Input events are blocked for the whole intro and opened again just before running
 		// starts.
-		MonoSingletonBase<GameEventLayerController>.Instance.SetEventLayer(GameEventLayerController.EventLayer.Nothing);
+		GameEventLayerController.Instance.SetEventLayer(GameEventLayerController.EventLayer.Nothing);
 
 		CameraController.Instance.StartRun();
 		startRunParticle.gameObject.SetActive(true);
@@ -217,32 +217,32 @@ public class PlayerController : MonoBehaviour{
 
 		// These two waits add up to 2.8 seconds for any opening time between 1.2 and 4. The intro
 		// then always lasts 5.5 seconds, plus 2.5 more when the mission banner is shown.
-		yield return new WaitForSeconds(ModelData.Instance.GetKaiChangTime(MonoSingletonBase<GameData>.Instance.selectedModelId) - 1.2f);
+		yield return new WaitForSeconds(ModelData.Instance.GetKaiChangTime(GameData.Instance.selectedModelId) - 1.2f);
 		animationManager.animationState = animationManager.StandUp;
 
-		yield return new WaitForSeconds(4.0f - ModelData.Instance.GetKaiChangTime(MonoSingletonBase<GameData>.Instance.selectedModelId));
+		yield return new WaitForSeconds(4.0f - ModelData.Instance.GetKaiChangTime(GameData.Instance.selectedModelId));
 
-		if(SingletonBase<PlayerData>.Instance.GetGameMode().CompareTo("WuJin") != 0){
+		if(PlayerData.Instance.GetGameMode().CompareTo("WuJin") != 0){
 			ShowMission.Instance.Show();
 			yield return new WaitForSeconds(2.5f);
 		}
 
-		MonoSingletonBase<GameEventLayerController>.Instance.SetEventLayer(GameEventLayerController.EventLayer.UI);
+		GameEventLayerController.Instance.SetEventLayer(GameEventLayerController.EventLayer.UI);
 
-		if(!SingletonBase<PlayerData>.Instance.GetNewPlayerState()){
+		if(!PlayerData.Instance.GetNewPlayerState()){
 			GameBackClickManage.Instance.AndroidBackKeyEnable = true;
 		}
 		ShowProtectShield();
-		MonoSingletonBase<GameData>.Instance.isStartRun = true;
-		MonoSingletonBase<GameData>.Instance.IsPause = false;
+		GameData.Instance.isStartRun = true;
+		GameData.Instance.IsPause = false;
 		animationManager.animationState = animationManager.Run;
 		StartCoroutine("UpdateAction");
 	}
 
 	private void ShowProtectShield(){
-		var num = SingletonBase<PlayerData>.Instance.GetItemNum(PlayerData.ItemType.ProtectShield);
+		var num = PlayerData.Instance.GetItemNum(PlayerData.ItemType.ProtectShield);
 		if(num > 0){
-			ShowProtectShield(GameData.ProtectShieldTime *  MonoSingletonBase<GameData>.Instance.ProtectShieldTimeAddPercent);
+			ShowProtectShield(GameData.ProtectShieldTime *  GameData.Instance.ProtectShieldTimeAddPercent);
 		}
 	}
 
@@ -269,7 +269,7 @@ public class PlayerController : MonoBehaviour{
 		animationManager.animationState = animationManager.StandUp;
 		yield return new WaitForSeconds(1.0f);
 		animationManager.animationState = animationManager.Opening;
-		yield return new WaitForSeconds(ModelData.Instance.GetKaiChangTime(MonoSingletonBase<GameData>.Instance.selectedModelId));
+		yield return new WaitForSeconds(ModelData.Instance.GetKaiChangTime(GameData.Instance.selectedModelId));
 		playerAnimation.Stop();
 		animationManager.animationState = animationManager.StandUp;
 	}
@@ -311,15 +311,15 @@ public class PlayerController : MonoBehaviour{
 	private IEnumerator UpdateAction(){
 		// Runs until HP reaches 0, and paused frames are skipped entirely. It is started by name
 		// so Win can stop it.
-		while(MonoSingletonBase<GameData>.Instance.PlayerHP > 0f){
-			while(MonoSingletonBase<GameData>.Instance.IsPause){
+		while(GameData.Instance.PlayerHP > 0f){
+			while(GameData.Instance.IsPause){
 				yield return 0;
 			}
-			if(keyInput && !MonoSingletonBase<GameData>.Instance.isWin){
+			if(keyInput && !GameData.Instance.isWin){
 				KeyInput();
 			}
 			
-			if(touchInput && !MonoSingletonBase<GameData>.Instance.isWin){
+			if(touchInput && !GameData.Instance.isWin){
 				DirectionAngleInput();
 			}
 			CheckLane();
@@ -338,7 +338,7 @@ public class PlayerController : MonoBehaviour{
 			animationManager.animationState = animationManager.Dead2;
 		}
 
-		MonoSingletonBase<GameData>.Instance.IsDead = true;
+		GameData.Instance.IsDead = true;
 	}
 
 	private IEnumerator MoveBack(){
@@ -379,16 +379,16 @@ public class PlayerController : MonoBehaviour{
 	{	
 		// Read every frame, so speed-up, enlarge and take-off changes to GameData.runSpeed apply
 		// on the next frame.
-		runSpeed = MonoSingletonBase<GameData>.Instance.runSpeed;
+		runSpeed = GameData.Instance.runSpeed;
 		// StartTakeOff only flags SpringJump. The upward speed is applied here once, and the state
 		// moves to SpringJumping so it is not applied again.
-		if (MonoSingletonBase<GameData>.Instance.CurPlayerState == PlayerState.SpringJump) {
-			MonoSingletonBase<GameData>.Instance.CurPlayerState = PlayerState.SpringJumping;
+		if (GameData.Instance.CurPlayerState == PlayerState.SpringJump) {
+			GameData.Instance.CurPlayerState = PlayerState.SpringJumping;
 			runDirection = Vector3.zero;
 			TakeOff();
 		}
 		
-		if (!IsFlying && MonoSingletonBase<GameData>.Instance.CurPlayerState == PlayerState.PreFly) {
+		if (!IsFlying && GameData.Instance.CurPlayerState == PlayerState.PreFly) {
 			IsFlying = true;
 			runDirection = Vector3.zero;
 			Fly();
@@ -402,10 +402,10 @@ public class PlayerController : MonoBehaviour{
     	}else{
 
 			//快速落地
-			if (MonoSingletonBase<GameData>.Instance.CurPlayerState != PlayerState.SpringJumping  
-				&& MonoSingletonBase<GameData>.Instance.CurPlayerState != PlayerState.Fly 
-				&& MonoSingletonBase<GameData>.Instance.CurPlayerState != PlayerState.PreFly 
-				&& MonoSingletonBase<GameData>.Instance.CurPlayerState != PlayerState.LastFly) {
+			if (GameData.Instance.CurPlayerState != PlayerState.SpringJumping  
+				&& GameData.Instance.CurPlayerState != PlayerState.Fly 
+				&& GameData.Instance.CurPlayerState != PlayerState.PreFly 
+				&& GameData.Instance.CurPlayerState != PlayerState.LastFly) {
 				if (directInput == DirectionInput.Down) {
 					QuickGround ();
 				}
@@ -436,12 +436,12 @@ public class PlayerController : MonoBehaviour{
 
 		characterController.Move (runDirectionByTime);
 
-		MonoSingletonBase<GameData>.Instance.RunDistance += runDirectionByTime.z;
-		if(!MonoSingletonBase<GameData>.Instance.isWin){
+		GameData.Instance.RunDistance += runDirectionByTime.z;
+		if(!GameData.Instance.isWin){
 			// Score and the fall check are counted per 40 frames, not per second.
 			if(Time.frameCount % 40 == 0){
 				// score count
-				MonoSingletonBase<GameData>.Instance.ScoreCount += 10;
+				GameData.Instance.ScoreCount += 10;
 				
 				//掉落
 				if(transform.position.y < -10){
@@ -532,11 +532,11 @@ public class PlayerController : MonoBehaviour{
 		}
 
 		// No roll is taken during spring jumps or flight.
-		if(MonoSingletonBase<GameData>.Instance.CurPlayerState == PlayerState.SpringJump 
-		   || MonoSingletonBase<GameData>.Instance.CurPlayerState == PlayerState.SpringJumping 
-			|| MonoSingletonBase<GameData>.Instance.CurPlayerState == PlayerState.Fly 
-			|| MonoSingletonBase<GameData>.Instance.CurPlayerState == PlayerState.PreFly 
-			|| MonoSingletonBase<GameData>.Instance.CurPlayerState == PlayerState.LastFly){
+		if(GameData.Instance.CurPlayerState == PlayerState.SpringJump 
+		   || GameData.Instance.CurPlayerState == PlayerState.SpringJumping 
+			|| GameData.Instance.CurPlayerState == PlayerState.Fly 
+			|| GameData.Instance.CurPlayerState == PlayerState.PreFly 
+			|| GameData.Instance.CurPlayerState == PlayerState.LastFly){
 			return;
 		}
 
@@ -614,7 +614,7 @@ public class PlayerController : MonoBehaviour{
 	/// </summary>
 	private void DirectionAngleInput()
 	{
-		if(MonoSingletonBase<GameData>.Instance.IsPause){
+		if(GameData.Instance.IsPause){
 			return;
 		}
 
@@ -640,13 +640,13 @@ public class PlayerController : MonoBehaviour{
 					// While enlarged, jumps and rolls are refused but lane changes still pass.
 					// Returning here keeps activeInput set, so the same press is tested again next
 					// frame.
-					if(MonoSingletonBase<GameData>.Instance.CurPlayerState == PlayerState.Enlarge){
+					if(GameData.Instance.CurPlayerState == PlayerState.Enlarge){
 						return;
 					}
 					directInput = DirectionInput.Up;
 					activeInput = false;
 				}else if(angle <= -45.0f){
-					if(MonoSingletonBase<GameData>.Instance.CurPlayerState == PlayerState.Enlarge){
+					if(GameData.Instance.CurPlayerState == PlayerState.Enlarge){
 						return;
 					}
 					directInput = DirectionInput.Down;
@@ -657,13 +657,13 @@ public class PlayerController : MonoBehaviour{
 					directInput = DirectionInput.Left;
 					activeInput = false;
 				}else if(angle >= 45.0f){
-					if(MonoSingletonBase<GameData>.Instance.CurPlayerState == PlayerState.Enlarge){
+					if(GameData.Instance.CurPlayerState == PlayerState.Enlarge){
 						return;
 					}
 					directInput = DirectionInput.Down;
 					activeInput = false;
 				}else if(angle <= -45.0f){
-					if(MonoSingletonBase<GameData>.Instance.CurPlayerState == PlayerState.Enlarge){
+					if(GameData.Instance.CurPlayerState == PlayerState.Enlarge){
 						return;
 					}
 					directInput = DirectionInput.Up;
@@ -672,7 +672,7 @@ public class PlayerController : MonoBehaviour{
 			}else if(Input.mousePosition.y - currentPos.y > 10.0f){
 				if(Input.mousePosition.x - currentPos.x > 0){
 					if(angle > 45.0f && angle <= 90.0f){
-						if(MonoSingletonBase<GameData>.Instance.CurPlayerState == PlayerState.Enlarge){
+						if(GameData.Instance.CurPlayerState == PlayerState.Enlarge){
 							return;
 						}
 						directInput = DirectionInput.Up;
@@ -683,7 +683,7 @@ public class PlayerController : MonoBehaviour{
 					}
 				}else if(Input.mousePosition.x - currentPos.x < 0){
 					if(angle < -45.0f && angle >= -90.0f){
-						if(MonoSingletonBase<GameData>.Instance.CurPlayerState == PlayerState.Enlarge){
+						if(GameData.Instance.CurPlayerState == PlayerState.Enlarge){
 							return;
 						}
 						directInput = DirectionInput.Up;
@@ -696,7 +696,7 @@ public class PlayerController : MonoBehaviour{
 			}else if(Input.mousePosition.y - currentPos.y < -10.0f){
 				if(Input.mousePosition.x - currentPos.x > 0){
 					if(angle > -90.0f && angle < -45.0f){
-						if(MonoSingletonBase<GameData>.Instance.CurPlayerState == PlayerState.Enlarge){
+						if(GameData.Instance.CurPlayerState == PlayerState.Enlarge){
 							return;
 						}
 						directInput = DirectionInput.Down;
@@ -707,7 +707,7 @@ public class PlayerController : MonoBehaviour{
 					}
 				}else if(Input.mousePosition.x - currentPos.x < 0){
 					if(angle > 45.0f && angle < 90.0f){
-						if(MonoSingletonBase<GameData>.Instance.CurPlayerState == PlayerState.Enlarge){
+						if(GameData.Instance.CurPlayerState == PlayerState.Enlarge){
 							return;
 						}
 						directInput = DirectionInput.Down;
@@ -750,7 +750,7 @@ public class PlayerController : MonoBehaviour{
 	}
 
 	public void SuperMonsterEffect(SuperMosterPos pos){
-		if(MonoSingletonBase<GameData>.Instance.CurPlayerState == PlayerState.Enlarge){
+		if(GameData.Instance.CurPlayerState == PlayerState.Enlarge){
 			return;
 		}
 		
@@ -843,8 +843,8 @@ public class PlayerController : MonoBehaviour{
 	{
 		playerAnimation.Stop();
 		animationManager.animationState = animationManager.Run;
-		MonoSingletonBase<GameData>.Instance.IsPause = true;
-		MonoSingletonBase<GameEventLayerController>.Instance.SetEventLayer(GameEventLayerController.EventLayer.Nothing);
+		GameData.Instance.IsPause = true;
+		GameEventLayerController.Instance.SetEventLayer(GameEventLayerController.EventLayer.Nothing);
 		StartCoroutine(EnlargeAnimUpdate());
 		// The game is paused for the 1 s tween from 0.4 to 0.8 scale, so UpdateAction does not
 		// move the player. EnlargeAnimEnd unpauses and restores the earlier event layer.
@@ -878,12 +878,12 @@ public class PlayerController : MonoBehaviour{
 
 	private void EnlargeAnimEnd()
 	{
-		MonoSingletonBase<GameData>.Instance.IsPause = false;
-		MonoSingletonBase<GameEventLayerController>.Instance.SetPreEventLayer();
+		GameData.Instance.IsPause = false;
+		GameEventLayerController.Instance.SetPreEventLayer();
 		// Stopped so an unfinished speed-up cannot reset runSpeed to the original value while
 		// enlarged.
 		StopCoroutine("CancleSpeedUp");
-		MonoSingletonBase<GameData>.Instance.runSpeed = MonoSingletonBase<GameData>.Instance.origRunSpeed * 1.5f;
+		GameData.Instance.runSpeed = GameData.Instance.origRunSpeed * 1.5f;
 		animationManager.animationRunSpeed = 1.3f;
 		speedUpParticle.gameObject.SetActive(true);
 		speedUpParticle.Play();
@@ -894,7 +894,7 @@ public class PlayerController : MonoBehaviour{
 	public void Recovery()
 	{
 		modleTran.localScale = playerOrigScale;
-		MonoSingletonBase<GameData>.Instance.runSpeed = MonoSingletonBase<GameData>.Instance.origRunSpeed;
+		GameData.Instance.runSpeed = GameData.Instance.origRunSpeed;
 		animationManager.animationRunSpeed = 1.0f;
 		speedUpParticle.gameObject.SetActive(false);
 		speedUpParticle.Stop();
@@ -927,7 +927,7 @@ public class PlayerController : MonoBehaviour{
 		mustKillSkill.gameObject.SetActive(true);
 		mustKillSkill.localPosition = new Vector3(0,0,transform.position.z);
 		mustKillDistance = distance;
-		var modelkind = IDTool.GetModleKind(SingletonBase<PlayerData>.Instance.GetSelectedModel());
+		var modelkind = IDTool.GetModleKind(PlayerData.Instance.GetSelectedModel());
 		if(modelkind == 1){
 			curMustkill = MustKillKind.Mustkill1;
 			particleEffect = mustKillSkill.GetChild(0).GetComponent<ParticleSystem>();
@@ -960,14 +960,14 @@ public class PlayerController : MonoBehaviour{
 			if(distance.z > mustKillDistance){
 				IsMustKillong = false;
 			}
-			while(MonoSingletonBase<GameData>.Instance.IsPause){
+			while(GameData.Instance.IsPause){
 				yield return 0;
 			}
-			distance += MonoSingletonBase<GameData>.Instance.runSpeed * 4.0f * Time.deltaTime * Vector3.forward;
-			mustKillSkill.transform.localPosition += MonoSingletonBase<GameData>.Instance.runSpeed * 4.0f * Time.deltaTime * Vector3.forward;
+			distance += GameData.Instance.runSpeed * 4.0f * Time.deltaTime * Vector3.forward;
+			mustKillSkill.transform.localPosition += GameData.Instance.runSpeed * 4.0f * Time.deltaTime * Vector3.forward;
 			// Moving this child back by the parent's step keeps it in place along the run.
 			if(curMustkill == MustKillKind.MustKill5){
-				particleEffect.transform.localPosition -= MonoSingletonBase<GameData>.Instance.runSpeed * 4.0f * Time.deltaTime * Vector3.forward;
+				particleEffect.transform.localPosition -= GameData.Instance.runSpeed * 4.0f * Time.deltaTime * Vector3.forward;
 			}
 			yield return 0;
 		}
@@ -994,7 +994,7 @@ public class PlayerController : MonoBehaviour{
 	
 	private IEnumerator EndFly(){
 		while(flyTime > 0){
-			while(MonoSingletonBase<GameData>.Instance.IsPause){
+			while(GameData.Instance.IsPause){
 				yield return 0;
 			}
 			flyTime -= Time.deltaTime;
@@ -1002,7 +1002,7 @@ public class PlayerController : MonoBehaviour{
 		}
 
 		animationManager.animationState = animationManager.LastFly;
-		MonoSingletonBase<GameData>.Instance.CurPlayerState = PlayerState.Null;
+		GameData.Instance.CurPlayerState = PlayerState.Null;
 		isGrative = true;
 		IsFlying = false;
 		StopFlyParticle();
@@ -1036,7 +1036,7 @@ public class PlayerController : MonoBehaviour{
 		while(magnetCheckTime > Time.deltaTime){
 			// Waiting here stops the countdown while the game is paused; the other power-up timers
 			// do the same.
-			while(MonoSingletonBase<GameData>.Instance.IsPause){
+			while(GameData.Instance.IsPause){
 				yield return 0;
 			}
 			magnetCheckTime -= Time.deltaTime;
@@ -1051,7 +1051,7 @@ public class PlayerController : MonoBehaviour{
 		HideProtectShield();
 		PlayerController.Instance.StartRemoveObstacle();
 		// Each hit spends the shield. If more are held, another is raised after 0.8 s.
-		if(SingletonBase<PlayerData>.Instance.GetItemNum(PlayerData.ItemType.ProtectShield) > 0){
+		if(PlayerData.Instance.GetItemNum(PlayerData.ItemType.ProtectShield) > 0){
 			StartCoroutine(DelayProtectShieldCheck());
 		} 
 	}
@@ -1059,7 +1059,7 @@ public class PlayerController : MonoBehaviour{
 	private IEnumerator DelayProtectShieldCheck(){
 		PlayerUI.Instance.ProtectOnceTimeProgress.StartCountDown(0.8f);
 		yield return new WaitForSeconds(0.8f);
-		ShowProtectShield(GameData.ProtectShieldTime * MonoSingletonBase<GameData>.Instance.ProtectShieldTimeAddPercent);
+		ShowProtectShield(GameData.ProtectShieldTime * GameData.Instance.ProtectShieldTimeAddPercent);
 		
 	}
 	
@@ -1077,7 +1077,7 @@ public class PlayerController : MonoBehaviour{
 		isProtectShield = true;
 		// Every raise costs one shield, including the automatic one at run start and the one after
 		// a hit.
-		SingletonBase<PlayerData>.Instance.ReduceItemNum(PlayerData.ItemType.ProtectShield,1);
+		PlayerData.Instance.ReduceItemNum(PlayerData.ItemType.ProtectShield,1);
 		PlayerUI.Instance.ShieldItemData.ShowClippedEffect();
 		AudioManger.Instance.PlaySound(AudioManger.SoundName.Shield);
 		StopCoroutine("CancleProtectShield");
@@ -1088,7 +1088,7 @@ public class PlayerController : MonoBehaviour{
 	
 	private IEnumerator CancleProtectShield(){
 		while(protectShieldTime > 0){
-			while(MonoSingletonBase<GameData>.Instance.IsPause){
+			while(GameData.Instance.IsPause){
 				yield return 0;
 			}
 			protectShieldTime -= Time.deltaTime;
@@ -1110,14 +1110,14 @@ public class PlayerController : MonoBehaviour{
 		StopCoroutine("CancleInvincible");
 		invincibleTime = time;
 		bodyShowCount = 0;
-		MonoSingletonBase<GameData>.Instance.isInvincible = true;
+		GameData.Instance.isInvincible = true;
 		StartCoroutine("CancleInvincible");
 	}
 	
 	private IEnumerator CancleInvincible()
 	{
 		while(invincibleTime > 0){
-			while(MonoSingletonBase<GameData>.Instance.IsPause){
+			while(GameData.Instance.IsPause){
 				yield return 0;
 			}
 				// The blink is frame-counted: a cycle of 21 frames, the first 10 on layer 5 and
@@ -1135,15 +1135,15 @@ public class PlayerController : MonoBehaviour{
 				}
 			yield return 0;
 		}
-		MonoSingletonBase<GameData>.Instance.isInvincible = false;
+		GameData.Instance.isInvincible = false;
 		playerBody.layer = 9;
 	}
 	
 	
 	public void StartTakeOff(float height,Vector3 pos){
 		StopCoroutine("CancleTakeOff");
-		MonoSingletonBase<GameData>.Instance.runSpeed = MonoSingletonBase<GameData>.Instance.startRunSpeed;
-		MonoSingletonBase<GameData>.Instance.CurPlayerState = PlayerState.SpringJump;
+		GameData.Instance.runSpeed = GameData.Instance.startRunSpeed;
+		GameData.Instance.CurPlayerState = PlayerState.SpringJump;
 		takeOffHeight = height;
 		playerAnimation.Stop();
 		animationManager.animationState = animationManager.TakeOff;
@@ -1163,7 +1163,7 @@ public class PlayerController : MonoBehaviour{
 	private IEnumerator CancleTakeOff(){
 		float half = takeOffTime / 2;
 		while(takeOffTime > half){
-			while(MonoSingletonBase<GameData>.Instance.IsPause){
+			while(GameData.Instance.IsPause){
 				yield return 0;
 			}
 			takeOffTime -= Time.deltaTime;
@@ -1179,7 +1179,7 @@ public class PlayerController : MonoBehaviour{
 		speedUpTime = time;
 		// Speed-up doubles the original speed rather than the current one, so it does not compound
 		// with enlarge's 1.5×.
-		MonoSingletonBase<GameData>.Instance.runSpeed = MonoSingletonBase<GameData>.Instance.origRunSpeed * 2.0f;
+		GameData.Instance.runSpeed = GameData.Instance.origRunSpeed * 2.0f;
 		animationManager.animationRunSpeed = 2.0f;
 		speedUpParticle.Play();
 		StartCoroutine("CancleSpeedUp");
@@ -1187,13 +1187,13 @@ public class PlayerController : MonoBehaviour{
 	
 	private IEnumerator CancleSpeedUp(){
 		while(speedUpTime > 0){
-			while(MonoSingletonBase<GameData>.Instance.IsPause){
+			while(GameData.Instance.IsPause){
 				yield return 0;
 			}
 			speedUpTime -= Time.deltaTime;
 			yield return 0;
 		}
-		MonoSingletonBase<GameData>.Instance.runSpeed = MonoSingletonBase<GameData>.Instance.origRunSpeed;
+		GameData.Instance.runSpeed = GameData.Instance.origRunSpeed;
 		animationManager.animationRunSpeed = 1.0f;
 		speedUpParticle.Stop();
 	}
@@ -1203,19 +1203,19 @@ public class PlayerController : MonoBehaviour{
 		// Each pickup raises the multiplier by one and restarts the time; CancleMultipleCoin sets
 		// it back to 1 and the bought double coin.
 		StopCoroutine("CancleMultipleCoin");
-		MonoSingletonBase<GameData>.Instance.CoinMultiple ++;
+		GameData.Instance.CoinMultiple ++;
 		multipleCoinTime = time;
 		StartCoroutine("CancleMultipleCoin");
 	}
 	
 	private IEnumerator CancleMultipleCoin(){
 		while(multipleCoinTime > 0){
-			while(MonoSingletonBase<GameData>.Instance.IsPause){
+			while(GameData.Instance.IsPause){
 				yield return 0;
 			}
 			multipleCoinTime -= Time.deltaTime;
 			yield return 0;
 		}
-		MonoSingletonBase<GameData>.Instance.CoinMultiple = 1.0f + SingletonBase<PlayerData>.Instance.GetForeverMultipleCoin();
+		GameData.Instance.CoinMultiple = 1.0f + PlayerData.Instance.GetForeverMultipleCoin();
 	} 
 }

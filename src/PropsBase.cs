@@ -56,7 +56,7 @@ public class PropsBase : ItemBase
         bool isLoop = true;
         isUseAbsorbing = true;
         // Smooth time shrinks as run speed rises, e.g. max 40 and run 10 give 2 seconds.
-        magnetTime = MonoSingletonBase<GameData>.Instance.maxRunSpeed / (MonoSingletonBase<GameData>.Instance.runSpeed * 2f);
+        magnetTime = GameData.Instance.maxRunSpeed / (GameData.Instance.runSpeed * 2f);
         magnetCountTime = 0f;
         maxMagnetMoveTime = 0.3f;
         while (isLoop)

@@ -13,12 +13,12 @@ public class ProtectShield : PropsBase
         {
             return;
         }
-        if (MonoSingletonBase<GameData>.Instance.curPlayerState == PlayerState.Enlarge)
+        if (GameData.Instance.curPlayerState == PlayerState.Enlarge)
         {
             return;
         }
         // Duration is the base shield time scaled by the upgrade multiplier.
-        PlayerController.Instance.ShowProtectShield(GameData.ProtectShieldTime*MonoSingletonBase<GameData>.Instance.ProtectShieldTimeAddPercent);
+        PlayerController.Instance.ShowProtectShield(GameData.ProtectShieldTime*GameData.Instance.ProtectShieldTimeAddPercent);
         HideObj();
     }
 }

@@ -28,7 +28,7 @@ public class QuitGameBoxControl : UIBoxBase
     {
         BlackBGControl.Instance.HideBlackBG( playTime);
         UIController.Instance.Hide( UIBoxType.QuitGameBox);
-        MonoSingletonBase<EventLayerController>.Instance.SetEventLayer(EventLayer.UI);
+        EventLayerController.Instance.SetEventLayer(EventLayer.UI);
         HOTween.To( transform,playTime,new TweenParms().Prop("localPosition",hidePos).Ease(EaseType.EaseInBack).OnComplete(new TweenDelegate.TweenCallback(HideCall)));
     }
 

@@ -5,11 +5,11 @@ public class RollObstacle : ObstacleBase
     public override void GetItem()
     {
         // Rolling passes under these obstacles; only RollAndJump passes are counted here.
-        if (MonoSingletonBase<GameData>.Instance.CurPlayerState == PlayerState.Roll)
+        if (GameData.Instance.CurPlayerState == PlayerState.Roll)
         {
             if (itemType == ItemType.RollAndJump)
             {
-                MonoSingletonBase<GameData>.Instance.XiahuaRollAndJumpCount++;  
+                GameData.Instance.XiahuaRollAndJumpCount++;  
             }
             return;
         }

@@ -9,13 +9,13 @@ public class ScoreCount : MonoBehaviour
 
     private void OnEnable()
     {
-        MonoSingletonBase<GameData>.Instance.ScoreCountEvent += ScoreCountChange;
+        GameData.Instance.ScoreCountEvent += ScoreCountChange;
         creditsCountText = GetComponent<tk2dTextMesh>();
     }
 
     private void OnDisable()
     {
-        MonoSingletonBase<GameData>.Instance.ScoreCountEvent -= ScoreCountChange;
+        GameData.Instance.ScoreCountEvent -= ScoreCountChange;
     }
 
     private void ScoreCountChange(float scoreNum)
@@ -24,12 +24,12 @@ public class ScoreCount : MonoBehaviour
 
         // Only the "WuJin" mode string counts as endless, so other modes update the number and
         // stop here.
-        if (SingletonBase<PlayerData>.Instance.GetGameMode().CompareTo("WuJin") != 0)
+        if (PlayerData.Instance.GetGameMode().CompareTo("WuJin") != 0)
         {
             return;
         }
 
-        if (scoreNum >= MonoSingletonBase<GameData>.Instance.WuJinHighestScore)
+        if (scoreNum >= GameData.Instance.WuJinHighestScore)
         {
             ShowMaxScoreIcon();
         }
@@ -40,7 +40,7 @@ public class ScoreCount : MonoBehaviour
         // Returning while the badge is already active keeps the fly-in from replaying on every
         // later score change. A stored best of zero counts as no record yet, so the first endless
         // run shows no badge.
-        if (MaxScoreIcon.activeSelf || MonoSingletonBase<GameData>.Instance.WuJinHighestScore == 0)
+        if (MaxScoreIcon.activeSelf || GameData.Instance.WuJinHighestScore == 0)
         {
             return;
         }

@@ -68,7 +68,7 @@ public class ShopItem : MonoBehaviour {
 
     public void SetBuyButtonText( int cost)
     {
-        if( buyType == ShopItemType.DoubleCoin && SingletonBase<PlayerData>.Instance.GetForeverMultipleCoin() == 1)
+        if( buyType == ShopItemType.DoubleCoin && PlayerData.Instance.GetForeverMultipleCoin() == 1)
         {
             BuyButtonText.text = "已激活";
         }
@@ -191,7 +191,7 @@ public class ShopItem : MonoBehaviour {
     private void BuyOnClick()
     {
         AudioManger.Instance.PlaySound( AudioManger.SoundName.CashMachine);
-        if (buyType == ShopItemType.DoubleCoin && SingletonBase<PlayerData>.Instance.GetForeverMultipleCoin() == 1)
+        if (buyType == ShopItemType.DoubleCoin && PlayerData.Instance.GetForeverMultipleCoin() == 1)
         {
             return;
         }
@@ -209,17 +209,17 @@ public class ShopItem : MonoBehaviour {
             switch (buyType)
             {
                 case ShopItemType.DoubleCoin:
-                    SingletonBase<PlayerData>.Instance.SetForeverMultipleCoin();
-                    CollectInfoEvent.SendEvent(CollectInfoEvent.EventType.Purchase_DoubleCoin_forever, "用户钻石数", SingletonBase<PlayerData>.Instance.GetItemNum(PlayerData.ItemType.Jewel).ToString());
+                    PlayerData.Instance.SetForeverMultipleCoin();
+                    CollectInfoEvent.SendEvent(CollectInfoEvent.EventType.Purchase_DoubleCoin_forever, "用户钻石数", PlayerData.Instance.GetItemNum(PlayerData.ItemType.Jewel).ToString());
                     BuyButtonText.text = "已激活";
                     break;
                 case ShopItemType.Coin:
-                    SingletonBase<PlayerData>.Instance.AddItemNum(PlayerData.ItemType.Coin, buyCount);
-                    CollectInfoEvent.SendEventWithCount(CollectInfoEvent.EventType.Purchase_Gold_, (buyCount + giftCount).ToString(), "用户钻石数", SingletonBase<PlayerData>.Instance.GetItemNum(PlayerData.ItemType.Jewel).ToString());
+                    PlayerData.Instance.AddItemNum(PlayerData.ItemType.Coin, buyCount);
+                    CollectInfoEvent.SendEventWithCount(CollectInfoEvent.EventType.Purchase_Gold_, (buyCount + giftCount).ToString(), "用户钻石数", PlayerData.Instance.GetItemNum(PlayerData.ItemType.Jewel).ToString());
                     break;
                 case ShopItemType.Jewel:
-                    SingletonBase<PlayerData>.Instance.AddItemNum(PlayerData.ItemType.Jewel, buyCount);
-                    CollectInfoEvent.SendEventWithCount(CollectInfoEvent.EventType.Purchase_Jewel_, (buyCount + giftCount).ToString(), "用户钻石数", SingletonBase<PlayerData>.Instance.GetItemNum(PlayerData.ItemType.Jewel).ToString());
+                    PlayerData.Instance.AddItemNum(PlayerData.ItemType.Jewel, buyCount);
+                    CollectInfoEvent.SendEventWithCount(CollectInfoEvent.EventType.Purchase_Jewel_, (buyCount + giftCount).ToString(), "用户钻石数", PlayerData.Instance.GetItemNum(PlayerData.ItemType.Jewel).ToString());
                     break;
             }
             
@@ -228,13 +228,13 @@ public class ShopItem : MonoBehaviour {
                 case ShopItemType.Null:
                     break;
                 case ShopItemType.Coin:
-                    SingletonBase<PlayerData>.Instance.AddItemNum(PlayerData.ItemType.Coin, giftCount);
+                    PlayerData.Instance.AddItemNum(PlayerData.ItemType.Coin, giftCount);
                     break;
                 case ShopItemType.Jewel:
-                    SingletonBase<PlayerData>.Instance.AddItemNum(PlayerData.ItemType.Jewel, giftCount);
+                    PlayerData.Instance.AddItemNum(PlayerData.ItemType.Jewel, giftCount);
                     break;
                 case ShopItemType.Power:
-                    SingletonBase<PlayerData>.Instance.AddStrength( giftCount);
+                    PlayerData.Instance.AddStrength( giftCount);
                     break;
             }
         }

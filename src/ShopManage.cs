@@ -132,7 +132,7 @@ public class ShopManage : UIBoxBase
     private void HideCall()
     {
         gameObject.SetActive(false);
-        MonoSingletonBase<EventLayerController>.Instance.SetEventLayer(EventLayer.UI);
+        EventLayerController.Instance.SetEventLayer(EventLayer.UI);
     }
     private void QuitAnim()
     {

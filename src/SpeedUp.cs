@@ -7,7 +7,7 @@ public class SpeedUp : PropsBase
     /// </summary>
     public override void GetItem()
     {
-        if (MonoSingletonBase<GameData>.Instance.CurPlayerState == PlayerState.Enlarge)
+        if (GameData.Instance.CurPlayerState == PlayerState.Enlarge)
         {
             return;
         }

@@ -7,7 +7,7 @@ public class Spring : PropsBase
     public override void GetItem()
     {
         // An enlarged runner knocks the spring away instead of launching off it.
-        if (MonoSingletonBase<GameData>.Instance.CurPlayerState == PlayerState.Enlarge)
+        if (GameData.Instance.CurPlayerState == PlayerState.Enlarge)
         {
             StartCoroutine(MovingItem());
             return;
@@ -23,7 +23,7 @@ public class Spring : PropsBase
         while (flytime > 0)
         {
             // The flight and its timer stop while paused.
-            while (MonoSingletonBase<GameData>.Instance.IsPause)
+            while (GameData.Instance.IsPause)
             {
                 yield return 0;
             }

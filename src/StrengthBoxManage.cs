@@ -126,7 +126,7 @@ public class StrengthBoxManage : UIBoxBase {
 
     private void HideCall()
     {
-        MonoSingletonBase<EventLayerController>.Instance.SetEventLayer(EventLayer.UI);
+        EventLayerController.Instance.SetEventLayer(EventLayer.UI);
         this.gameObject.SetActive(false);
     }
 

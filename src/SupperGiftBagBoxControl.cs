@@ -58,7 +58,7 @@ public class SupperGiftBagBoxControl : UIBoxBase
 		playTime = 0.3f;
 		BlackBGControl.Instance.HideBlackBG(playTime);
 		UIController.Instance.Hide(UIBoxType.SupperGiftBagBox);
-		MonoSingletonBase<EventLayerController>.Instance.SetEventLayer(EventLayer.UI);
+		EventLayerController.Instance.SetEventLayer(EventLayer.UI);
 		HOTween.To (this.transform, playTime, new TweenParms ().Prop ("localPosition", -hidePos).Ease (EaseType.EaseInOutBack).OnComplete (HideCall));
 	}
 
@@ -100,12 +100,12 @@ public class SupperGiftBagBoxControl : UIBoxBase
 		for (int i = 1; i <= GiftCount; i++) {
 			string type = SuperGiftBagData.Instance.GetItemType(i);
 			int count = SuperGiftBagData.Instance.GetGiftCount(i);
-			SingletonBase<PlayerData>.Instance.AddItemNum(type, count);
+			PlayerData.Instance.AddItemNum(type, count);
 		}
 	}
 
 	private void BuyGiftBag() {
-		int jewelNum = SingletonBase<PlayerData>.Instance.GetItemNum(PlayerData.ItemType.Jewel);
+		int jewelNum = PlayerData.Instance.GetItemNum(PlayerData.ItemType.Jewel);
 		// Price is 88 jewels; too few opens the jewel gift box and charges nothing.
 		if (jewelNum < 88) {
 			GiftBox.Instance.Show(PlayerData.ItemType.Jewel, false);
@@ -117,7 +117,7 @@ public class SupperGiftBagBoxControl : UIBoxBase
 		AudioManger.Instance.PlaySound(AudioManger.SoundName.GetAward);
 		// Jewels are deducted before items are granted; both happen in this one call.
 		jewelNum -= 88;
-		SingletonBase<PlayerData>.Instance.SetItemNum(PlayerData.ItemType.Jewel, jewelNum);
+		PlayerData.Instance.SetItemNum(PlayerData.ItemType.Jewel, jewelNum);
 		AddGiftToData();
 	}
 
@@ -126,7 +126,7 @@ public class SupperGiftBagBoxControl : UIBoxBase
 	/// </summary>
 	private void BuyGiftBagCallBack(string result) {
 		if (result.CompareTo("Success") == 0) {
-			SingletonBase<PlayerData>.Instance.AddItemNum(PlayerData.ItemType.Jewel, 200);
+			PlayerData.Instance.AddItemNum(PlayerData.ItemType.Jewel, 200);
 		} else {
 			Debug.Log("支付失败");
 		}

@@ -26,7 +26,7 @@ public class SystemAwardBoxControl : UIBoxBase
 	public override void Hide(){
 		BlackBGControl.Instance.HideBlackBG(playTime);
 		UIController.Instance.Hide(UIBoxType.SystemAwardBox);
-		MonoSingletonBase<EventLayerController>.Instance.SetEventLayer(EventLayer.UI);
+		EventLayerController.Instance.SetEventLayer(EventLayer.UI);
 		HOTween.To (this.transform, playTime, new TweenParms().Prop("localPosition", -hidePos).Ease(EaseType.EaseInOutBack));
 	}
 

@@ -26,7 +26,7 @@ public class TollStationAnim : MonoBehaviour
         // Pause only adds a frame of delay per loop; the 2 seconds keep counting.
         while (resetTime > 0)
         {
-            if (MonoSingletonBase<GameData>.Instance.IsPause)
+            if (GameData.Instance.IsPause)
             {
                 yield return 0;
             }

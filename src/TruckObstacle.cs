@@ -35,7 +35,7 @@ public class TruckObstacle : ObstacleBase
         while (moveTime > 0)
         {
             // Waits until the runner is within 30 units in z and the game is not paused.
-            while (transform.position.z - PlayerController.Instance.transform.position.z > 30 || MonoSingletonBase<GameData>.Instance.IsPause)
+            while (transform.position.z - PlayerController.Instance.transform.position.z > 30 || GameData.Instance.IsPause)
             {
                 yield return 0;
             }

@@ -88,7 +88,7 @@ public class TurnplateControl : UIBoxBase {
 		BlackBGControl.Instance.HideBlackBG(playTime);
 		IsOpenTurnplate = false;
 		UIController.Instance.Hide(UIBoxType.TurnplateBox);
-		MonoSingletonBase<EventLayerController>.Instance.SetEventLayer(EventLayer.UI);
+		EventLayerController.Instance.SetEventLayer(EventLayer.UI);
 		HOTween.To (this.transform, playTime, new TweenParms().Prop("localPosition", -hidePos).Ease(EaseType.EaseInOutBack).OnComplete(HideCall));
 	}
 
@@ -443,12 +443,12 @@ public class TurnplateControl : UIBoxBase {
 			Debug.Log("Rolling....");
 			return;
 		}
-		int coinNum = SingletonBase<PlayerData>.Instance.GetItemNum(ItemType.Coin.ToString());
+		int coinNum = PlayerData.Instance.GetItemNum(ItemType.Coin.ToString());
 		// A spin costs 1000 coins; below that it opens the gift box or a payment, depending on
 		// GetGiftPayType, and does not spin.
 		if (coinNum < 1000) {
 			AudioManger.Instance.PlaySound(AudioManger.SoundName.ClickError);
-			if (SingletonBase<PlayerData>.Instance.GetGiftPayType()) {
+			if (PlayerData.Instance.GetGiftPayType()) {
 				Hide();
 				GiftBox.Instance.Show(PlayerData.ItemType.Coin, false);
 			}
@@ -460,7 +460,7 @@ public class TurnplateControl : UIBoxBase {
 		// Coins are taken before the spin starts, so closing the box mid-spin does not refund
 		// them.
 		coinNum -= 1000;
-		SingletonBase<PlayerData>.Instance.SetItemNum(ItemType.Coin.ToString(), coinNum);
+		PlayerData.Instance.SetItemNum(ItemType.Coin.ToString(), coinNum);
 
 		AudioManger.Instance.PlaySound(AudioManger.SoundName.ButtonClick);
 		ResetTurnplate();
@@ -473,7 +473,7 @@ public class TurnplateControl : UIBoxBase {
 	/// </summary>
 	private void BuyCoinCallBack(string result) {
 		if (result.CompareTo("Success") == 0) {
-			SingletonBase<PlayerData>.Instance.AddItemNum(PlayerData.ItemType.Coin, 10000);
+			PlayerData.Instance.AddItemNum(PlayerData.ItemType.Coin, 10000);
 		} else {
 			Debug.Log("支付失败");
 		}

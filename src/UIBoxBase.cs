@@ -50,7 +50,7 @@ public class UIBoxBase : MonoBehaviour
     {
         BlackBGControl.Instance.HideBlackBG(0.4f);
         UIController.Instance.Hide(boxType);
-        MonoSingletonBase<EventLayerController>.Instance.SetEventLayer(EventLayer.UI);
+        EventLayerController.Instance.SetEventLayer(EventLayer.UI);
         HOTween.To(transform, 0.4f, new TweenParms().Prop("localPosition", new Vector3(0, -1000f, 0)).Ease(EaseType.EaseInOutBack).OnComplete(SlideOutEnd));
     }
 

@@ -52,7 +52,7 @@ public class UIController : MonoBehaviour
     /// </summary>
     void Start()
     {
-        MonoSingletonBase<EventLayerController>.Instance.Init();
+        EventLayerController.Instance.Init();
         DialogCameraLayerControl.Instance.Init();
 
         curBoxType = UIBoxType.MainInterface;

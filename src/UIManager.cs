@@ -41,16 +41,16 @@ public class UIManager : MonoBehaviour
     void Start()
     {
         gameBackClickManage.Init();
-        MonoSingletonBase<GameEventLayerController>.Instance.Init();
+        GameEventLayerController.Instance.Init();
         // MissionState fills the banner, so ShowMission comes first; both come before the counters
         // that GameData.Init already reports to MissionCheckManager.
         showMission.Init();
         missionState.Init();
-        SingletonBase<MissionCheckManager>.Instance.Init();
+        MissionCheckManager.Instance.Init();
         // The runner reads the run speed, and the item groups the win flag, that GameData.Init sets.
-        MonoSingletonBase<GameData>.Instance.Init();
+        GameData.Instance.Init();
         PlayerController.Instance.Init();
-        MonoSingletonBase<CreateItemGroupManage>.Instance.Init();
+        CreateItemGroupManage.Instance.Init();
         newPlayerGuide.Init();
 
         gameResumeBox.Init();

@@ -17,7 +17,7 @@ public class NewAddCoinItem : PropsBase
 		if(itemType == ItemType.HongBao)
 		{
 			// Red packet gives 5 times the coin multiple, so a multiple of 2 gives 10 coins.
-			num = MonoSingletonBase<GameData>.Instance.CoinMultiple * 5f;
+			num = GameData.Instance.CoinMultiple * 5f;
 			// 播放获取道具音效
 			AudioManger.Instance.PlaySound(AudioManger.SoundName.GetPacket);
 		}
@@ -25,14 +25,14 @@ public class NewAddCoinItem : PropsBase
 		{
 			// Ingot gives 50 times the coin multiple; any other item type adds nothing and shows
 			// 0.
-			num = MonoSingletonBase<GameData>.Instance.CoinMultiple * 50f;
+			num = GameData.Instance.CoinMultiple * 50f;
 			// 播放获取道具音效
 			AudioManger.Instance.PlaySound(AudioManger.SoundName.GetSycee);
 		}
 		
 		HideObj();
 		
-		MonoSingletonBase<GameData>.Instance.CollectCoin += num;
+		GameData.Instance.CollectCoin += num;
 		//飘字
 		TipPoolManager.Instance.StringShow(TipType.Golden, (int)num);
 	}

@@ -17,10 +17,10 @@ public class NewAddEnlagerItem : PropsBase
 		// score with a tip to every other kind.
 		if(itemType == ItemType.AoteJieZi)
 		{
-			if(IDTool.GetModleKind(SingletonBase<PlayerData>.Instance.GetSelectedModel()) == (int)ModleKind.SunWuKong){
-				MonoSingletonBase<GameData>.Instance.CurEnergyNum += 10;
+			if(IDTool.GetModleKind(PlayerData.Instance.GetSelectedModel()) == (int)ModleKind.SunWuKong){
+				GameData.Instance.CurEnergyNum += 10;
 			}else{
-				MonoSingletonBase<GameData>.Instance.ScoreCount += 1000;
+				GameData.Instance.ScoreCount += 1000;
 				
 				//飘字
 		    	TipPoolManager.Instance.StringShow(TipType.Score, 1000);
@@ -28,10 +28,10 @@ public class NewAddEnlagerItem : PropsBase
 		}
 		else if(itemType == ItemType.AoteWangGuan)
 		{
-			if(IDTool.GetModleKind(SingletonBase<PlayerData>.Instance.GetSelectedModel()) == (int)ModleKind.WuChang){
-				MonoSingletonBase<GameData>.Instance.CurEnergyNum += 10;
+			if(IDTool.GetModleKind(PlayerData.Instance.GetSelectedModel()) == (int)ModleKind.WuChang){
+				GameData.Instance.CurEnergyNum += 10;
 			}else{
-				MonoSingletonBase<GameData>.Instance.ScoreCount += 1000;
+				GameData.Instance.ScoreCount += 1000;
 						
 				//飘字
 			    TipPoolManager.Instance.StringShow(TipType.Score, 1000);
@@ -39,10 +39,10 @@ public class NewAddEnlagerItem : PropsBase
 		}
 		else if(itemType == ItemType.AoteYanJing)
 		{
-			if(IDTool.GetModleKind(SingletonBase<PlayerData>.Instance.GetSelectedModel()) == (int)ModleKind.NuZhong){
-				MonoSingletonBase<GameData>.Instance.CurEnergyNum += 10;
+			if(IDTool.GetModleKind(PlayerData.Instance.GetSelectedModel()) == (int)ModleKind.NuZhong){
+				GameData.Instance.CurEnergyNum += 10;
 			}else{
-				MonoSingletonBase<GameData>.Instance.ScoreCount += 1000;
+				GameData.Instance.ScoreCount += 1000;
 						
 				//飘字
 		    	TipPoolManager.Instance.StringShow(TipType.Score, 1000);
@@ -50,10 +50,10 @@ public class NewAddEnlagerItem : PropsBase
 		}
 		else if(itemType == ItemType.AoteHuiZhang)
 		{
-			if(IDTool.GetModleKind(SingletonBase<PlayerData>.Instance.GetSelectedModel()) == (int)ModleKind.LuoLiSi){
-				MonoSingletonBase<GameData>.Instance.CurEnergyNum += 10;
+			if(IDTool.GetModleKind(PlayerData.Instance.GetSelectedModel()) == (int)ModleKind.LuoLiSi){
+				GameData.Instance.CurEnergyNum += 10;
 			}else{
-				MonoSingletonBase<GameData>.Instance.ScoreCount += 1000;
+				GameData.Instance.ScoreCount += 1000;
 						
 				//飘字
 		    	TipPoolManager.Instance.StringShow(TipType.Score, 1000);

@@ -6,7 +6,7 @@ public class NewGuangZhiKuiZengGift : PropsBase
 	{
 		base.Init();
 		// 读取增送的游戏内专属次数
-		if(SingletonBase<PlayerData>.Instance.GetEveryLevelLiBaoSate() == 1)
+		if(PlayerData.Instance.GetEveryLevelLiBaoSate() == 1)
 		{
 			HideObj();
 		}
@@ -19,7 +19,7 @@ public class NewGuangZhiKuiZengGift : PropsBase
 		
 		GamePayBox.Instance.Show(true);
 		// The game is paused while the purchase box is shown.
-		MonoSingletonBase<GameData>.Instance.IsPause = true;
+		GameData.Instance.IsPause = true;
 		
 		HideObj();
 	}

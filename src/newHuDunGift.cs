@@ -6,7 +6,7 @@ public class NewHuDunGift : PropsBase
 	{
 		base.Init();
 		// 读取增送的游戏内专属次数
-		if(SingletonBase<PlayerData>.Instance.GetEveryLevelLiBaoSate() == 1)
+		if(PlayerData.Instance.GetEveryLevelLiBaoSate() == 1)
 		{
 			HideObj();
 		}
@@ -18,7 +18,7 @@ public class NewHuDunGift : PropsBase
 		AudioManger.Instance.PlaySound(AudioManger.SoundName.Blink);
 		
 		// Flags that a gift has appeared before the shield offer opens.
-		MonoSingletonBase<GameData>.Instance.IsAppearLiBao = true;
+		GameData.Instance.IsAppearLiBao = true;
 		ProtectShieldBox.Instance.Show();
 		
 		HideObj();
