@@ -10,7 +10,7 @@ public class CollectEffect : MonoBehaviour {
 	public Bezier myBezier;
 	private Vector3 velocity = Vector3.zero;
 	private float moveTime = 0.8f;
-	private float value1,value2;
+	private float controlX,controlY;
 	
 	public void AnimEffect()
 	{
@@ -38,19 +38,18 @@ public class CollectEffect : MonoBehaviour {
 			}
 		}
 		
-		value1 = Random.Range(-80, 80);
-		value2 = -20.0f;
+		controlX = Random.Range(-80, 80);
+		controlY = -20.0f;
 		
-		// Both control points are equal, so the curve bends toward (value1, -20). value1 is an int
+		// Both control points are equal, so the curve bends toward (controlX, -20). controlX is an int
 		// from -80 to 79.
-		myBezier = new Bezier(startPos, new Vector3(value1, value2, 0),
-			new Vector3(value1, value2, 0), endPos);
+		myBezier = new Bezier(startPos, new Vector3(controlX, controlY, 0),
+			new Vector3(controlX, controlY, 0), endPos);
 		
 		// Fifty steps of 0.02 give t from 0.02 to 1.0, ending exactly at endPos. The flight takes
 		// 50 frames whatever moveTime says, about 0.83 s at 60 fps.
 		for (int i=1; i<=50; ++i) {
-			Vector3 vec = myBezier.GetPointAtTime((float)(i*0.02));
-			transform.position = vec;
+			transform.position = myBezier.GetPointAtTime((float)(i*0.02));
 			
 			yield return 0;
 		}

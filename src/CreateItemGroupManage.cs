@@ -77,10 +77,10 @@ public class CreateItemGroupManage : MonoSingletonBase<CreateItemGroupManage>
                 break;
             }
             itemGroupId = GetGroupId();
-            int laneNum = CreateItemGroup(itemGroupId);
+            int roadNum = CreateItemGroup(itemGroupId);
             // Advances by the road pieces actually created; 3 pieces move the next position 3 road
             // lengths.
-            nextItemGroupPos += new Vector3(0, 0, laneNum * CreateRoadManage.EachRoadLength);
+            nextItemGroupPos += new Vector3(0, 0, roadNum * CreateRoadManage.EachRoadLength);
         }
     }
     private int GetGroupId()
@@ -214,7 +214,7 @@ public class CreateItemGroupManage : MonoSingletonBase<CreateItemGroupManage>
         itemGroupTran.localPosition = nextItemGroupPos;
         // Pooled groups can come back with children hidden by earlier pickups, so all of them are
         // reactivated before Init.
-        for (int i = itemGroupTran.childCount, j = 0; j < i; j++)
+        for (int childCount = itemGroupTran.childCount, j = 0; j < childCount; j++)
         {
             itemGroupTran.GetChild(j).gameObject.SetActive(true);
         }
@@ -271,7 +271,7 @@ public class CreateItemGroupManage : MonoSingletonBase<CreateItemGroupManage>
         RemoveAllItemGroup();
         // The win group is not added to itemGroupList, so the remove methods never despawn it.
         itemGroupTran = itemPool.Spawn("ItemGroup", this.transform);
-        for (int i = itemGroupTran.childCount, j = 0; j < i; j++)
+        for (int childCount = itemGroupTran.childCount, j = 0; j < childCount; j++)
         {
             itemGroupTran.GetChild(j).gameObject.SetActive(true);
         }

@@ -21,8 +21,8 @@ public class GameModelBox : MonoBehaviour {
         Instance = this;
 
         selectModelId = PlayerData.Instance.GetSelectedModel();
-        PathologicalGames.SpawnPool clipPool = PathologicalGames.PoolManager.Pools["ModelPool"];
-        Transform model = clipPool.Spawn(ModelData.Instance.GetPrefabName(selectModelId));
+        PathologicalGames.SpawnPool modelPool = PathologicalGames.PoolManager.Pools["ModelPool"];
+        Transform model = modelPool.Spawn(ModelData.Instance.GetPrefabName(selectModelId));
 		model.parent = modelListContainer;
 		model.localPosition = new Vector3(0, -0.3f, 0);
         model.localScale = Vector3.one;

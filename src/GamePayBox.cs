@@ -310,15 +310,15 @@ public class GamePayBox : MonoBehaviour
     {
         TitleNameSprite.SetSprite(GamePayGiftData.Instance.GetTitleSpriteName(GiftID));
         string str = GamePayGiftData.Instance.GetGiftStr(GiftID);
-        string[] DupStr = str.Split('|');
+        string[] giftStrArr = str.Split('|');
 
-        ItemCount = DupStr.Length;
+        ItemCount = giftStrArr.Length;
 
         for (int i = 1; i <= ItemCount; i++)
         {
-            string[] DupArr = DupStr[i - 1].Split('=');
-            string icon = AwardData.Instance.GetIcon(int.Parse(DupArr[0]));
-            string count = DupArr[1];
+            string[] itemStr = giftStrArr[i - 1].Split('=');
+            string icon = AwardData.Instance.GetIcon(int.Parse(itemStr[0]));
+            string count = itemStr[1];
 
             GiftItem.FindChild("Item" + i).gameObject.SetActive(true);
             GiftItem.FindChild("Item" + i).localPosition = ItemPosArr[i - 1];

@@ -42,15 +42,15 @@ public class GiftBagItem : MonoBehaviour {
 		Count.Clear();
 		for(int i=0;i<giftStrArr.Length;i++){
 			string[] temp = giftStrArr[i].Split(':');
-			string itemValue=temp[1];
+			string itemType=temp[1];
 			int itemCount=int.Parse(temp[2]);
-			string Icon=temp[3];
-			GiftType.Add(itemValue);
+			string iconName=temp[3];
+			GiftType.Add(itemType);
 			Count.Add(itemCount);
 			
 			GiftList[i].FindChild("Count").GetComponent<tk2dTextMesh>().text=itemCount.ToString();
 			tk2dSprite sp=GiftList[i].FindChild("Icon").GetComponent<tk2dSprite>();
-			sp.SetSprite(Icon);
+			sp.SetSprite(iconName);
 			sp.scale=new Vector3(0.2f,0.2f,0.2f);
 			sp.transform.localPosition=new Vector3(0,-5,0);
 			sp.transform.FindChild("BG").gameObject.SetActive(false);

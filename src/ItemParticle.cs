@@ -10,7 +10,7 @@ public class ItemParticle : MonoBehaviour
 {
     Transform TipTran;
     SpawnPool TipObjPool;
-    TipType ItemType;
+    TipType tipType;
     int ItemNum;
 
     /// <summary>
@@ -18,7 +18,7 @@ public class ItemParticle : MonoBehaviour
     /// </summary>
     public void PlayParticle(TipType type, int num,SpawnPool tipsPooll)
     {
-        ItemType = type;
+        tipType = type;
         ItemNum = num;
         TipObjPool = tipsPooll;
 
@@ -30,7 +30,7 @@ public class ItemParticle : MonoBehaviour
         yield return new WaitForSeconds(0.1f);
 
         TipTran = TipObjPool.Spawn("TipItem");
-        TipTran.GetComponent<TipItemData>().Show(ItemType, ItemNum, new Vector3(0, 120, 0));
+        TipTran.GetComponent<TipItemData>().Show(tipType, ItemNum, new Vector3(0, 120, 0));
 
         yield return new WaitForSeconds(1.3f);
         TipPoolManager.Instance.Recycle(transform);

@@ -182,19 +182,19 @@ public class LevelInfoBoxControl : UIBoxBase
             tk2dSprite icon = tempTrans.FindChild("Icon").GetComponent<tk2dSprite>();
             //设置图标
             icon.SetSprite(iconName);
-            string IconCount;
+            string countText;
             // Gold and jewel amounts show the bare number; all other items get an "X" prefix.
             if (iconName.CompareTo("jin_qi_xi") == 0 || iconName.CompareTo("huo_qi_xi") == 0 ||
                 iconName.CompareTo("di_qi_xi") == 0 || iconName.CompareTo("feng_qi_xi") == 0 ||
                 iconName.CompareTo("guang_qi_xi") == 0)
-            { IconCount = "X" + iconCount; icon.scale = new Vector3(0.35f, 0.35f, 0.35f); }
+            { countText = "X" + iconCount; icon.scale = new Vector3(0.35f, 0.35f, 0.35f); }
             else if (iconName.CompareTo("golden") == 0)
-            { IconCount = iconCount.ToString(); icon.scale = new Vector3(0.9f, 0.9f, 0.9f); }
+            { countText = iconCount.ToString(); icon.scale = new Vector3(0.9f, 0.9f, 0.9f); }
             else if (iconName.CompareTo("jewel_1") == 0 || iconName.CompareTo("jewel_2") == 0 || iconName.CompareTo("jewel_3") == 0)
-            { IconCount = iconCount.ToString(); icon.scale = new Vector3(0.45f, 0.45f, 0.45f); }
-            else { IconCount = "X" + iconCount; icon.scale = new Vector3(0.7f, 0.7f, 0.7f); }
+            { countText = iconCount.ToString(); icon.scale = new Vector3(0.45f, 0.45f, 0.45f); }
+            else { countText = "X" + iconCount; icon.scale = new Vector3(0.7f, 0.7f, 0.7f); }
             //设置数量
-            tempTrans.FindChild("Count").GetComponent<tk2dTextMesh>().text = IconCount;
+            tempTrans.FindChild("Count").GetComponent<tk2dTextMesh>().text = countText;
         }
     }
 

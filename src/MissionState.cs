@@ -50,8 +50,7 @@ public class MissionState : MonoBehaviour
             return;
         }
 
-        // Despite the name, this holds the player icon sprite name.
-        string audioName = ModelData.Instance.GetPlayerIcon(PlayerData.Instance.GetSelectedModel());
+        string playerIcon = ModelData.Instance.GetPlayerIcon(PlayerData.Instance.GetSelectedModel());
         string targetStr = LevelData.Instance.GetLevelTargetStr(PlayerData.Instance.GetSelectedLevel());
         // The target string needs at least three ':' parts: part 0 is the icon sprite name and
         // part 2 the goal text.
@@ -97,7 +96,7 @@ public class MissionState : MonoBehaviour
         ShowMission.Instance.SetMissionIcon(targetArr[0]);
         ShowMission.Instance.SetMissionText(targetArr[2]);
         MissonIcon.SetSprite(targetArr[0]);
-        AotemanIcon.SetSprite(audioName);
+        AotemanIcon.SetSprite(playerIcon);
 
         // UpdateState reads the first three entries, and TargetTran needs a Star child for each
         // entry. Normal thresholds ascend, e.g. 10, 20, 30. Time-limit thresholds are read as
@@ -133,10 +132,10 @@ public class MissionState : MonoBehaviour
         float awrad;
 
         // Stars use the floored whole count; the bar uses the raw value.
-        int num1 = int.Parse(Mathf.Floor(num).ToString());
+        int wholeCount = int.Parse(Mathf.Floor(num).ToString());
 
         // Stars are settled first so the bar below uses the updated star count.
-        FinishMissionEvent(num1);
+        FinishMissionEvent(wholeCount);
 
         if (isTimeLimitMission)
         {
@@ -182,11 +181,11 @@ public class MissionState : MonoBehaviour
 
         if (isTimeLimitMission)
         {
-            CurMissionCount.text = num1.ToString();
+            CurMissionCount.text = wholeCount.ToString();
         }
         else
         {
-            CurMissionCount.text = "X" + num1;
+            CurMissionCount.text = "X" + wholeCount;
             itemPool.Spawn("UIMissionIcon").GetComponent<UIMissinAnim>().Anim(new Vector3(-190, -45, 0), targetArr[0]);
         }
         // awrad 0.5 puts the icon at y -215 and makes the bar 155 long.

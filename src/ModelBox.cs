@@ -102,24 +102,24 @@ public class ModelBox : UIBoxBase
 		// Builds one state id per hero, in hero-id order, so slot i always holds hero i + 1. A
 		// state id is heroId * 100 plus a level. A hero the player lacks gets level 0, so hero 3
 		// unowned becomes 300. Only the first matching player entry for a hero is used.
-		bool ceiling = false;
+		bool owned = false;
 		int modelId = 1;
 		int index = 0;
 		for(; modelId <= modelCount; modelId++)
 		{
-			ceiling = false;
+			owned = false;
 			for(int j = 0; j < playerModelStateIds.Length; j++)
 			{
 				if(playerModelStateIds[j] / 100 == modelId)
 				{
 					modelAllStateIds[index] = playerModelStateIds[j];
 					index++;
-					ceiling = true;
+					owned = true;
 					break;
 				}
 			}
 			
-			if(!ceiling)
+			if(!owned)
 			{
 				modelAllStateIds[index] = modelId * 100;
 				index++;
@@ -680,13 +680,13 @@ public class ModelBox : UIBoxBase
 	private void HideSelectPart()
 	{
 		// Like the prefab lookup, a level-0 id maps to level 1 to find the voice clip to stop.
-		int index = modelAllStateIds[modelIndex];
-		if(index % 10 == 0)
+		int modelId = modelAllStateIds[modelIndex];
+		if(modelId % 10 == 0)
 		{
-			index = index + 1;
+			modelId = modelId + 1;
 		}
 		
-		AudioManger.Instance.StopSoundByName(ModelData.Instance.GetAudioName(index));
+		AudioManger.Instance.StopSoundByName(ModelData.Instance.GetAudioName(modelId));
 		AudioManger.Instance.PlaySound(AudioManger.SoundName.UpdateUI);
 		selectPart.SetActive(false);
 	}
@@ -772,19 +772,19 @@ public class ModelBox : UIBoxBase
 			AudioManger.Instance.StopSoundByName(ModelData.Instance.GetAudioName(modelInfo.modelShowId));
 			AoteJiaZhuBoxControl.Instance.isAoteJiaZhu = true;
 			AudioManger.Instance.PlaySound(AudioManger.SoundName.Family);
-			bool ceiling = false;
+			bool owned = false;
 			for(int modelId = 1; modelId <= curmodelCount; modelId++)
 			{
-				ceiling = false;
+				owned = false;
 				for(int j = 0; j < curPlayerModelStateIds.Length; j++)
 				{
 					if(curPlayerModelStateIds[j] / 100 == modelId)
 					{
-						ceiling = true;
+						owned = true;
 					}
 				}
 				
-				if(!ceiling)
+				if(!owned)
 				{
 					// A missing hero is granted at level 1 (heroId * 100 + 1).
 					PlayerData.Instance.UpdateModelState(modelId * 100 + 1);

@@ -9,9 +9,9 @@ public class MustKillCheck : MonoBehaviour {
 		return;
 		if(col.CompareTag("Item"))
 		{
-			ItemBase a = col.GetComponent<ItemBase>();
+			ItemBase item = col.GetComponent<ItemBase>();
 			// Only colliders tagged Item are handled, and each must carry an ItemBase component.
-			a.MustKillEffect(PlayerController.Instance.curMustkill);
+			item.MustKillEffect(PlayerController.Instance.curMustkill);
 		}		
 	}
 }

@@ -263,11 +263,11 @@ public class NewTurnplateBoxControl : UIBoxBase {
         int tempAwardCount = TurnplateData.Instance.GetAwardCount(awardId);
         string tempSpriteName = TurnplateData.Instance.GetSpriteName(awardId);
 
-        int tempAwardCountCount = 0;
-        int tempAwardCount_=tempAwardCount;
-        while (tempAwardCount_ > 0) {
-            tempAwardCount_ /= 10;
-            tempAwardCountCount++;
+        int digitCount = 0;
+        int remaining=tempAwardCount;
+        while (remaining > 0) {
+            remaining /= 10;
+            digitCount++;
         }
 
         AwardCount.GetComponent<tk2dTextMesh>().text = "X" + tempAwardCount;

@@ -4,13 +4,13 @@ using Holoville.HOTween;
 
 public class ScoreCount : MonoBehaviour
 {
-    private tk2dTextMesh creditsCountText;
+    private tk2dTextMesh scoreText;
     public GameObject MaxScoreIcon;
 
     private void OnEnable()
     {
         GameData.Instance.ScoreCountEvent += ScoreCountChange;
-        creditsCountText = GetComponent<tk2dTextMesh>();
+        scoreText = GetComponent<tk2dTextMesh>();
     }
 
     private void OnDisable()
@@ -20,7 +20,7 @@ public class ScoreCount : MonoBehaviour
 
     private void ScoreCountChange(float scoreNum)
     {
-        creditsCountText.text = ((int)scoreNum).ToString();
+        scoreText.text = ((int)scoreNum).ToString();
 
         // Only the "WuJin" mode string counts as endless, so other modes update the number and
         // stop here.

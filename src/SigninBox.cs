@@ -100,38 +100,38 @@ public class SigninBox : UIBoxBase
         awardItem = Resources.Load("UIScene/AwardItem");
         for (int i = 0; i < 7; ++i)
         {
-            GameObject itemTran = (GameObject)Instantiate(signinItem);
+            GameObject itemObj = (GameObject)Instantiate(signinItem);
             
-            itemTran.transform.parent = itemParent;
+            itemObj.transform.parent = itemParent;
             if (i < 4)
             {
-                itemTran.transform.localPosition = new Vector3(-180 + i * 120, 60, 0);
+                itemObj.transform.localPosition = new Vector3(-180 + i * 120, 60, 0);
             }
             else
             {
-                itemTran.transform.localPosition = new Vector3( -120 + (i - 4) * 120,- 93, 0);
+                itemObj.transform.localPosition = new Vector3( -120 + (i - 4) * 120,- 93, 0);
             }
 
-            itemTran.GetComponent<SigninItem>().Init(
+            itemObj.GetComponent<SigninItem>().Init(
                     i + 1, 
                     isContinuouSignin 
                     ? (i + 1 <= lastSigninCount) 
                     : false );
-            signinItemList.Add(itemTran);
+            signinItemList.Add(itemObj);
         }
 
 
         for (int i = 0; i < 3; ++i)
         {
-            GameObject itemTran = (GameObject)Instantiate(awardItem);
+            GameObject itemObj = (GameObject)Instantiate(awardItem);
             
-            itemTran.transform.parent = ContinuouItem;
-            itemTran.transform.localPosition = new Vector3( - 104 + i  *  104,- 7, 0);
+            itemObj.transform.parent = ContinuouItem;
+            itemObj.transform.localPosition = new Vector3( - 104 + i  *  104,- 7, 0);
             string iconName = SigninRewardData.Instance.GetIconName((int)SigninRewardData.SigninRewardType.Third)[i];
             int num = SigninRewardData.Instance.GetSigninRewardCount((int)SigninRewardData.SigninRewardType.Third)[i];
             PlayerData.ItemType type = (PlayerData.ItemType)(SigninRewardData.Instance.GetSigninRewardType((int)SigninRewardData.SigninRewardType.Third)[i] - 1);
-            itemTran.GetComponent<AwardItem>().InitContinuouItem(iconName,num, type, false);
-            continuouTranList.Add(itemTran);
+            itemObj.GetComponent<AwardItem>().InitContinuouItem(iconName,num, type, false);
+            continuouTranList.Add(itemObj);
         }
 
         if (QualitySetting.IsHighQuality)
@@ -208,11 +208,11 @@ public class SigninBox : UIBoxBase
                 int  len = SigninRewardData.Instance.GetSigninRewardType((int)SigninRewardData.SigninRewardType.First).Length;
                 for (int i = 0; i < len; ++i)
                 {
-                    GameObject awardTran = (GameObject)Instantiate(awardItem);
+                    GameObject awardObj = (GameObject)Instantiate(awardItem);
 
-                    awardTran.transform.parent = awardItemParent;
-                    awardTran.transform.localScale = Vector3.one;
-                    awardTran.transform.localPosition = new Vector3(-120 + i * 120, 0, 0);
+                    awardObj.transform.parent = awardItemParent;
+                    awardObj.transform.localScale = Vector3.one;
+                    awardObj.transform.localPosition = new Vector3(-120 + i * 120, 0, 0);
                     string iconName = SigninRewardData.Instance.GetIconName((int)SigninRewardData.SigninRewardType.First)[i];
                     int num = SigninRewardData.Instance.GetSigninRewardCount((int)SigninRewardData.SigninRewardType.First)[i];
                     PlayerData.ItemType type = (PlayerData.ItemType)(SigninRewardData.Instance.GetSigninRewardType((int)SigninRewardData.SigninRewardType.First)[i] - 1);
@@ -221,7 +221,7 @@ public class SigninBox : UIBoxBase
                         num += SigninRewardData.Instance.GetSigninRewardCount((int)SigninRewardData.SigninRewardType.Normal)[0];
                     }
                                                       
-                    awardTran.GetComponent<AwardItem>().InitContinuouItem(iconName, num, type, true);
+                    awardObj.GetComponent<AwardItem>().InitContinuouItem(iconName, num, type, true);
                     awardIconName.Add(iconName);
                     awardNum.Add(num);
                     awardType.Add((PlayerData.ItemType)(SigninRewardData.Instance.GetSigninRewardType((int)SigninRewardData.SigninRewardType.First)[i] - 1));
@@ -233,11 +233,11 @@ public class SigninBox : UIBoxBase
                 int len = SigninRewardData.Instance.GetSigninRewardType((int)SigninRewardData.SigninRewardType.Second).Length;
                 for (int i = 0; i < len; ++i)
                 {
-                    GameObject awardTran = (GameObject)Instantiate(awardItem);
+                    GameObject awardObj = (GameObject)Instantiate(awardItem);
 
-                    awardTran.transform.parent = awardItemParent;
-                    awardTran.transform.localPosition = new Vector3(-120 + i * 120, 0, 0); ;
-                    awardTran.transform.localScale = Vector3.one;
+                    awardObj.transform.parent = awardItemParent;
+                    awardObj.transform.localPosition = new Vector3(-120 + i * 120, 0, 0); ;
+                    awardObj.transform.localScale = Vector3.one;
                     string iconName = SigninRewardData.Instance.GetIconName((int)SigninRewardData.SigninRewardType.Second)[i];
                     int num = SigninRewardData.Instance.GetSigninRewardCount((int)SigninRewardData.SigninRewardType.Second)[i];
                     PlayerData.ItemType type = (PlayerData.ItemType)(SigninRewardData.Instance.GetSigninRewardType((int)SigninRewardData.SigninRewardType.Second)[i] - 1);
@@ -246,7 +246,7 @@ public class SigninBox : UIBoxBase
                         num += SigninRewardData.Instance.GetSigninRewardCount((int)SigninRewardData.SigninRewardType.Normal)[0];
                     }
 
-                    awardTran.GetComponent<AwardItem>().InitContinuouItem(iconName, num, type, true);
+                    awardObj.GetComponent<AwardItem>().InitContinuouItem(iconName, num, type, true);
                     awardIconName.Add(iconName);
                     awardNum.Add(num);
                     awardType.Add((PlayerData.ItemType)(SigninRewardData.Instance.GetSigninRewardType((int)SigninRewardData.SigninRewardType.Second)[i] - 1));
@@ -257,11 +257,11 @@ public class SigninBox : UIBoxBase
                 int len = SigninRewardData.Instance.GetSigninRewardType((int)SigninRewardData.SigninRewardType.Third).Length;
                 for (int i = 0; i < len; ++i)
                 {
-                    GameObject awardTran = (GameObject)Instantiate(awardItem);
+                    GameObject awardObj = (GameObject)Instantiate(awardItem);
 
-                    awardTran.transform.parent = awardItemParent;
-                    awardTran.transform.localPosition = new Vector3(-120 + i * 120, 0, 0);
-                    awardTran.transform.localScale = Vector3.one;
+                    awardObj.transform.parent = awardItemParent;
+                    awardObj.transform.localPosition = new Vector3(-120 + i * 120, 0, 0);
+                    awardObj.transform.localScale = Vector3.one;
                     string iconName = SigninRewardData.Instance.GetIconName((int)SigninRewardData.SigninRewardType.Third)[i];
                     int num = SigninRewardData.Instance.GetSigninRewardCount((int)SigninRewardData.SigninRewardType.Third)[i];
                     PlayerData.ItemType type = (PlayerData.ItemType)(SigninRewardData.Instance.GetSigninRewardType((int)SigninRewardData.SigninRewardType.Third)[i] - 1);
@@ -270,7 +270,7 @@ public class SigninBox : UIBoxBase
                         num += SigninRewardData.Instance.GetSigninRewardCount((int)SigninRewardData.SigninRewardType.Normal)[0];
                     }
 
-                    awardTran.GetComponent<AwardItem>().InitContinuouItem(iconName, num, type, true);
+                    awardObj.GetComponent<AwardItem>().InitContinuouItem(iconName, num, type, true);
                     awardIconName.Add(iconName);
                     awardNum.Add(num);
                     awardType.Add((PlayerData.ItemType)(SigninRewardData.Instance.GetSigninRewardType((int)SigninRewardData.SigninRewardType.Third)[i] - 1));
@@ -278,15 +278,15 @@ public class SigninBox : UIBoxBase
             }
             else
             {
-                GameObject awardTran = (GameObject)Instantiate(awardItem);
+                GameObject awardObj = (GameObject)Instantiate(awardItem);
 
-                awardTran.transform.parent = awardItemParent;
-                awardTran.transform.localPosition = Vector3.zero;
-                awardTran.transform.localScale = Vector3.one;
+                awardObj.transform.parent = awardItemParent;
+                awardObj.transform.localPosition = Vector3.zero;
+                awardObj.transform.localScale = Vector3.one;
                 string iconName = SigninRewardData.Instance.GetIconName((int)SigninRewardData.SigninRewardType.Normal)[0];
                 int num = SigninRewardData.Instance.GetSigninRewardCount((int)SigninRewardData.SigninRewardType.Normal)[0];
                 PlayerData.ItemType type = (PlayerData.ItemType)(SigninRewardData.Instance.GetSigninRewardType((int)SigninRewardData.SigninRewardType.Normal)[0] - 1);
-                awardTran.GetComponent<AwardItem>().InitContinuouItem(iconName, num, type, true);
+                awardObj.GetComponent<AwardItem>().InitContinuouItem(iconName, num, type, true);
                 awardIconName.Add(iconName);
                 awardNum.Add(num);
                 awardType.Add((PlayerData.ItemType)(SigninRewardData.Instance.GetSigninRewardType((int)SigninRewardData.SigninRewardType.Normal)[0] - 1));
@@ -294,15 +294,15 @@ public class SigninBox : UIBoxBase
         }
         else
         {
-            GameObject awardTran = (GameObject)Instantiate(awardItem);
+            GameObject awardObj = (GameObject)Instantiate(awardItem);
 
-            awardTran.transform.parent = awardItemParent;
-            awardTran.transform.localPosition = Vector3.zero;
-            awardTran.transform.localScale = Vector3.one;
+            awardObj.transform.parent = awardItemParent;
+            awardObj.transform.localPosition = Vector3.zero;
+            awardObj.transform.localScale = Vector3.one;
             string iconName = SigninRewardData.Instance.GetIconName(signinCount)[0];
             int num = SigninRewardData.Instance.GetSigninRewardCount(signinCount)[0];
             PlayerData.ItemType type = (PlayerData.ItemType)(SigninRewardData.Instance.GetSigninRewardType(signinCount)[0] - 1);
-            awardTran.GetComponent<AwardItem>().InitContinuouItem(iconName, num, type, true);
+            awardObj.GetComponent<AwardItem>().InitContinuouItem(iconName, num, type, true);
             awardIconName.Add(iconName);
             awardNum.Add(num);
             awardType.Add((PlayerData.ItemType)(SigninRewardData.Instance.GetSigninRewardType(signinCount)[0] - 1));
