@@ -240,8 +240,7 @@ public class PlayerController : MonoBehaviour{
 	}
 
 	private void ShowProtectShield(){
-		var num = PlayerData.Instance.GetItemNum(PlayerData.ItemType.ProtectShield);
-		if(num > 0){
+		if(PlayerData.Instance.GetItemNum(PlayerData.ItemType.ProtectShield) > 0){
 			ShowProtectShield(GameData.ProtectShieldTime *  GameData.Instance.ProtectShieldTimeAddPercent);
 		}
 	}
@@ -630,7 +629,7 @@ public class PlayerController : MonoBehaviour{
 			
 		}
 		if(Input.GetMouseButton(0) && activeInput){
-			float angle = PlayerController.GetAngle((Vector3)currentPos,Input.mousePosition);
+			float angle = GetAngle(currentPos,Input.mousePosition);
 			
 			if(Input.mousePosition.x - currentPos.x > 10.0f){
 				if(angle < 45.0f && angle > -45.0f){
@@ -736,17 +735,15 @@ public class PlayerController : MonoBehaviour{
 		v3.x = to.x;
 		v3.y = form.y;
 		
-		float hypotenuse = to.y - v3.y;
-		float right = v3.x - form.x;
+		float dy = to.y - v3.y;
+		float dx = v3.x - form.x;
 		
-		float angle = hypotenuse / right;
-		
-		return RadToDegree(Mathf.Atan(angle));
+		return RadToDegree(Mathf.Atan(dy / dx));
 		
 	}
 	
-	public static float RadToDegree(float radius) {
-		return radius * 180 / Mathf.PI;
+	public static float RadToDegree(float radians) {
+		return radians * 180 / Mathf.PI;
 	}
 
 	public void SuperMonsterEffect(SuperMosterPos pos){
@@ -755,16 +752,15 @@ public class PlayerController : MonoBehaviour{
 		}
 		
 		// Pushes the player one lane away from the side named by pos, judged by being within 0.5
-		// of a lane centre; a player already in the far lane stays. 1.8 is the same offset as
-		// rightSideX. Enlarged players are not moved.
+		// of a lane centre; a player already in the far lane stays. Enlarged players are not moved.
 		if(pos == SuperMosterPos.RoadRight){
-			if(Mathf.Abs(transform.position.x - 1.8f) < 0.5f){
+			if(Mathf.Abs(transform.position.x - rightSideX) < 0.5f){
 				roadPositionRun = RoadPosition.Middle;
 			}else if(Mathf.Abs(transform.position.x) < 0.5f){
 				roadPositionRun = RoadPosition.Left;
 			}
 		}else{
-			if(Mathf.Abs(transform.position.x + 1.8f) < 0.5f){
+			if(Mathf.Abs(transform.position.x - leftSideX) < 0.5f){
 				roadPositionRun = RoadPosition.Middle;
 			}else if(Mathf.Abs(transform.position.x) < 0.5f){
 				roadPositionRun = RoadPosition.Right;
@@ -782,8 +778,7 @@ public class PlayerController : MonoBehaviour{
 		reduceHideItem.SetActive(true);
 		reduceHideItem.collider.enabled = true;
 		isReduceHideItem = true;
-		var particle = reduceHideItem.transform.GetChild(0).GetComponent<ParticleSystem>();
-		particle.Play();
+		reduceHideItem.transform.GetChild(0).GetComponent<ParticleSystem>().Play();
 		StartCoroutine("CancleRemoveObstacle");
 	}
 
@@ -797,8 +792,7 @@ public class PlayerController : MonoBehaviour{
 			}
 			yield return 0;
 		}
-		var particle = reduceHideItem.transform.GetChild(0).GetComponent<ParticleSystem>();
-		particle.Stop();
+		reduceHideItem.transform.GetChild(0).GetComponent<ParticleSystem>().Stop();
 		reduceHideItem.SetActive(false);
 		isReduceHideItem = false;
 	}
