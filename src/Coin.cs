@@ -15,7 +15,7 @@ public class Coin : PropsBase
         PlayerController.Instance.PlayGetCoinParticle();
         // Each coin adds the current multiplier, so with CoinMultiple 2 one pickup adds 2 and
         // fires the coin and mission events once.
-        GameData.Instance.CollectCoin += GameData.Instance.CoinMultiple * 1f;
+        GameData.Instance.CollectCoin += GameData.Instance.CoinMultiple;
         AudioManger.Instance.PlaySound(AudioManger.SoundName.Get);
         HideObj();
         CollectEffectManager.Instance.Place("UICoin", new Vector3(47, 375, 0));

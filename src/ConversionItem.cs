@@ -98,8 +98,7 @@ public class ConversionItem : MonoBehaviour
     /// </summary>
     void SetDescription()
     {
-        string description = ConversionCenterData.Instance.GetTargetName(conversionItemId);
-        targetDescription.text = description;
+        targetDescription.text = ConversionCenterData.Instance.GetTargetName(conversionItemId);
     }
 
     #region Button

@@ -89,21 +89,18 @@ public class StraightRoad : RoadBase {
 	
 	private int GetStraightIndex(){
 		// Random.Range with ints excludes the max: 28–36 here, 30–32 for high and 33–36 for low.
-		int randomIndex = Random.Range(28,37);
-		return randomIndex;
+		return Random.Range(28,37);
 	}
 
 
 	//高楼
 	private int GetStraightHigeIndex(){
-		int randomIndex = Random.Range(30,33);
-		return randomIndex;
+		return Random.Range(30,33);
 	}
 
 	//矮墙
 	private int GetStraightLowIndex(){
-		int randomIndex = Random.Range(33,37);
-		return randomIndex;
+		return Random.Range(33,37);
 	}
 
 	private bool IsNormalIndex(int index){
@@ -111,8 +108,7 @@ public class StraightRoad : RoadBase {
 	}
 
 	private int GetRandomNormalIndex(){
-		int randomIndex = Random.Range(3,6);
-		return randomIndex;
+		return Random.Range(3,6);
 	}
 	
 }

@@ -38,8 +38,7 @@ public class SuperGiftItem : MonoBehaviour {
 	}
 
 	private void SetGiftText() {
-		string count = SuperGiftBagData.Instance.GetGiftCount(ThisId).ToString();
-		GiftText.text = "X" + count;
+		GiftText.text = "X" + SuperGiftBagData.Instance.GetGiftCount(ThisId).ToString();
 	}
 
 	/// <summary>
@@ -49,7 +48,7 @@ public class SuperGiftItem : MonoBehaviour {
 		// Killing tweens on both targets keeps an older fade from overwriting the new colour.
 		HOTween.Kill(HintText);
 		HOTween.Kill(this);
-		HintText.localPosition = new Vector3(0,0,0);
+		HintText.localPosition = Vector3.zero;
 		HintText.GetComponent<TextMesh>().color = tempColor;
 		// The tween animates the field tempColor, not the mesh, so UpdateColor must copy it across
 		// each frame.
