@@ -43,19 +43,19 @@ public class AwardItem : MonoBehaviour {
 
                 if (type == PlayerData.ItemType.Aircraft)
                 {
-                    iconSprite.scale = new Vector3(1f, 1f, 1f);
+                    iconSprite.scale = Vector3.one;
                 }
                 else if (type == PlayerData.ItemType.Magnet)
                 {
-                    iconSprite.scale = new Vector3(1f, 1f, 1f);
+                    iconSprite.scale = Vector3.one;
                 }
                 else if (type == PlayerData.ItemType.MultipleCoin)
                 {
-                    iconSprite.scale = new Vector3(1f, 1f, 1f);
+                    iconSprite.scale = Vector3.one;
                 }
                 else
                 {
-                    iconSprite.scale = new Vector3(1f, 1f, 1f);
+                    iconSprite.scale = Vector3.one;
                 }
                 iconSprite.SortingOrder = 69;
                 numText.SortingOrder = 70;
@@ -69,19 +69,19 @@ public class AwardItem : MonoBehaviour {
                 
                 if (type == PlayerData.ItemType.Aircraft)
                 {
-                    iconSprite.scale = new Vector3(1f, 1f, 1f);
+                    iconSprite.scale = Vector3.one;
                 }
                 else if (type == PlayerData.ItemType.Magnet)
                 {
-                    iconSprite.scale = new Vector3(1f, 1f, 1f);
+                    iconSprite.scale = Vector3.one;
                 }
                 else if (type == PlayerData.ItemType.MultipleCoin)
                 {
-                    iconSprite.scale = new Vector3(1f, 1f, 1f);
+                    iconSprite.scale = Vector3.one;
                 }
                 else
                 {
-                    iconSprite.scale = new Vector3(1f, 1f, 1f);
+                    iconSprite.scale = Vector3.one;
                 }
                 numText.scale = new Vector3(0.4f, 0.4f, 1f);
                 Bg.gameObject.SetActive(true);

@@ -6,7 +6,7 @@ using Holoville.HOTween;
 /// </summary>
 public class FlashEffect : MonoBehaviour {
     tk2dSprite SelfSprite;
-    public Color FromColor = new Color(1,1,1,1);
+    public Color FromColor = Color.white;
     public Color ToColor = new Color(1, 1, 1, 0.3f);
 
     void OnEnable() {

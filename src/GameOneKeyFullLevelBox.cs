@@ -30,7 +30,7 @@ public class GameOneKeyFullLevelBox : MonoBehaviour
 
         if (QualitySetting.IsHighQuality)
         {
-            transform.localScale = new Vector3(0,0,0);
+            transform.localScale = Vector3.zero;
             HOTween.To(transform, 0.5f,
                 new TweenParms()
                 .Prop("localScale", Vector3.one)
@@ -38,7 +38,7 @@ public class GameOneKeyFullLevelBox : MonoBehaviour
         }
         else
         {
-            transform.localScale = new Vector3(0, 0, 0);
+            transform.localScale = Vector3.zero;
             HOTween.To(transform, 0.3f,
                 new TweenParms().Prop("localScale", Vector3.one)
                 .Ease(EaseType.EaseOutBounce));

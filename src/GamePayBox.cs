@@ -121,13 +121,13 @@ public class GamePayBox : MonoBehaviour
         {
             // Both quality paths scale up from zero over 0.3 s. Only the high-quality path
             // overshoots with EaseOutBack.
-            targetTran.localScale = new Vector3(0f,0f,0f);
-            HOTween.To(targetTran, 0.3f, new TweenParms().Prop("localScale", new Vector3(1f,1f, 1f)).Ease(EaseType.EaseOutBack));
+            targetTran.localScale = Vector3.zero;
+            HOTween.To(targetTran, 0.3f, new TweenParms().Prop("localScale", Vector3.one).Ease(EaseType.EaseOutBack));
         }
         else
         {
-            targetTran.localScale = new Vector3(0f,0f,0f);
-            HOTween.To(targetTran, 0.3f, new TweenParms().Prop("localScale", new Vector3(1f,1f, 1f)));
+            targetTran.localScale = Vector3.zero;
+            HOTween.To(targetTran, 0.3f, new TweenParms().Prop("localScale", Vector3.one));
         }
     }
 
@@ -155,7 +155,7 @@ public class GamePayBox : MonoBehaviour
         }
         // HideCall runs only after the 0.2 s shrink, so the back-key state changes once the box
         // has gone.
-        HOTween.To(targetTran, 0.2f, new TweenParms().Prop("localScale", new Vector3(0,0,0)).OnComplete(HideCall));
+        HOTween.To(targetTran, 0.2f, new TweenParms().Prop("localScale", Vector3.zero).OnComplete(HideCall));
     }
 
     private void ShowDoubleCoinPS()

@@ -36,7 +36,7 @@ public class GameResumeBox : MonoBehaviour
             NumberText.SetSprite(number.ToString());
 
             // From animates the scale from 1 back to the sprite's current scale.
-            HOTween.From(NumberText.transform, .5f, new TweenParms().Prop("localScale", new Vector3(1f, 1f, 1f)));
+            HOTween.From(NumberText.transform, .5f, new TweenParms().Prop("localScale", Vector3.one));
             yield return new WaitForSeconds(0.2f);
             AudioManger.Instance.PlaySound(AudioManger.SoundName.CountDown);
             yield return new WaitForSeconds(0.8f);

@@ -27,10 +27,10 @@ public class GameStartBox : MonoBehaviour
         SpawnPool modelPool = PoolManager.Pools["ModelPool"];
         modelTran = modelPool.Spawn(ModelData.Instance.GetPrefabName(selectModelId));
         modelTran.parent = modelListContainer;
-        modelTran.localPosition = new Vector3(0, 0, 0);
+        modelTran.localPosition = Vector3.zero;
         modelTran.localRotation = Quaternion.Euler(0, 180, 0);
         // The model is spawned at scale zero, so it stays invisible until ComeOutEffect grows it.
-        modelTran.localScale = new Vector3(0, 0, 0);
+        modelTran.localScale = Vector3.zero;
         modelTran.gameObject.SetActive(true);
 
         AnimationManager amgr = modelTran.GetComponent<AnimationManager>();
@@ -71,8 +71,8 @@ public class GameStartBox : MonoBehaviour
     /// </summary>
     IEnumerator ComeOutEffect()
     {
-        modelTran.localPosition = new Vector3(0, 0, 0);
-        modelTran.localScale = new Vector3(0, 0, 0);
+        modelTran.localPosition = Vector3.zero;
+        modelTran.localScale = Vector3.zero;
         yield return new WaitForSeconds(0.2f);
         HOTween.To(modelTran, 2f, new TweenParms().Prop("localScale", new Vector3(.4f, .4f, .4f)).Prop("localPosition", new Vector3(0f, -1.2f, 0f)).Ease(EaseType.Linear));
         yield return new WaitForSeconds(2f);

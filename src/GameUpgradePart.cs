@@ -139,7 +139,7 @@ public class GameUpgradePart : MonoBehaviour
         manjiSpr = ManjiObj.transform.GetComponent<tk2dSprite>();
         HOTween.To(manjiSpr, 0.1f, new TweenParms().Prop("scale", new Vector3(1.6f, 1.6f, 1.6f)).Ease(EaseType.EaseOutBack));
         yield return new WaitForSeconds(0.6f);
-        HOTween.To(manjiSpr, 0.4f, new TweenParms().Prop("scale", new Vector3(1, 1, 1)).Ease(EaseType.EaseOutBack));
+        HOTween.To(manjiSpr, 0.4f, new TweenParms().Prop("scale", Vector3.one).Ease(EaseType.EaseOutBack));
     }
 
     /// <summary>
@@ -157,9 +157,8 @@ public class GameUpgradePart : MonoBehaviour
             frontParent.GetChild(i).gameObject.SetActive(i < num - 1);
             if (frontParent.GetChild(i).GetComponent<FlashEffect>())
             {
-                UnityEngine.Object destroyObj = frontParent.GetChild(i).GetComponent<FlashEffect>();
-                UnityEngine.Object.Destroy(destroyObj);
-                frontParent.GetChild(i).GetComponent<tk2dSprite>().color = new Color(1, 1, 1, 1);
+                Destroy(frontParent.GetChild(i).GetComponent<FlashEffect>());
+                frontParent.GetChild(i).GetComponent<tk2dSprite>().color = Color.white;
             }
         }
         if (num > frontParent.childCount - 1)

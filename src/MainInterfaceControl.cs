@@ -31,7 +31,7 @@ public class MainInterfaceControl : UIBoxBase
         if (QualitySetting.IsHighQuality)
         {
             float playTime = 0.5f;
-            InterfaceCover.localScale = new Vector3(0f, 0f, 0f);
+            InterfaceCover.localScale = Vector3.zero;
             HOTween.To(StartGame, playTime, new TweenParms()
             .Prop("localPosition", new Vector3(0, -300, 0))
             .Ease(EaseType.EaseOutElastic));
@@ -45,13 +45,13 @@ public class MainInterfaceControl : UIBoxBase
             .Prop("localPosition", new Vector3(165f, -312f, 0))
             .Ease(EaseType.EaseOutElastic));
             HOTween.To(InterfaceCover, playTime, new TweenParms()
-            .Prop("localScale", new Vector3(1f, 1f, 1f))
+            .Prop("localScale", Vector3.one)
             .Ease(EaseType.EaseOutElastic, 0.5f));
         }
         else
         {
             float playTime = 0.3f;
-            InterfaceCover.localScale = new Vector3(1f, 1f, 1f);
+            InterfaceCover.localScale = Vector3.one;
             HOTween.To(StartGame, playTime, new TweenParms()
             .Prop("localPosition", new Vector3(0, -300, 0)));
             HOTween.To(SettingBt, playTime, new TweenParms()
@@ -81,7 +81,7 @@ public class MainInterfaceControl : UIBoxBase
             HOTween.To(ActivityCenterBt, playTime, new TweenParms()
             .Prop("localPosition", new Vector3(365f, -312f, 0)));
             HOTween.To(InterfaceCover, 0.2f, new TweenParms()
-            .Prop("localScale", new Vector3(0f, 0f, 0f))
+            .Prop("localScale", Vector3.zero)
             .OnComplete(HideCall));
         }
         else

@@ -252,7 +252,7 @@ public class MissionState : MonoBehaviour
         }
         FinishMission.gameObject.SetActive(true);
         FinishMission.transform.localScale = Vector3.zero;
-        HOTween.To(FinishMission.transform, 0.3f, new TweenParms().Prop("localScale", new Vector3(1, 1, 1)));
+        HOTween.To(FinishMission.transform, 0.3f, new TweenParms().Prop("localScale", Vector3.one));
         yield return new WaitForSeconds(1.3f);
         HOTween.To(FinishMission.transform, 0.3f, new TweenParms().Prop("localScale", Vector3.zero));
         yield return new WaitForSeconds(0.3f);

@@ -148,7 +148,7 @@ public class ModelBox : UIBoxBase
 			Transform model = pool.Spawn(ModelData.Instance.GetPrefabName(prefabModelId));
 
 			model.parent = modelListContainer;
-			model.localPosition = new Vector3(0f,0f,0f);
+			model.localPosition = Vector3.zero;
 			model.localRotation = Quaternion.Euler(0,180,0);
 			model.localScale = Vector3.one;
 			model.gameObject.SetActive(false);
@@ -299,7 +299,7 @@ public class ModelBox : UIBoxBase
 			
 			HOTween.To(modelInfoTran,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(0f,-255f,0)).Ease(EaseType.EaseOutElastic,0.01f));
 			
-			HOTween.To(selectBottomPart,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(0f,0,0)).Ease(EaseType.EaseOutElastic,0.001f));
+			HOTween.To(selectBottomPart,playTime,new TweenParms().Prop("localPosition",UnityEngine.Vector3.zero).Ease(EaseType.EaseOutElastic,0.001f));
 		}
 		else
 		{
@@ -312,7 +312,7 @@ public class ModelBox : UIBoxBase
 			HOTween.To(aoteJiazhu,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(-170,-100f,0)));
 			HOTween.To(modelInfoTran,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(0f,-255f,0)));
 			
-			HOTween.To(selectBottomPart,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(0f,0,0)));
+			HOTween.To(selectBottomPart,playTime,new TweenParms().Prop("localPosition",UnityEngine.Vector3.zero));
 		}
 	}
 	
@@ -643,7 +643,7 @@ public class ModelBox : UIBoxBase
 		
 		selectPart.SetActive(true);
 		
-		upgradePart.transform.localPosition = new Vector3(0,0,0f);
+		upgradePart.transform.localPosition = Vector3.zero;
 		upgradePart.SetActive(true);
 		// The delay uses whatever playTime was last set to, since HideNormalInfo below changes it
 		// afterwards. selectPart stays active until then so its slide-out can play.

@@ -36,7 +36,7 @@ public class MoneyBox : MonoBehaviour {
         if (!gameObject.activeSelf)
         {
             gameObject.SetActive(true);
-            transform.localPosition = new Vector3(0, 0, 0);
+            transform.localPosition = Vector3.zero;
         }
 
 		Body.localPosition = new Vector3(0,120,0);

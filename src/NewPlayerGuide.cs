@@ -19,7 +19,7 @@ public class NewPlayerGuide : MonoBehaviour
     /// <summary>
     /// Arrow angles by index: 0 right, 1 roll, 2 jump, 3 left.
     /// </summary>
-    Vector3[] arrowRotate = new Vector3[4] { new Vector3(0, 0, 180), new Vector3(0, 0, 90), new Vector3(0, 0, 270), new Vector3(0, 0, 0) };
+    Vector3[] arrowRotate = new Vector3[4] { new Vector3(0, 0, 180), new Vector3(0, 0, 90), new Vector3(0, 0, 270), Vector3.zero };
 
     public void Init()
     {

@@ -183,13 +183,13 @@ public class NewTurnplateBoxControl : UIBoxBase {
             int temp = i; if (i >= 7) { temp++; }
             if (temp % 2 == 0) {               
                 if (flashDoubleNum) {
-                    FlashPointTran.FindChild("Sprite" + i).GetComponent<tk2dSprite>().color = new Color(1, 1, 1, 1);
+                    FlashPointTran.FindChild("Sprite" + i).GetComponent<tk2dSprite>().color = Color.white;
                 } else {
                     FlashPointTran.FindChild("Sprite" + i).GetComponent<tk2dSprite>().color = new Color(182 / 255.0f, 100 / 255.0f, 0, 1);
                 }
             } else {
                 if (!flashDoubleNum) {
-                    FlashPointTran.FindChild("Sprite" + i).GetComponent<tk2dSprite>().color = new Color(1, 1, 1, 1);
+                    FlashPointTran.FindChild("Sprite" + i).GetComponent<tk2dSprite>().color = Color.white;
                 } else {
                     FlashPointTran.FindChild("Sprite" + i).GetComponent<tk2dSprite>().color = new Color(182 / 255.0f, 100 / 255.0f, 0, 1);
                 }
@@ -280,8 +280,8 @@ public class NewTurnplateBoxControl : UIBoxBase {
         ShengLi.gameObject.SetActive(true);
         ZhongJiang.gameObject.SetActive(true);
         TurnplateAwardTran.gameObject.SetActive(true);
-        HOTween.To(TurnplateAwardTran, 0.4f, new TweenParms().Prop("localPosition", new Vector3(0, 0, 0)).Ease(EaseType.EaseInBack));
-        HOTween.To(TurnplateAwardTran, 0.4f, new TweenParms().Prop("localScale", new Vector3(1, 1, 1)));
+        HOTween.To(TurnplateAwardTran, 0.4f, new TweenParms().Prop("localPosition", Vector3.zero).Ease(EaseType.EaseInBack));
+        HOTween.To(TurnplateAwardTran, 0.4f, new TweenParms().Prop("localScale", Vector3.one));
 
     }
 

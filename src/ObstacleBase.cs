@@ -201,7 +201,7 @@ public class ObstacleBase : ItemBase
                 // Straight ahead at four times the current run speed, so it keeps clear of the
                 // runner.
                 attackedSpeed = GameData.Instance.runSpeed * 4;
-                attackedDirect = new Vector3(0f, 0.0f, 1f);
+                attackedDirect = Vector3.forward;
                 break;
             case PlayerController.MustKillKind.MustKill2:
                 // Obstacles outside the middle band (|x| > 1) fly out to their own side; the
@@ -242,7 +242,7 @@ public class ObstacleBase : ItemBase
                 break;
             case PlayerController.MustKillKind.MustKill4:
                 attackedSpeed = GameData.Instance.runSpeed * 4;
-                attackedDirect = new Vector3(0f, 0.0f, 1f);
+                attackedDirect = Vector3.forward;
                 break;
             case PlayerController.MustKillKind.MustKill5:
                 if (transform.position.x > 1f)

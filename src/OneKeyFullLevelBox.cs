@@ -33,14 +33,14 @@ public class OneKeyFullLevelBox : MonoBehaviour
 
         if (QualitySetting.IsHighQuality)
         {
-            transform.localScale = new Vector3(0, 0, 0);
+            transform.localScale = Vector3.zero;
             HOTween.To(transform, 0.5f,
               new TweenParms().Prop("localScale", Vector3.one).Ease(EaseType.EaseOutElastic)
             );
         }
         else
         {
-            transform.localScale = new Vector3(0, 0, 0);
+            transform.localScale = Vector3.zero;
             HOTween.To(transform, 0.3f,
               new TweenParms().Prop("localScale", Vector3.one).Ease(EaseType.EaseOutBack)
             );

@@ -117,14 +117,14 @@ public class ShopManage : UIBoxBase
         {
             playTime = 0.5f;
             Holoville.HOTween.HOTween.To(transform, playTime, new Holoville.HOTween.TweenParms()
-            .Prop("localPosition", new Vector3(0, 0, 0))
+            .Prop("localPosition", Vector3.zero)
             .Ease(Holoville.HOTween.EaseType.EaseOutElastic, 0.001f));
         }
         else
         {
             playTime = 0.3f;
             Holoville.HOTween.HOTween.To(transform,playTime , new Holoville.HOTween.TweenParms()
-           .Prop("localPosition", new Vector3(0, 0, 0))
+           .Prop("localPosition", Vector3.zero)
            .Ease(Holoville.HOTween.EaseType.EaseInOutBack));
         }
     }

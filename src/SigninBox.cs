@@ -136,16 +136,16 @@ public class SigninBox : UIBoxBase
 
         if (QualitySetting.IsHighQuality)
         {
-            signinItemParent.localPosition = new Vector3(0, 0, 0);
-            signinItemParent.localScale = new Vector3(0, 0, 0);
+            signinItemParent.localPosition = Vector3.zero;
+            signinItemParent.localScale = Vector3.zero;
             playTime = 0.5f;
             Holoville.HOTween.HOTween.To(signinItemParent, playTime, new Holoville.HOTween.TweenParms()
-            .Prop("localScale", new Vector3(1, 1, 1))
+            .Prop("localScale", Vector3.one)
             .Ease(Holoville.HOTween.EaseType.EaseOutElastic));
         }
         else
         {
-            signinItemParent.localScale = new Vector3(1, 1, 1);
+            signinItemParent.localScale = Vector3.one;
             playTime = 0.3f;
             Holoville.HOTween.HOTween.To(signinItemParent, playTime, new Holoville.HOTween.TweenParms()
             .Prop("localPosition", Vector3.zero));

@@ -100,14 +100,14 @@ public class StrengthBoxManage : UIBoxBase {
         {
             playTime = 0.5f;
             Holoville.HOTween.HOTween.To(transform, playTime, new Holoville.HOTween.TweenParms()
-           .Prop("position", new Vector3(0, 0, 0))
+           .Prop("position", Vector3.zero)
            .Ease(Holoville.HOTween.EaseType.EaseOutElastic, 0.01f));
         }
         else
         {
             playTime = 0.3f;
             Holoville.HOTween.HOTween.To(transform, playTime, new Holoville.HOTween.TweenParms()
-           .Prop("position", new Vector3(0, 0, 0))
+           .Prop("position", Vector3.zero)
            .Ease(Holoville.HOTween.EaseType.EaseOutBack));
         }
     }

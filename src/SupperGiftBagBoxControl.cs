@@ -43,13 +43,13 @@ public class SupperGiftBagBoxControl : UIBoxBase
 		if (QualitySetting.IsHighQuality) {
 			playTime = 0.5f;
 			transform.localPosition = Vector3.zero;
-			transform.localScale = new Vector3 (0, 0, 0);
-			HOTween.To (this.transform, playTime, new TweenParms ().Prop ("localScale", new Vector3 (1, 1, 1)).Ease (EaseType.EaseOutElastic));
+			transform.localScale = Vector3.zero;
+			HOTween.To (this.transform, playTime, new TweenParms ().Prop ("localScale", Vector3.one).Ease (EaseType.EaseOutElastic));
 		}
 		else {
 			playTime = 0.3f;
 			transform.localPosition = hidePos;
-			transform.localScale = new Vector3(1, 1, 1);
+			transform.localScale = Vector3.one;
 			HOTween.To (this.transform, playTime, new TweenParms ().Prop ("localPosition", Vector3.zero).Ease (EaseType.EaseInOutBack));
 		}
 	}
@@ -91,7 +91,7 @@ public class SupperGiftBagBoxControl : UIBoxBase
 			SuperGiftItemTran = ((GameObject)(Instantiate(GiftItemObj))).transform;
 			SuperGiftItemTran.name = "SuperGiftItem" + i;
 			SuperGiftItemTran.parent = SuperGiftContainer;
-			SuperGiftItemTran.localPosition = new Vector3(FirstItemPos.x + ItemWidth * (i - 1), -140f, 0f);
+			SuperGiftItemTran.localPosition = new Vector3(FirstItemPos.x + ItemWidth * (i - 1), FirstItemPos.y, 0f);
 			SuperGiftItemTran.GetComponent<SuperGiftItem>().InitItem(i);
 		}
 	}

@@ -63,7 +63,7 @@ public class TurnplateControl : UIBoxBase {
 		if (CanRollTurnplate) {
 			Award.FindChild("Icon").gameObject.SetActive(false);
 			Award.FindChild("AwardText").localPosition = AwardTextOriPos;
-			Award.FindChild("AwardText").localScale = new Vector3(1, 1, 1);
+			Award.FindChild("AwardText").localScale = Vector3.one;
 			Award.FindChild("AwardText").gameObject.SetActive(true);
 			Award.FindChild("AwardText").GetComponent<TextMesh>().text = "赶快抽取宝物吧";
 			Award.FindChild("zhongjiang").gameObject.SetActive(false);
@@ -127,7 +127,7 @@ public class TurnplateControl : UIBoxBase {
 			Award.FindChild("jiangli").gameObject.SetActive(false);
 			Award.FindChild("Icon").gameObject.SetActive(false);
 			Award.FindChild("AwardText").localPosition = AwardTextOriPos;
-			Award.FindChild("AwardText").localScale = new Vector3(1, 1, 1);
+			Award.FindChild("AwardText").localScale = Vector3.one;
 			Award.FindChild("AwardText").gameObject.SetActive(true);
 			Award.FindChild("AwardText").GetComponent<TextMesh>().text = "赶快抽取宝物吧";
 		}
@@ -208,11 +208,11 @@ public class TurnplateControl : UIBoxBase {
 	/// lap.
 	/// </summary>
 	private void RollTurnplate() {
-		if ((CurRollId + 1) % 12 == 0) {
+		if ((CurRollId + 1) % AwardCount == 0) {
 			RollCount++;
 		}
 		ShowAward(CurRollId, true);
-		CurRollId = (CurRollId + 1) % 12;
+		CurRollId = (CurRollId + 1) % AwardCount;
 		// Lap 0 speeds up to 0.01s per step over 4s, lap 4 slows back over 5s, laps 5-6 brake and
 		// stop on AwardId.
 		switch (RollCount) {
@@ -246,11 +246,11 @@ public class TurnplateControl : UIBoxBase {
 					RollStepTime += 0.4f;
 					// CurRollId is already one past the highlighted slot, so stopping on AwardId +
 					// 1 leaves the highlight on AwardId.
-					if (CurRollId == (AwardId + 1) % 12) {
+					if (CurRollId == (AwardId + 1) % AwardCount) {
 						if (HOTween.IsTweening (this)) {
 							HOTween.Complete(this);
 						}
-						HOTween.Shake(TL, 1f, new TweenParms().Prop("color", new Color(1f, 1f, 1f, 1f)), 0.5f, 0.2f);
+						HOTween.Shake(TL, 1f, new TweenParms().Prop("color", Color.white), 0.5f, 0.2f);
 						DealWithAwardData(AwardId);
 						return;
 					}
@@ -258,7 +258,7 @@ public class TurnplateControl : UIBoxBase {
 			}
 			else {
 				// Prizes 0-3 are reached in lap 6, so lap 5 only brakes near the end of the lap.
-				if (AwardId + 12 - CurRollId <= 2) {
+				if (AwardId + AwardCount - CurRollId <= 2) {
 					if (HOTween.IsTweening (this)) {
 						HOTween.Complete(this);
 					}
@@ -267,11 +267,11 @@ public class TurnplateControl : UIBoxBase {
 			}
 			break;
 		case 6:
-			if (CurRollId == (AwardId + 1) % 12) {
+			if (CurRollId == (AwardId + 1) % AwardCount) {
 				if (HOTween.IsTweening (this)) {
 					HOTween.Complete(this);
 				}
-				HOTween.Shake(TL, 1f, new TweenParms().Prop("color", new Color(1f, 1f, 1f, 1f)), 0.5f, 0.2f);
+				HOTween.Shake(TL, 1f, new TweenParms().Prop("color", Color.white), 0.5f, 0.2f);
 				DealWithAwardData(AwardId);
 				return;
 			}
@@ -304,7 +304,7 @@ public class TurnplateControl : UIBoxBase {
 			AudioManger.Instance.PlaySound(AudioManger.SoundName.Turnplate);
 		}
 		TurnplateLattice.localPosition = AwardItemTran.localPosition;
-		HOTween.To(TL, RollStepTime * 0.3f, new TweenParms().Prop("color", new Color(1f, 1f, 1f, 1f)).Ease(EaseType.EaseOutBounce).OnComplete(RollTurnplate));
+		HOTween.To(TL, RollStepTime * 0.3f, new TweenParms().Prop("color", Color.white).Ease(EaseType.EaseOutBounce).OnComplete(RollTurnplate));
 	}
 
 	private bool changing_time;
@@ -391,11 +391,11 @@ public class TurnplateControl : UIBoxBase {
 		if (!isRolling) {
 			tempSprite.transform.FindChild("Count").gameObject.SetActive(true);
 			tempSprite.transform.FindChild("Count").FindChild("X").gameObject.SetActive(true);
-			tempSprite.scale = new Vector3(0f, 0f, 0f);
+			tempSprite.scale = Vector3.zero;
 			HOTween.To (tempSprite, 0.8f, new TweenParms().Prop("scale", tempScale).Ease(EaseType.EaseOutBack).OnComplete(ShowAwardCallBack));
 
-			tempSprite.transform.FindChild("Count").localScale = new Vector3(0, 0, 0);
-			HOTween.To (tempSprite.transform.FindChild("Count"), 1.2f, new TweenParms().Prop("localScale", new Vector3(1, 1, 1)).Ease(EaseType.EaseOutBack));
+			tempSprite.transform.FindChild("Count").localScale = Vector3.zero;
+			HOTween.To (tempSprite.transform.FindChild("Count"), 1.2f, new TweenParms().Prop("localScale", Vector3.one).Ease(EaseType.EaseOutBack));
 
 			ShowAwardTextEffect();
 		}
@@ -403,7 +403,7 @@ public class TurnplateControl : UIBoxBase {
 			tempSprite.transform.FindChild("Count").gameObject.SetActive(false);
 			tempSprite.transform.FindChild("Count").FindChild("X").gameObject.SetActive(false);
 			tempSprite.scale = tempScale;
-			tempSprite.transform.FindChild("Count").localScale = new Vector3(1, 1, 1);
+			tempSprite.transform.FindChild("Count").localScale = Vector3.one;
 
 		}
 
@@ -412,13 +412,13 @@ public class TurnplateControl : UIBoxBase {
 	private void ShowAwardTextEffect() {
 		tempTextTran = Award.FindChild("AwardText");
 		tempTextTran.localPosition = AwardTextOriPos;
-		tempTextTran.localScale = new Vector3(0, 0, 0);
+		tempTextTran.localScale = Vector3.zero;
 		// Uses the field AwardId; it equals the awardId argument only because DealWithAwardData
 		// passes AwardId.
 		tempTextTran.GetComponent<TextMesh>().text = "恭喜获得" + TurnplateData.Instance.GetAwardName(AwardId);
 		tempTextTran.gameObject.SetActive(true);
 		HOTween.To(tempTextTran, 1.2f, new TweenParms().Prop("localPosition", AwardTextEndPos).Ease(EaseType.EaseOutBack));
-		HOTween.To(tempTextTran, 1.2f, new TweenParms().Prop("localScale", new Vector3(1, 1, 1)).Ease(EaseType.EaseOutBack));
+		HOTween.To(tempTextTran, 1.2f, new TweenParms().Prop("localScale", Vector3.one).Ease(EaseType.EaseOutBack));
 	}
 
 	[HideInInspector]

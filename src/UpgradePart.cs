@@ -148,7 +148,7 @@ public class UpgradePart : MonoBehaviour {
             );
         yield return new WaitForSeconds(0.6f);
         HOTween.To(manjiSpr, 0.4f,
-              new TweenParms().Prop("scale", new Vector3(1, 1, 1)).Ease(EaseType.EaseOutBack)
+              new TweenParms().Prop("scale", Vector3.one).Ease(EaseType.EaseOutBack)
             );
     }
 
@@ -165,9 +165,8 @@ public class UpgradePart : MonoBehaviour {
             frontParent.GetChild(i).gameObject.SetActive(i < num - 1);
             if (frontParent.GetChild(i).GetComponent<FlashEffect>())
             {
-                 Object flashEffect = frontParent.GetChild(i).GetComponent<FlashEffect>();
-                 Destroy(flashEffect);
-                frontParent.GetChild(i).GetComponent<tk2dSprite>().color = new Color(1,1,1,1);   
+                 Destroy(frontParent.GetChild(i).GetComponent<FlashEffect>());
+                frontParent.GetChild(i).GetComponent<tk2dSprite>().color = Color.white;   
             }
         }
 
