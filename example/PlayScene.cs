@@ -205,7 +205,7 @@ public static class PlayScene
     /// </summary>
     static Transform Star(Transform target, int index)
     {
-        Transform star = Build.Child(target, "Star" + index).transform;
+        Transform star = Build.Child(target, "Star" + index);
         Build.Add<tk2dSprite>("Icon", star).SetSprite("star");
         Build.Add<tk2dTextMesh>("Count", star);
         return star;

@@ -75,7 +75,7 @@ public class AotemanZaohuan : MonoBehaviour
 
     void HideCall()
     {
-        this.gameObject.gameObject.SetActive(false);
+        gameObject.SetActive(false);
     }
 
     void InitData(int modelId)

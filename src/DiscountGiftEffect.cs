@@ -97,7 +97,7 @@ public class DiscountGiftEffect : MonoBehaviour {
     }
     void Hide()
     {
-        this.gameObject.gameObject.SetActive(false);
+        gameObject.SetActive(false);
 
         PlayerUI.Instance.MagnetItemData.SetNumberText(PlayerData.Instance.GetItemNum(PlayerData.ItemType.Magnet));
         PlayerUI.Instance.ShieldItemData.SetNumberText(PlayerData.Instance.GetItemNum(PlayerData.ItemType.ProtectShield));

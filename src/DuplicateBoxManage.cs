@@ -51,7 +51,7 @@ public class DuplicateBoxManage : UIBoxBase
         // levelStarState.
         for (int i = 1; i <= itemCount; i++)
         {
-            duplicateItem.Add((Instantiate(duplicateItemPrefab)) as GameObject);
+            duplicateItem.Add(Instantiate(duplicateItemPrefab) as GameObject);
             duplicateItem[i-1].transform.parent = itemParent;
             duplicateItem[i-1].name = "DuplicateItem" + i;
             //重新设置位置

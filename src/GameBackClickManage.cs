@@ -121,7 +121,7 @@ public class GameBackClickManage : MonoBehaviour {
 	{	
 		// On Android, Unity reports the back key as KeyCode.Escape.
 		if (Input.GetKeyDown (KeyCode.Escape)) {
-			if(AndroidBackKeyEnable == false){
+			if(!AndroidBackKeyEnable){
 				return;
 			}
 			AndroidBackOnClick();

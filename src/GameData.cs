@@ -19,7 +19,7 @@ public class GameData : MonoSingletonBase<GameData>
 
     public static bool IsEnterGame;
 
-    public GameData.PlayerRoadStateChangeHandler PlayerRoadStateChangeEvent;
+    public PlayerRoadStateChangeHandler PlayerRoadStateChangeEvent;
 
     private PlayerRoadState curPlayerRoadState = PlayerRoadState.StraightRoad;
 

@@ -79,7 +79,7 @@ public class GameGiftBox : MonoBehaviour {
     }
 
     void HideCall() {
-        gameObject.gameObject.SetActive(false);
+        gameObject.SetActive(false);
     }
     
     public void Show(PlayerData.ItemType itemType,bool isUseProps = false)

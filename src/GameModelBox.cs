@@ -53,7 +53,7 @@ public class GameModelBox : MonoBehaviour {
     /// calling Show again starts no second loop.
     /// </summary>
     void PlayModelAnim() {
-        modelAnim.animationState = new AnimationManager.AnimationHandle(modelAnim.Opening);
+        modelAnim.animationState = modelAnim.Opening;
         CancelInvoke("PlayModelAnim");
         CancelInvoke("PlayAnim");
         Invoke("PlayAnim", ModelData.Instance.GetKaiChangTime(selectModelId));
@@ -63,7 +63,7 @@ public class GameModelBox : MonoBehaviour {
         // The float overload is used because 10f is a float, so the delay is any time from 5 to 10
         // seconds.
         randomDeltaTime = Random.Range(5, 10f);
-        modelAnim.animationState = new AnimationManager.AnimationHandle(modelAnim.StandUp);
+        modelAnim.animationState = modelAnim.StandUp;
         CancelInvoke("PlayAnim");
         CancelInvoke("PlayModelAnim");
         Invoke("PlayModelAnim", randomDeltaTime);

@@ -84,15 +84,15 @@ public class GameMoneyBox : MonoBehaviour {
 		goldenCount.text = PlayerData.Instance.GetItemNum(PlayerData.ItemType.Coin).ToString();
 		jewelCount.text = PlayerData.Instance.GetItemNum(PlayerData.ItemType.Jewel).ToString();
 
-        PlayerData.Instance.CoinChangeEvent += new PlayerData.PlayerDataChangeHandler<int>(ChangeGolden);
-        PlayerData.Instance.JewelChangeEvent += new PlayerData.PlayerDataChangeHandler<int>(ChangeJewel);
+        PlayerData.Instance.CoinChangeEvent += ChangeGolden;
+        PlayerData.Instance.JewelChangeEvent += ChangeJewel;
 	}
 
 	void OnDisable(){
          // A new delegate on the same method and instance compares equal, so this removes the one
          // added in OnEnable. Pairing enable with disable keeps a single handler per event.
-         PlayerData.Instance.CoinChangeEvent -= new PlayerData.PlayerDataChangeHandler<int>(ChangeGolden);
-        PlayerData.Instance.JewelChangeEvent -= new PlayerData.PlayerDataChangeHandler<int>(ChangeJewel);
+         PlayerData.Instance.CoinChangeEvent -= ChangeGolden;
+        PlayerData.Instance.JewelChangeEvent -= ChangeJewel;
     }
 
     void ChangeGolden(int golden) {

@@ -50,7 +50,7 @@ public class GameUpgradePart : MonoBehaviour
     /// </summary>
     public void Init(int id)
     {
-        GameUpgradePart.Instance = this;
+        Instance = this;
         gameOneKeyFullLevelBox.Init();
         modelId = id;
         level = IDTool.GetLevel(modelId);

@@ -420,7 +420,7 @@ public class ModelBox : UIBoxBase
 	{
 		// Ignores back while the info panel is still sliding, so a slide cannot be interrupted
 		// midway.
-		if(Holoville.HOTween.HOTween.IsTweening(modelInfoTran))
+		if(HOTween.IsTweening(modelInfoTran))
 		{
 			return;
 		}

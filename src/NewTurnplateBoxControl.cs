@@ -109,7 +109,7 @@ public class NewTurnplateBoxControl : UIBoxBase {
     /// 回调方法
     /// </summary>
     private void HideCall() {
-        this.gameObject.gameObject.SetActive(false);
+        gameObject.SetActive(false);
     }
 
     /// <summary>
@@ -242,7 +242,7 @@ public class NewTurnplateBoxControl : UIBoxBase {
         Rolling = false;
         // Reduces the angle to one turn so the next spin starts from a small value. 3708 % 360 =
         // 108.
-        TurnplateCircleTran.eulerAngles = new Vector3(0, 0, ((AwardId * 36 + baseAngle)) % 360);
+        TurnplateCircleTran.eulerAngles = new Vector3(0, 0, (AwardId * 36 + baseAngle) % 360);
         DealWithAwardData(AwardId);
     }
 

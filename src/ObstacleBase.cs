@@ -43,7 +43,7 @@ public class ObstacleBase : ItemBase
         }
 
         //被技能清除的物体
-        if (PlayerController.Instance.isReduceHideItem == true)
+        if (PlayerController.Instance.isReduceHideItem)
         {
             this.gameObject.SetActive(false);
             return;
@@ -63,7 +63,7 @@ public class ObstacleBase : ItemBase
 
         // The shield absorbs the whole hit and this obstacle is hidden, so it cannot hit again on
         // the same pass.
-        if (PlayerController.Instance.CheckProtectShield() == true)
+        if (PlayerController.Instance.CheckProtectShield())
         {
             this.gameObject.SetActive(false);
             PlayerController.Instance.ProtectShieldCollisionEffect();

@@ -67,6 +67,6 @@ public class OneKeyFullLevelBox : MonoBehaviour
     /// </summary>
     void HideCall()
     {
-        gameObject.gameObject.SetActive(false);
+        gameObject.SetActive(false);
     }
 }

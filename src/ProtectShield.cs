@@ -9,7 +9,7 @@ public class ProtectShield : PropsBase
     /// </summary>
     public override void GetItem()
     {
-        if (PlayerController.Instance.CheckProtectShield() == true)
+        if (PlayerController.Instance.CheckProtectShield())
         {
             return;
         }

@@ -8,10 +8,6 @@ public class QuitGameBoxControl : UIBoxBase
     private float playTime = 0.4f;
     private Vector3 hidePos = new Vector3( 0f,800f,0f);
 
-    public QuitGameBoxControl( )
-    {
-    }
-
     public override void Init( )
     {
     }
@@ -29,7 +25,7 @@ public class QuitGameBoxControl : UIBoxBase
         BlackBGControl.Instance.HideBlackBG( playTime);
         UIController.Instance.Hide( UIBoxType.QuitGameBox);
         EventLayerController.Instance.SetEventLayer(EventLayer.UI);
-        HOTween.To( transform,playTime,new TweenParms().Prop("localPosition",hidePos).Ease(EaseType.EaseInBack).OnComplete(new TweenDelegate.TweenCallback(HideCall)));
+        HOTween.To( transform,playTime,new TweenParms().Prop("localPosition",hidePos).Ease(EaseType.EaseInBack).OnComplete(HideCall));
     }
 
     public override void BackOnClick()
@@ -44,7 +40,7 @@ public class QuitGameBoxControl : UIBoxBase
 
     private void HideCall( )
     {
-        gameObject.gameObject.SetActive( false);
+        gameObject.SetActive( false);
     }
 
     private void CancleQuitOnClick()

@@ -114,9 +114,7 @@ public class SigninBox : UIBoxBase
 
             itemObj.GetComponent<SigninItem>().Init(
                     i + 1, 
-                    isContinuouSignin 
-                    ? (i + 1 <= lastSigninCount) 
-                    : false );
+                    isContinuouSignin && i + 1 <= lastSigninCount);
             signinItemList.Add(itemObj);
         }
 
@@ -236,7 +234,7 @@ public class SigninBox : UIBoxBase
                     GameObject awardObj = (GameObject)Instantiate(awardItem);
 
                     awardObj.transform.parent = awardItemParent;
-                    awardObj.transform.localPosition = new Vector3(-120 + i * 120, 0, 0); ;
+                    awardObj.transform.localPosition = new Vector3(-120 + i * 120, 0, 0);
                     awardObj.transform.localScale = Vector3.one;
                     string iconName = SigninRewardData.Instance.GetIconName((int)SigninRewardData.SigninRewardType.Second)[i];
                     int num = SigninRewardData.Instance.GetSigninRewardCount((int)SigninRewardData.SigninRewardType.Second)[i];
@@ -343,7 +341,7 @@ public class SigninBox : UIBoxBase
             PlayerData.ItemType type = (PlayerData.ItemType)(SigninRewardData.Instance.GetSigninRewardType((int)SigninRewardData.SigninRewardType.First)[i] - 1);
             continuouTranList[i].GetComponent<AwardItem>().InitContinuouItem(iconName, num, type, false);
         }
-        continuouDaySprite.SetSprite((3).ToString() + "dayreward");
+        continuouDaySprite.SetSprite("3dayreward");
     }
 
     public void ContinuouFiveAwardBtn()
@@ -356,7 +354,7 @@ public class SigninBox : UIBoxBase
             PlayerData.ItemType type = (PlayerData.ItemType)(SigninRewardData.Instance.GetSigninRewardType((int)SigninRewardData.SigninRewardType.Second)[i] - 1);
             continuouTranList[i].GetComponent<AwardItem>().InitContinuouItem(iconName, num, type, false);
         }
-        continuouDaySprite.SetSprite((5).ToString() + "dayreward");
+        continuouDaySprite.SetSprite("5dayreward");
     }
 
     public void ContinuouSevenAwardBtn()
@@ -369,6 +367,6 @@ public class SigninBox : UIBoxBase
             PlayerData.ItemType type = (PlayerData.ItemType)(SigninRewardData.Instance.GetSigninRewardType((int)SigninRewardData.SigninRewardType.Third)[i] - 1);
             continuouTranList[i].GetComponent<AwardItem>().InitContinuouItem(iconName, num, type, false);
         }
-        continuouDaySprite.SetSprite((7).ToString() + "dayreward");
+        continuouDaySprite.SetSprite("7dayreward");
     }
 }

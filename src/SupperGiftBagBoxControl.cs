@@ -70,7 +70,7 @@ public class SupperGiftBagBoxControl : UIBoxBase
 	void HideCall() {
 		AudioManger.Instance.StopSound(AudioManger.SoundName.FireWorkLoop);
 		AudioManger.Instance.UnPauseMusic();
-		gameObject.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	private void InitData() {

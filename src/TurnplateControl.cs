@@ -103,7 +103,7 @@ public class TurnplateControl : UIBoxBase {
 	}
 
 	void HideCall() {
-		gameObject.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	private void InitData() {
