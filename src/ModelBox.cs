@@ -290,44 +290,44 @@ public class ModelBox : UIBoxBase
 		if(QualitySetting.IsHighQuality)
 		{
 			playTime = 0.5f;
-			HOTween.To(conversionCenter,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(170,263f,0)).Ease(EaseType.EaseOutElastic,0.01f));
-			HOTween.To(pageChangeRight,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(200f,45f,0)).Ease(EaseType.EaseOutElastic,0.01f));
-			HOTween.To(newplayerGift,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(170,-100f,0)).Ease(EaseType.EaseOutElastic,0.01f));
+			HOTween.To(conversionCenter,playTime,new TweenParms().Prop("localPosition",new Vector3(170,263f,0)).Ease(EaseType.EaseOutElastic,0.01f));
+			HOTween.To(pageChangeRight,playTime,new TweenParms().Prop("localPosition",new Vector3(200f,45f,0)).Ease(EaseType.EaseOutElastic,0.01f));
+			HOTween.To(newplayerGift,playTime,new TweenParms().Prop("localPosition",new Vector3(170,-100f,0)).Ease(EaseType.EaseOutElastic,0.01f));
 			
-			HOTween.To(pageChangeLeft,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(-200f,45f,0)).Ease(EaseType.EaseOutElastic,0.01f));
-			HOTween.To(aoteJiazhu,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(-170,-100f,0)).Ease(EaseType.EaseOutElastic,0.01f));
+			HOTween.To(pageChangeLeft,playTime,new TweenParms().Prop("localPosition",new Vector3(-200f,45f,0)).Ease(EaseType.EaseOutElastic,0.01f));
+			HOTween.To(aoteJiazhu,playTime,new TweenParms().Prop("localPosition",new Vector3(-170,-100f,0)).Ease(EaseType.EaseOutElastic,0.01f));
 			
-			HOTween.To(modelInfoTran,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(0f,-255f,0)).Ease(EaseType.EaseOutElastic,0.01f));
+			HOTween.To(modelInfoTran,playTime,new TweenParms().Prop("localPosition",new Vector3(0f,-255f,0)).Ease(EaseType.EaseOutElastic,0.01f));
 			
-			HOTween.To(selectBottomPart,playTime,new TweenParms().Prop("localPosition",UnityEngine.Vector3.zero).Ease(EaseType.EaseOutElastic,0.001f));
+			HOTween.To(selectBottomPart,playTime,new TweenParms().Prop("localPosition",Vector3.zero).Ease(EaseType.EaseOutElastic,0.001f));
 		}
 		else
 		{
 			playTime = 0.3f;
-			HOTween.To(conversionCenter,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(170,263f,0)));
-			HOTween.To(pageChangeRight,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(200f,45f,0)));
-			HOTween.To(newplayerGift,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(170,-100f,0)));
+			HOTween.To(conversionCenter,playTime,new TweenParms().Prop("localPosition",new Vector3(170,263f,0)));
+			HOTween.To(pageChangeRight,playTime,new TweenParms().Prop("localPosition",new Vector3(200f,45f,0)));
+			HOTween.To(newplayerGift,playTime,new TweenParms().Prop("localPosition",new Vector3(170,-100f,0)));
 			
-			HOTween.To(pageChangeLeft,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(-200f,45f,0)));
-			HOTween.To(aoteJiazhu,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(-170,-100f,0)));
-			HOTween.To(modelInfoTran,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(0f,-255f,0)));
+			HOTween.To(pageChangeLeft,playTime,new TweenParms().Prop("localPosition",new Vector3(-200f,45f,0)));
+			HOTween.To(aoteJiazhu,playTime,new TweenParms().Prop("localPosition",new Vector3(-170,-100f,0)));
+			HOTween.To(modelInfoTran,playTime,new TweenParms().Prop("localPosition",new Vector3(0f,-255f,0)));
 			
-			HOTween.To(selectBottomPart,playTime,new TweenParms().Prop("localPosition",UnityEngine.Vector3.zero));
+			HOTween.To(selectBottomPart,playTime,new TweenParms().Prop("localPosition",Vector3.zero));
 		}
 	}
 	
 	private void HideNormalInfo()
 	{
 		playTime = 0.3f;
-		HOTween.To(conversionCenter,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(400f,263f,0)));
-		HOTween.To(pageChangeRight,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(400f,45f,0)));
-		HOTween.To(newplayerGift,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(400f,-100f,0)));
+		HOTween.To(conversionCenter,playTime,new TweenParms().Prop("localPosition",new Vector3(400f,263f,0)));
+		HOTween.To(pageChangeRight,playTime,new TweenParms().Prop("localPosition",new Vector3(400f,45f,0)));
+		HOTween.To(newplayerGift,playTime,new TweenParms().Prop("localPosition",new Vector3(400f,-100f,0)));
 			
-		HOTween.To(pageChangeLeft,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(-400f,45f,0)));
-		HOTween.To(aoteJiazhu,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(-400f,-100f,0)));
-		HOTween.To(modelInfoTran,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(0f,-800f,0)));
+		HOTween.To(pageChangeLeft,playTime,new TweenParms().Prop("localPosition",new Vector3(-400f,45f,0)));
+		HOTween.To(aoteJiazhu,playTime,new TweenParms().Prop("localPosition",new Vector3(-400f,-100f,0)));
+		HOTween.To(modelInfoTran,playTime,new TweenParms().Prop("localPosition",new Vector3(0f,-800f,0)));
 		
-		HOTween.To(selectBottomPart,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(0f,-800f,0)));
+		HOTween.To(selectBottomPart,playTime,new TweenParms().Prop("localPosition",new Vector3(0f,-800f,0)));
 	}
 	
 	/// <summary>
@@ -380,7 +380,7 @@ public class ModelBox : UIBoxBase
 		modelObjs[modelIndex].localPosition = Vector3.zero;
 		// The hero drops from 100 units above into place over 0.3 s. The opening animation is
 		// scheduled to start just as it lands.
-		HOTween.From(modelObjs[modelIndex],0.3f,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(0,100f,0)));
+		HOTween.From(modelObjs[modelIndex],0.3f,new TweenParms().Prop("localPosition",new Vector3(0,100f,0)));
 		Invoke("PlayModelAnim", 0.3f);
 		
 		int modelId = modelAllStateIds[modelIndex];
@@ -490,7 +490,7 @@ public class ModelBox : UIBoxBase
 		ShowChangeModelPS();
 		
 		modelObjs[modelIndex].localPosition = Vector3.zero;
-		HOTween.From(modelObjs[modelIndex],0.3f,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(0,100f,0)));
+		HOTween.From(modelObjs[modelIndex],0.3f,new TweenParms().Prop("localPosition",new Vector3(0,100f,0)));
 		
 		this.ResetAllPlayerAnim();
 		Invoke("PlayModelAnim", 0.3f);
@@ -532,7 +532,7 @@ public class ModelBox : UIBoxBase
 		ShowChangeModelPS();
 		
 		modelObjs[modelIndex].localPosition = Vector3.zero;
-		HOTween.From(modelObjs[modelIndex],0.3f,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(0,100f,0)));
+		HOTween.From(modelObjs[modelIndex],0.3f,new TweenParms().Prop("localPosition",new Vector3(0,100f,0)));
 		
 		this.ResetAllPlayerAnim();
 		Invoke("PlayModelAnim", 0.3f);
@@ -657,24 +657,24 @@ public class ModelBox : UIBoxBase
 		if(QualitySetting.IsHighQuality)
 		{
 			playTime = 0.5f;
-			HOTween.To(updatePartUpdate,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(-115,-105,0)).Ease(EaseType.EaseOutElastic,0.01f));
-			HOTween.To(updatePartFullLevel,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(115,-105,0)).Ease(EaseType.EaseOutElastic,0.01f));
-			HOTween.To(updatePartAttribute,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(0,-277,0)).Ease(EaseType.EaseOutElastic,0.01f));
-			HOTween.To(updatePartManji,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(0,-115,0)).Ease(EaseType.EaseOutElastic,0.01f));
+			HOTween.To(updatePartUpdate,playTime,new TweenParms().Prop("localPosition",new Vector3(-115,-105,0)).Ease(EaseType.EaseOutElastic,0.01f));
+			HOTween.To(updatePartFullLevel,playTime,new TweenParms().Prop("localPosition",new Vector3(115,-105,0)).Ease(EaseType.EaseOutElastic,0.01f));
+			HOTween.To(updatePartAttribute,playTime,new TweenParms().Prop("localPosition",new Vector3(0,-277,0)).Ease(EaseType.EaseOutElastic,0.01f));
+			HOTween.To(updatePartManji,playTime,new TweenParms().Prop("localPosition",new Vector3(0,-115,0)).Ease(EaseType.EaseOutElastic,0.01f));
 		}
 		else
 		{
 			playTime = 0.3f;
-			HOTween.To(updatePartUpdate,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(-115,-105,0)));
-			HOTween.To(updatePartFullLevel,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(115,-105,0)));
-			HOTween.To(updatePartAttribute,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(0,-277,0)));
-			HOTween.To(updatePartManji,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(0,-115,0)));
+			HOTween.To(updatePartUpdate,playTime,new TweenParms().Prop("localPosition",new Vector3(-115,-105,0)));
+			HOTween.To(updatePartFullLevel,playTime,new TweenParms().Prop("localPosition",new Vector3(115,-105,0)));
+			HOTween.To(updatePartAttribute,playTime,new TweenParms().Prop("localPosition",new Vector3(0,-277,0)));
+			HOTween.To(updatePartManji,playTime,new TweenParms().Prop("localPosition",new Vector3(0,-115,0)));
 		}
 		
 		playTime = 0.5f;
-		HOTween.To(modelListContainer,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(0,-0.365f,0)));
+		HOTween.To(modelListContainer,playTime,new TweenParms().Prop("localPosition",new Vector3(0,-0.365f,0)));
 		
-		HOTween.To(modelGuangQuan,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(0,-140,0)));
+		HOTween.To(modelGuangQuan,playTime,new TweenParms().Prop("localPosition",new Vector3(0,-140,0)));
 	}
 	
 	private void HideSelectPart()
@@ -712,15 +712,15 @@ public class ModelBox : UIBoxBase
 		this.ShowNormalInfo();
 		
 		playTime = 0.2f;
-		HOTween.To(updatePartUpdate,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(-400,-105,0)));
-		HOTween.To(updatePartFullLevel,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(400,-105,0)));
-		HOTween.To(updatePartAttribute,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(0,-600,0)));
-		HOTween.To(updatePartManji,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(0,-520,0)));
+		HOTween.To(updatePartUpdate,playTime,new TweenParms().Prop("localPosition",new Vector3(-400,-105,0)));
+		HOTween.To(updatePartFullLevel,playTime,new TweenParms().Prop("localPosition",new Vector3(400,-105,0)));
+		HOTween.To(updatePartAttribute,playTime,new TweenParms().Prop("localPosition",new Vector3(0,-600,0)));
+		HOTween.To(updatePartManji,playTime,new TweenParms().Prop("localPosition",new Vector3(0,-520,0)));
 		
 		// The model slides back only after the upgrade widgets have had 0.5 s to leave.
-		HOTween.To(modelListContainer,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(0,-0.4f,0)).Delay(0.5f));
+		HOTween.To(modelListContainer,playTime,new TweenParms().Prop("localPosition",new Vector3(0,-0.4f,0)).Delay(0.5f));
 		
-		HOTween.To(modelGuangQuan,playTime,new TweenParms().Prop("localPosition",new UnityEngine.Vector3(0,-160,0)));
+		HOTween.To(modelGuangQuan,playTime,new TweenParms().Prop("localPosition",new Vector3(0,-160,0)));
 	}
 	
 	/// <summary>
