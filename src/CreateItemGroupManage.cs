@@ -212,13 +212,6 @@ public class CreateItemGroupManage : MonoSingletonBase<CreateItemGroupManage>
         itemGroupTran = itemPool.Spawn("ItemGroup", this.transform);
         itemGroupTran.parent = this.transform;
         itemGroupTran.localPosition = nextItemGroupPos;
-        // Pooled groups can come back with children hidden by earlier pickups, so all of them are
-        // reactivated before Init.
-        for (int childCount = itemGroupTran.childCount, j = 0; j < childCount; j++)
-        {
-            itemGroupTran.GetChild(j).gameObject.SetActive(true);
-        }
-
         itemGroup = itemGroupTran.GetComponent<ItemGroup>();
         itemGroup.Init(itemGroupId);
         itemGroupLengthCount += itemGroup.itemGroupLength;
@@ -271,10 +264,6 @@ public class CreateItemGroupManage : MonoSingletonBase<CreateItemGroupManage>
         RemoveAllItemGroup();
         // The win group is not added to itemGroupList, so the remove methods never despawn it.
         itemGroupTran = itemPool.Spawn("ItemGroup", this.transform);
-        for (int childCount = itemGroupTran.childCount, j = 0; j < childCount; j++)
-        {
-            itemGroupTran.GetChild(j).gameObject.SetActive(true);
-        }
         itemGroup = itemGroupTran.GetComponent<ItemGroup>();
         itemGroup.Init(winItemGroupId);
         // Placed after Init so itemGroupLength is known; it sits one group length ahead of the

@@ -27,6 +27,12 @@ public class ItemGroup : MonoBehaviour
     /// </summary>
     public void Init(int id)
     {
+        // Pooled groups can come back with children hidden by earlier pickups, so all of them are
+        // reactivated first.
+        for (int childCount = transform.childCount, j = 0; j < childCount; j++)
+        {
+            transform.GetChild(j).gameObject.SetActive(true);
+        }
         if (itemPool == null)
         {
             itemPool = PoolManager.Pools["ItemPool"];
